@@ -1,0 +1,33 @@
+using CommonLibrary.Database.Logic;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace CommonLibrary.Database.FX
+{
+    public class PersonelFX
+    {
+        public static IQueryable<PERSONEL> GetPersonelTable(IDbConnection conn)
+        {
+            var DB = new DataClassesMeldevioDataContext(conn);
+            DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
+
+            var personelTable = from re in DB.PERSONELs
+                               select re;
+            return personelTable;
+        }
+        public static Dictionary<int, PERSONEL> GetPersonelToDictinary(IDbConnection conn)
+        {
+            IQueryable<PERSONEL> pointInpointRes = GetPersonelTable(conn);
+
+            var pointOfSalesTable = from re in pointInpointRes
+                                    orderby re.UserIDNumber
+                                    select re;
+
+            // ToDictionary throws if two staff rows share a UserIDNumber.
+            return pointOfSalesTable.ToDictionary(pe => pe.UserIDNumber);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using CommonLibrary.Database.Logic;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace CommonLibrary.Database.FX
+{
+    public class PointOfSalesFX
+    {
+        public static IQueryable<POINTOFSALE> GetPointOfSaleTable(IDbConnection conn)
+        {
+            var DB = new DataClassesMeldevioDataContext(conn);
+            DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
+
+            var pointInpointRes = from re in DB.POINTOFSALEs
+                                  select re;
+
+            return pointInpointRes;
+        }
+        public static Dictionary<short, POINTOFSALE> GetPointOfSalesToDictinary(IDbConnection conn)
+        {
+            IQueryable<POINTOFSALE> pointInpointRes = GetPointOfSaleTable(conn);
+
+            var pointOfSalesTable = from re in pointInpointRes
+                                    orderby re.NUMBER
+                                    select re;
+
+            // Keyed by NUMBER; a duplicate NUMBER throws while the dictionary is built.
+            return pointOfSalesTable.ToDictionary(ps => ps.NUMBER);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using CommonLibrary.Database.Logic;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace CommonLibrary.Database.FX
+{
+    public class RoomTypeFX
+    {
+        public static IQueryable<ROOMTYPE> GetRoomTypeTable(IDbConnection conn)
+        {
+            var DB = new DataClassesMeldevioDataContext(conn);
+            DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
+
+            var rResult = from re in DB.ROOMTYPEs
+                               select re;
+            return rResult;
+        }
+        public static Dictionary<int, ROOMTYPE> GetRoomTypeToDictinary(IDbConnection conn)
+        {
+            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+
+            var r = from re in rResult
+                                    orderby re.RoomTypeNumber
+                                    select re;
+
+            return r.ToDictionary(cr => cr.RoomTypeNumber);
+        }
+
+        public static Dictionary<byte?, ROOMTYPE> GetRoomTypeToDictinaryBySortNumber(IDbConnection conn)
+        {
+            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+
+            var r = from re in rResult
+                    orderby re.SortNumber
+                    select re;
+
+            // SortNumber is nullable. A row with a null SortNumber throws, because a dictionary
+            // key cannot be null. Two room types with the same SortNumber also throw.
+            return r.ToDictionary(cr => cr.SortNumber);
+        }
+
+        public static Dictionary<int, string> GetRoomTypeToDictinaryAsType(IDbConnection conn)
+        {
+            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+            // Throws if two room types share a RoomTypeNumber.
+            return rResult.ToDictionary(row => row.RoomTypeNumber, row => row.Type);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Meldevio.Economy.ExportDLL
+{
+    #region AppsUtilsClass
+
+    public static class AppsUtilsClass
+    {
+        #region Methods
+
+        public static AppsBaseClass LoadApp(EconomyExportBase eeb)
+        {
+             
+            try
+            {
+                if (String.IsNullOrEmpty(eeb.AppPath))
+                {
+                    return null;
+                }
+
+                // Relative paths in the template's app path and in the module's own loads resolve
+                // against the program folder.
+                Directory.SetCurrentDirectory(Application.StartupPath);
+
+                Assembly tLoaded1 = Assembly.LoadFrom(eeb.AppPath);
+                // Every type in the assembly is instantiated in order, so each one needs a public
+                // parameterless constructor or loading fails.
+                foreach (Type item in tLoaded1.GetTypes())
+                {
+                    object tLoaded2 = Activator.CreateInstance((Type)item);
+                    if (tLoaded2 is AppsBaseClass)
+                        return (AppsBaseClass)tLoaded2;  // But have it generic for later
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                // Any load or construction failure is rethrown with only the inner message, so the
+                // original stack trace is lost.
+                throw new Exception(String.Format("Cannot load App for this template. {0}", ex.Message));
+            }
+        }
+
+        #endregion
+    }
+
+    #endregion
+}
