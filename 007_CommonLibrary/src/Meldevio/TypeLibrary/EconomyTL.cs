@@ -77,7 +77,8 @@ namespace Meldevio.TypeLibrary
             /// <summary>
             /// Подарочная карта аннулирована
             /// </summary>
-            GiftCertificateCancel
+            GiftCertificateCancel,
+            DirectMiscellaneousDebit
         }
     }
 }
