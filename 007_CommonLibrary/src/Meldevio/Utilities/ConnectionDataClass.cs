@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 
 namespace Meldevio.Utilities
 {
@@ -11,7 +12,7 @@ namespace Meldevio.Utilities
     /// </summary>
     public class ConnectionDataClass
     {
-        public const string INIFILENAME = "UserId.Sys";
+        private const string INIFILENAME = "UserId.Sys";
 
         public string mServerName;
         public string mDatabase;
@@ -20,7 +21,7 @@ namespace Meldevio.Utilities
         public string mServiceName;
 
         /// <summary>
-        /// The owner is the object that reads the settings; it may be null.
+        /// The owner takes no part in the reading; callers may pass null.
         /// </summary>
         public ConnectionDataClass(object owner)
         {
@@ -47,12 +48,14 @@ namespace Meldevio.Utilities
         }
 
         /// <summary>
-        /// The full path of the ini file in the program's folder (the application base, which is
-        /// also right under mono-service), matching the name in any case.
+        /// The full path of the ini file in the program's folder, matching the name in any case.
+        /// The program's folder is that of the entry assembly (under mono-service the application
+        /// base is the current directory instead), or the application base when there is none.
         /// </summary>
-        public static string GetIniFileName()
+        private static string GetIniFileName()
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            Assembly entry = Assembly.GetEntryAssembly();
+            string folder = entry != null ? Path.GetDirectoryName(entry.Location) : AppDomain.CurrentDomain.BaseDirectory;
             foreach (string file in Directory.GetFiles(folder))
             {
                 if (string.Equals(Path.GetFileName(file), INIFILENAME, StringComparison.OrdinalIgnoreCase))
