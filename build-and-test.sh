@@ -3,5 +3,6 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+make -C stubs/native
 dotnet build MeldevioEconomy.slnx
 xvfb-run -a dotnet test MeldevioEconomy.slnx --no-build
