@@ -18,6 +18,7 @@ namespace Meldevio.Wizard.Development
         /// </summary>
         public WizardWalkTree()
         {
+            DrawMode = TreeViewDrawMode.OwnerDrawText;
             DrawNode += new DrawTreeNodeEventHandler(DoDrawNode);
             AfterExpand += new TreeViewEventHandler(OnAfterExpand);
         }
