@@ -23,7 +23,7 @@ namespace Meldevio.Economy.ExportDLL
 
                 // Relative paths in the template's app path and in the module's own loads resolve
                 // against the program folder.
-                Directory.SetCurrentDirectory(Application.StartupPath);
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
 
                 Assembly tLoaded1 = Assembly.LoadFrom(eeb.AppPath);
                 // Every type in the assembly is instantiated in order, so each one needs a public

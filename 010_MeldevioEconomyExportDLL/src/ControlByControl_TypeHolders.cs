@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using CheckedDataGridView;
-using Meldevio.CommonLibrary;
-using Meldevio.ProjectLibrary;
 
 namespace Meldevio.Economy.ExportDLL
 {

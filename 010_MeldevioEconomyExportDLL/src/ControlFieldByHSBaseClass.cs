@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CommonLibrary.Database;
-using Meldevio.TypeLibrary.EconomyExportTL;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 
 namespace Meldevio.Economy.ExportDLL
 {

@@ -155,6 +155,10 @@ namespace Meldevio.Economy.ExportDLL
         {
         }
 
+        public ControlFieldByHSClass() : this(null)
+        {
+        }
+
         /// <summary>
         /// Reads the controls into the stored values; it needs Argument1 and Argument2 to have a
         /// selection, or the casts will fail.

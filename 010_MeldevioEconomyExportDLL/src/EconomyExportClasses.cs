@@ -7,14 +7,11 @@ namespace Meldevio.Economy.ExportDLL
     using System.Windows.Forms;
     using Microsoft.Win32;
     using System.Xml;
-    using Meldevio.CommonLibrary.Database;
+    using CommonLibrary.Database;
     using Meldevio.Utilities;
     using Meldevio.TypeLibrary;
-    using Meldevio.TypeLibrary.EconomyExportTL;
-    using Meldevio.TypeLibrary.EconomyExportTL.APPS;
-    using System.Windows.Forms.Util.IO;
-    using Meldevio.CommonLibrary;
-    using TypeLibLocal;
+    using static Meldevio.TypeLibrary.EconomyExportTL;
+    using static Meldevio.Economy.ExportDLL.TypeLibLocal;
 
     public abstract class EconomyExportBase
     {
@@ -643,7 +640,7 @@ namespace Meldevio.Economy.ExportDLL
                 else
                 {
                     //Hotelsetup control (Query)
-                    if (glJoin.ControlFieldType_Value == ControlFieldType.Hotelsetup)
+                    if (glJoin.ControlFieldType_Value == ControlFieldType.HotelSetup)
                     {
                         HOTELSETUP hs = HotelSetupClass.GetItem((String)glJoin.Argument1_Value);
                         if (hs == null)
@@ -652,7 +649,7 @@ namespace Meldevio.Economy.ExportDLL
                         }
                         else
                         {
-                            if (glJoin.Compare_Value == CompareType.Equal)
+                            if ((ComparesDef.CompareSign)(int)glJoin.Compare_Value == ComparesDef.CompareSign.Equal)
                             {
 
                                 // The comparison is a case-sensitive string compare. For example,
@@ -684,7 +681,7 @@ namespace Meldevio.Economy.ExportDLL
                         }
                         else
                         {
-                            if (glJoin.Compare_Value == CompareType.Equal)
+                            if ((ComparesDef.CompareSign)(int)glJoin.Compare_Value == ComparesDef.CompareSign.Equal)
                             {
                                 if (uif.UserValue == (String)glJoin.Value_Value)
                                 {
@@ -806,7 +803,7 @@ namespace Meldevio.Economy.ExportDLL
                 }
 
                 //Search in sql composer result
-                List<BaseParamFunc> functionObjects = StringFuncResolver.ResolveFunction(
+                BaseParamFunc[] functionObjects = StringFuncResolver.ResolveFunction(
                     SQLComposerClass.ComposeSQL(fcc, SQLComposerClass.ComposeType.Normal), true, false).FunctionObjects;
 
                 foreach (BaseParamFunc obj in functionObjects)

@@ -2,18 +2,15 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using CommonLibrary;
-using CommonLibrary.Common;
 using CommonLibrary.Database;
 using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
-using DevExpress.XtraTab;
 using System.Data.SqlClient;
 using System.Data.Linq;
 using Meldevio.TypeLibrary;
 using Meldevio.TypeLibrary.OCRTL;
 using System.Timers;
-using Meldevio.Economy.Interface;
 
 namespace Meldevio.Economy.ExportDLL
 {

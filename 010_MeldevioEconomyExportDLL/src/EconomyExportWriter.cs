@@ -6,11 +6,9 @@ using System.Data;
 using System.Data.SqlClient;
 using DevExpress.XtraEditors;
 
-using FastSqlComposer;
 
-using Meldevio.TypeLibrary.EconomyExportTL;
-using TypeLibLocal = Meldevio.TypeLibrary.EconomyExportTL.Local;
-using Meldevio.CommonLibrary.Utilities;
+using static Meldevio.TypeLibrary.EconomyExportTL;
+using CommonLibrary.Utilities;
 
 namespace Meldevio.Economy.ExportDLL
 {
@@ -23,7 +21,7 @@ namespace Meldevio.Economy.ExportDLL
     public class EconomyExportWriter
     {
         static bool mInProgress = false;
-        static ExportSequence mExportSequence = ExportSequence.ExportDay;
+        static ExportSequence mExportSequence = ExportSequence.Day;
 
         #region New_CreateExport
         public static bool InProgress { get { return mInProgress; } }
@@ -71,12 +69,12 @@ namespace Meldevio.Economy.ExportDLL
         private static string ComposeFileName(EconomyExportBase eeb, TabControl tc, out string resolvedOutputFileName)
         {
             string folder = "";
-            if (mExportSequence == ExportSequence.ExportDay)
+            if (mExportSequence == ExportSequence.Day)
                 folder = eeb.ExportPathDay.TrimEnd('\\');
             else
                 folder = eeb.ExportPathPeriod.TrimEnd('\\');
 
-            resolvedOutputFileName = Meldevio.FuncLib.StringFuncResolver.ResolveFunction(eeb.OutputFileName, false, false).ResolvedText;
+            resolvedOutputFileName = StringFuncResolver.ResolveFunction(eeb.OutputFileName, false, false).ResolvedText;
             if (mSplitDominoFiles)
                 resolvedOutputFileName = mCurrentProccesingHotelNumberList + "\\" + resolvedOutputFileName;
 
@@ -109,7 +107,7 @@ namespace Meldevio.Economy.ExportDLL
 
                 if (fc.TempFieldEnabledForExport && fc.TempFieldVisibleInExport)
                 {
-                    Meldevio.FuncLib.StringFuncResolverResult fres = Meldevio.FuncLib.StringFuncResolver.ResolveFunction(fc.DiffAccountOutput, false, false);
+                    StringFuncResolverResult fres = StringFuncResolver.ResolveFunction(fc.DiffAccountOutput, false, false);
                     // With DiffAccountSQL set, the resolved text is run as a scalar query on the
                     // group's own open connection, and the result becomes the field value.
                     if (fc.DiffAccountSQL)
@@ -133,7 +131,7 @@ namespace Meldevio.Economy.ExportDLL
                     // dropped at the first such field.
                     if (!group.DiffHandlingAlwaysExport)
                         if (fres.FunctionObjects.Length > 0)
-                            if (fres.FunctionObjects[0] is Meldevio.FuncLib.SumField_DiffOutput || fres.FunctionObjects[0] is Meldevio.FuncLib.SumFieldABS_DiffOutput)
+                            if (fres.FunctionObjects[0] is SumField_DiffOutput || fres.FunctionObjects[0] is SumFieldABS_DiffOutput)
                             {
                                 //Display if only sum is != 0
                                 canShow = false;
@@ -231,7 +229,7 @@ namespace Meldevio.Economy.ExportDLL
                         }
 
                         if (fc.PostFieldEditStatic != "")
-                            fc.TempPostEditValue = Meldevio.FuncLib.StringFuncResolver.ResolveFunction(fc.PostFieldEditStatic, false, false).ResolvedObject;
+                            fc.TempPostEditValue = StringFuncResolver.ResolveFunction(fc.PostFieldEditStatic, false, false).ResolvedObject;
                         else
                         {
                             foreach (PostFieldClass pfc in fc.PostFieldEditCollection)
@@ -246,7 +244,7 @@ namespace Meldevio.Economy.ExportDLL
                                     if (expr != null)
                                     {
                                         FieldClass f = fc.Owner_FieldCollectionClass.GetFieldByFieldID((String)pfc.Argument2_Value, true);
-                                        f.TempPostEditValue = Meldevio.FuncLib.StringFuncResolver.ResolveFunction(expr, false, false).ResolvedObject;
+                                        f.TempPostEditValue = StringFuncResolver.ResolveFunction(expr, false, false).ResolvedObject;
                                     }
                                 }
                             }
@@ -303,7 +301,7 @@ namespace Meldevio.Economy.ExportDLL
                         try
                         {
                             if (fc.FieldPaddingChar.ToString() != "")
-                                if (fc.FieldPaddingDirection == FieldPaddingDirectionEnum.Left)
+                                if (fc.FieldPaddingDirection == FieldClass.PaddingDirectionTypes.Left)
                                     fc.TempOutputResult = fc.TempOutputResult.PadLeft(fc.FieldPaddingCount, fc.FieldPaddingChar);
                                 else
                                     fc.TempOutputResult = fc.TempOutputResult.PadRight(fc.FieldPaddingCount, fc.FieldPaddingChar);
@@ -379,7 +377,7 @@ namespace Meldevio.Economy.ExportDLL
                 if (stream.Length == 0)
                     throw new Exception(String.Format("Unable to load linked template \"{0}\". Does not exists in database!", eeb.TemplateLinkInfo.Name));
 
-                if (EconomyExportBase.GetExportTypeFromStream(stream,eeb.TemplateLinkInfo.Name) == ExportTypes.BookKeeping)
+                if (EconomyExportBase.GetExportTypeFromStream(stream,eeb.TemplateLinkInfo.Name) == ExportTypes.Bookkeeping)
                     eeb.TemplateLinkInfo.TemplateLink = new BookkeepingClass();
                 else
                     eeb.TemplateLinkInfo.TemplateLink = new InvoiceClass();
@@ -704,7 +702,7 @@ namespace Meldevio.Economy.ExportDLL
             // A failed domino split test is logged only; the export continues.
             string msg = DeepTestClass.TestDominoSplitterCondition(eeb);
             if (msg != null)
-                LogClass.Write("Warning: " + msg);
+                LogClass.Write("Warning: " + msg, false);
 
             StoreTempFieldsEnabledAndVisible(eeb);
             StoreExportConditionInfoToGroups(eeb);
@@ -728,7 +726,7 @@ namespace Meldevio.Economy.ExportDLL
                     // TemplateOutGroupNodeEvent.
                     mDiffAccountExists = DataClasses.GetDiffAccount() != null;
                     if (eeb is BookkeepingClass && !mDiffAccountExists)
-                        LogClass.Write("Information: Diff account could not be resolved. 'Øreafrunding' will be excluded in export.");
+                        LogClass.Write("Information: Diff account could not be resolved. 'Øreafrunding' will be excluded in export.", false);
 
                     mSplitDominoFiles = mMainEconomyExport.SplitDominoExportFiles;
                     DominoHotelsList = GetDominoHotelsList();
@@ -763,7 +761,7 @@ namespace Meldevio.Economy.ExportDLL
                             {
                                 mCurrentProccesingHotelNumberList = s;
                                 DoCreateExport(eeb, tc);
-                                LogClass.Write(String.Format("Economy export file: '{0}' created from template: '{1}' by {2}.", mCurrentPath, CurrentEconomyExport.TemplateListInfo.Name, path));
+                                LogClass.Write(String.Format("Economy export file: '{0}' created from template: '{1}' by {2}.", mCurrentPath, CurrentEconomyExport.TemplateListInfo.Name, path), false);
                             }
                         }
                         else
@@ -775,7 +773,7 @@ namespace Meldevio.Economy.ExportDLL
                                     {
                                         mCurrentProccesingHotelNumberList = s;
                                         DoCreateExport(eeb, tc);
-                                        LogClass.Write(String.Format("Economy export file: '{0}' created from template: '{1}' by {2}.", mCurrentPath, CurrentEconomyExport.TemplateListInfo.Name, path));
+                                        LogClass.Write(String.Format("Economy export file: '{0}' created from template: '{1}' by {2}.", mCurrentPath, CurrentEconomyExport.TemplateListInfo.Name, path), false);
                                     }
 
                                 CurrentProcessingDate = JumpEnumDay();
@@ -799,7 +797,7 @@ namespace Meldevio.Economy.ExportDLL
                         String.Format("Msg {0}, Level {1}, State {2}, Line {3} \r\n{4}",
                         ex.Number, ex.Class, ex.State, ex.LineNumber, ex.Message);
 
-                    LogClass.Write(message);
+                    LogClass.Write(message, false);
                     throw new Exception(message, ex);
                 }
                 catch (Exception ex)
@@ -807,7 +805,7 @@ namespace Meldevio.Economy.ExportDLL
                     string message = String.Format("Error occured while creating economy export file: '{0}'. Error in template: '{1}'.\r\n", mCurrentPath,
                                 CurrentEconomyExport == null ? eeb.TemplateListInfo.Name : CurrentEconomyExport.TemplateListInfo.Name) + ex.Message;
 
-                    LogClass.Write(message);
+                    LogClass.Write(message, false);
                     // The original exception is not kept as inner exception here; only its message
                     // is carried over.
                     throw new Exception(message);

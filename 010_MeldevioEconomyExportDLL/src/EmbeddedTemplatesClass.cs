@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Meldevio.TypeLibrary.EconomyExportTL;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 using System.IO;
 using System.Reflection;
 using System.Linq;
@@ -103,7 +103,7 @@ namespace Meldevio.Economy.ExportDLL
       };
       // Resource names are read from SelroTor.dll in the startup folder, while GetEmbeddedFile
       // reads from the executing assembly, so both must carry the same resources.
-      mEmbeddedTemplatesList = DoCreateResourceEmbList(EmbeddedTemplatesClass.GetEmbeddedFileNames(System.Windows.Forms.Application.StartupPath + @"\SelroTor.dll"),mEmbeddedTemplatesList);
+      mEmbeddedTemplatesList = DoCreateResourceEmbList(EmbeddedTemplatesClass.GetEmbeddedFileNames(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\SelroTor.dll"),mEmbeddedTemplatesList);
 
     }
 

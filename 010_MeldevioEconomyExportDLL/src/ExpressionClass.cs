@@ -1,5 +1,4 @@
 using CommonLibrary.Database;
-using CommonLibrary.Forms;
 
 namespace Meldevio.Economy.ExportDLL
 {

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Meldevio.MSIntegration.Data;
-using Meldevio.Economy.ExportControl;
-using Meldevio.Common;
 using Meldevio.TypeLibrary;
 using FieldFunction = Meldevio.TypeLibrary.EconomyExportTL.FieldFunction;
 using FieldAuthor = Meldevio.TypeLibrary.EconomyExportTL.FieldAuthor;
@@ -190,6 +187,10 @@ namespace Meldevio.Economy.ExportDLL
             FilterFormula = "";
 
             Owner_FieldCollectionClass = owner;
+        }
+
+        public FieldClass() : this(null)
+        {
         }
         #endregion
         #region Clone

@@ -2,8 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Meldevio.CommonLib.Constants;
-using Meldevio.Common;
 using Meldevio.Utilities;
 
 namespace Meldevio.Economy.ExportDLL
@@ -93,7 +91,7 @@ namespace Meldevio.Economy.ExportDLL
             {
                 mArgument1 = value;
                 ComboBox cbx = mArgument1 as ComboBox;
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     HotelSetupClass.PopulateCombobox(cbx);
                 }
@@ -172,7 +170,7 @@ namespace Meldevio.Economy.ExportDLL
         /// </summary>
         private void Argument1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+            if (ControlFieldType_Value == ControlFieldType.HotelSetup)
             {
                 mValueControlContainer.Controls.Clear();
                 mValueControlContainer.Controls.Add(mTextBoxValueHolderHotelSetup);
@@ -196,6 +194,10 @@ namespace Meldevio.Economy.ExportDLL
                 Dock=DockStyle.Fill
             };
             Owner_FieldCollectionClass = owner;
+        }
+
+        public GlobalJoins() : this(null)
+        {
         }
 
         /// <summary>
@@ -262,7 +264,7 @@ namespace Meldevio.Economy.ExportDLL
             // longer resolves.
             if (ConditionEnabled_Value)
             {
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     // GetItem throws on an empty key or an unknown key rather than returning null,
                     // so this branch mostly surfaces its exception.
@@ -299,7 +301,7 @@ namespace Meldevio.Economy.ExportDLL
             if (ConditionEnabled.Checked && (Argument1 as ComboBox).SelectedItem != null)
             {
 
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     Argument1_Value = ((string)(Argument1 as ComboBox).SelectedItem);
                 }
@@ -310,7 +312,7 @@ namespace Meldevio.Economy.ExportDLL
                 // The index is stored, not the text. For example, index 2 later selects
                 // ComparesDef.CompareSignStrings[2] in ComposeText.
                 Compare_Value = (Compare as ComboBox).SelectedIndex;
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     Value_Value = (mTextBoxValueHolderHotelSetup.Text);
                 }
@@ -332,7 +334,7 @@ namespace Meldevio.Economy.ExportDLL
 
             if (ConditionEnabled_Value)
             {
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     (Argument1 as ComboBox).SelectedIndex = (Argument1 as ComboBox).FindStringExact((string)Argument1_Value);
                 }
@@ -341,7 +343,7 @@ namespace Meldevio.Economy.ExportDLL
                     (Argument1 as ComboBox).SelectedItem = Owner_FieldCollectionClass.EconomyExportBaseOwner.UserInterfaceClass.GetUserInterFaceCollectionItem((string)Argument1_Value);
                 }
                 (Compare as ComboBox).SelectedIndex = (int)Compare_Value;
-                if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+                if (ControlFieldType_Value == ControlFieldType.HotelSetup)
                 {
                     mTextBoxValueHolderHotelSetup.Text=((string)Value_Value);
                 }
@@ -356,7 +358,7 @@ namespace Meldevio.Economy.ExportDLL
         }
         public string GetArgument1_DisplayName()
         {
-            if (ControlFieldType_Value == ControlFieldType.HotelSetupValue)
+            if (ControlFieldType_Value == ControlFieldType.HotelSetup)
             {
                 return "HS " + (string)Argument1_Value;
             }

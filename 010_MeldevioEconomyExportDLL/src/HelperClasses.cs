@@ -1,4 +1,4 @@
-using Meldevio.TypeLibrary.EconomyExportTL;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 
 namespace Meldevio.Economy.ExportDLL
 {

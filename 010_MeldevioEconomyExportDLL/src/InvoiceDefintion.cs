@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Meldevio.TypeLibrary.EconomyExportTL;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 
 namespace Meldevio.Economy.ExportDLL
 {

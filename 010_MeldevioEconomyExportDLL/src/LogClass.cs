@@ -39,7 +39,7 @@ namespace Meldevio.Economy.ExportDLL
             mLogDate = DateTime.Now.Date;
             string logDateText = string.Format("{0:yyyyMMdd}", mLogDate);
 
-            string path = System.Windows.Forms.Application.StartupPath + @"\Logs\" + "EconomyExport" + @"\";
+            string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Logs\" + "EconomyExport" + @"\";
             string filePath = "";
 
             if (!Directory.Exists(path))

@@ -176,7 +176,7 @@ namespace Meldevio.Economy.ExportDLL
                     // no error is raised.
                     if (etr != null)
                     {
-                        stream = EmbeddedTemplatesClass.GetEmbeddedFile(Application.StartupPath + @"\SelroTor.dll", etr.XMLFile);
+                        stream = EmbeddedTemplatesClass.GetEmbeddedFile(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\SelroTor.dll", etr.XMLFile);
                         if (stream == null)
                         {
                             throw new Exception("Could not find specified embedded system template.\n");

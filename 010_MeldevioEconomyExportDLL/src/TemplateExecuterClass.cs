@@ -4,10 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Net.Mail;
 using System.Net;
-using CommonLibrary.BusinessLogic;
-using Meldevio.TypeLibrary.EconomyExportTL;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 using CommonLibrary.Database;
-using TypeLibLocal;
+using static Meldevio.Economy.ExportDLL.TypeLibLocal;
 
 namespace Meldevio.Economy.ExportDLL
 {
@@ -35,7 +34,7 @@ namespace Meldevio.Economy.ExportDLL
         private static EconomyExportBase CreateEcononomyExportClassFromEmbeddedResource(EmbeddedTemplatesClass.ResourceEmbClass emb)
         {
             string resourceName = emb.XMLFile;
-            Stream strm = EmbeddedTemplatesClass.GetEmbeddedFile(Application.StartupPath + "\\SelroTor.dll", resourceName);
+            Stream strm = EmbeddedTemplatesClass.GetEmbeddedFile(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\SelroTor.dll", resourceName);
             strm.Position = 0;
             EconomyExportBase eeb;
             if (EconomyExportBase.GetExportTypeFromStream(strm, emb.DisplayName) == ExportTypes.Bookkeeping)

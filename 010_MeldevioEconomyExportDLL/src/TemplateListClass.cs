@@ -1,5 +1,4 @@
 using System;
-using Meldevio.TemplateDB;
 
 namespace Meldevio.Economy.ExportDLL
 {
@@ -24,7 +23,7 @@ namespace Meldevio.Economy.ExportDLL
 
         public string Name { get; set; }
 
-        public UserCreated CreatedBy { get; set; }
+        public TemplateDB.UserCreated CreatedBy { get; set; }
     }
 
     public class TemplateLinkClass : TemplateListClass, ICloneable

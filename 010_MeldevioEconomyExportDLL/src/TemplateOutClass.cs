@@ -8,7 +8,7 @@ using Meldevio.Utilities;
 using System.IO;
 using DevExpress.XtraEditors;
 using Meldevio.TypeLibrary;
-using Meldevio.CommonLibrary;
+using static Meldevio.TypeLibrary.EconomyExportTL;
 using Meldevio.Economy.ExportDLL;
 
 namespace Meldevio.Economy.ExportDLL
@@ -594,7 +594,7 @@ namespace Meldevio.Economy.ExportDLL
                     CurrentStringBuilder.AppendLine(s);
                     // In preview the header is written unresolved, and the resolver's result is
                     // discarded.
-                    StringFuncResolver.ResolveFunction(s);
+                    StringFuncResolver.ResolveFunction(s, false, false);
                     CurrentStringBuilder.AppendLine();
                 }
             }
@@ -613,7 +613,7 @@ namespace Meldevio.Economy.ExportDLL
                         string[] hl = new string[d.Header.Length];
                         for (int t = 0; t < d.Header.Length; t++)
                         {
-                            hl[t] = StringFuncResolver.ResolveFunction(d.Header[t]).ResolvedText;
+                            hl[t] = StringFuncResolver.ResolveFunction(d.Header[t], false, false).ResolvedText;
                             d.OutputCSVBuilderHolder.StringBuilder.AppendLine(hl[t]);
                         }
                     }
@@ -633,7 +633,7 @@ namespace Meldevio.Economy.ExportDLL
                     string[] hl = new string[d.Header.Length];
                     for (int t = 0; t < d.Header.Length; t++)
                     {
-                        hl[t] = StringFuncResolver.ResolveFunction(d.Header[t]).ResolvedText;
+                        hl[t] = StringFuncResolver.ResolveFunction(d.Header[t], false, false).ResolvedText;
                         d.OutputCSVBuilderHolder.StringBuilder.AppendLine(hl[t]);
                     }
                 }
@@ -656,7 +656,7 @@ namespace Meldevio.Economy.ExportDLL
                         string[] hl = new string[d.Footer.Length];
                         for (int s = 0; s < d.Footer.Length; s++)
                         {
-                            hl[s] = StringFuncResolver.ResolveFunction(d.Footer[s]).ResolvedText;
+                            hl[s] = StringFuncResolver.ResolveFunction(d.Footer[s], false, false).ResolvedText;
                             d.OutputCSVBuilderHolder.StringBuilder.AppendLine(hl[s]);
                         }
                     }
@@ -678,7 +678,7 @@ namespace Meldevio.Economy.ExportDLL
                     string[] hl = new string[d.Footer.Length];
                     for (int t = 0; t < d.Footer.Length; t++)
                     {
-                        hl[t] = StringFuncResolver.ResolveFunction(d.Footer[t]).ResolvedText;
+                        hl[t] = StringFuncResolver.ResolveFunction(d.Footer[t], false, false).ResolvedText;
                         d.OutputCSVBuilderHolder.StringBuilder.AppendLine(hl[t]);
                     }
                 }
@@ -843,7 +843,7 @@ namespace Meldevio.Economy.ExportDLL
                 }
                 else
                 {
-                    string f = StringFuncResolver.ResolveFunction(d.AdditionalAttributes[s].Value).ResolvedText;
+                    string f = StringFuncResolver.ResolveFunction(d.AdditionalAttributes[s].Value, false, false).ResolvedText;
                     xmlTextWriter.WriteAttributeString(
                             prefix,
                             d.AdditionalAttributes[s].LocalName,
@@ -995,7 +995,7 @@ namespace Meldevio.Economy.ExportDLL
                 if (d.ExportAs != TreeNodeDataClass.ExportAsTypes.Attribute)
                     xmlTextWriter.WriteStartElement(mGeneralXMLData.Prefix, node.Text, mGeneralXMLData.NameSpace);
 
-                string text = StringFuncResolver.ResolveFunction(d.Text).ResolvedText;
+                string text = StringFuncResolver.ResolveFunction(d.Text, false, false).ResolvedText;
                 if (node == TreeView.SelectedNode && mInPreviewMode == true)
                     text = "¤¤ " + text + " ¤¤";
 
@@ -1383,7 +1383,7 @@ namespace Meldevio.Economy.ExportDLL
             {
                 if (CurrentStringBuilder.Length > 0 && !CurrentStringBuilder.ToString().EndsWith("\n") && !CurrentStringBuilder.ToString().EndsWith(mSTARTMARKER))
                     CurrentStringBuilder.Append(GetDelimiterAsString(eeb));
-                string text = StringFuncResolver.ResolveFunction(d.Text).ResolvedText;
+                string text = StringFuncResolver.ResolveFunction(d.Text, false, false).ResolvedText;
                 if (text == "")
                     text = mEMPTYSTRINGID;
                 if (node == TreeView.SelectedNode && mInPreviewMode == true)
@@ -1756,7 +1756,7 @@ namespace Meldevio.Economy.ExportDLL
                     // A group with no output file name writes to a file literally named "??".
                     if (fileName == "")
                         fileName = "??";
-                    fileName = StringFuncResolver.ResolveFunction(fileName).ResolvedText;
+                    fileName = StringFuncResolver.ResolveFunction(fileName, false, false).ResolvedText;
                     string filePath = generalPath.TrimEnd(new char[] { '\\' }) + "\\" + fileName;
 
                     bool found = false;
@@ -1901,7 +1901,7 @@ namespace Meldevio.Economy.ExportDLL
                         if (ft != "")
                         {
                             CurrentStringBuilder.AppendLine(ft);
-                            StringFuncResolver.ResolveFunction(ft);
+                            StringFuncResolver.ResolveFunction(ft, false, false);
                         }
                     }
                 }

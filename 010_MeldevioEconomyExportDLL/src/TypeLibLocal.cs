@@ -1,8 +1,6 @@
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using CommonLibrary.Database;
-using DevExpress.XtraEditors;
-using Meldevio.Utilities;
 using System.Data.Linq;
 
 namespace Meldevio.Economy.ExportDLL
