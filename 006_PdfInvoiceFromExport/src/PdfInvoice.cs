@@ -56,7 +56,7 @@ namespace PdfInvoiceFromExport
         static extern bool FreeLibraryAndExitThready(int hModule, int dwExitCode);
 
         /// <summary>
-        /// These settings are global constants shown in the user interface. Execute never reads
+        /// These settings are the App's own items shown in the user interface. Execute never reads
         /// them. It reads the template items by name instead.
         /// </summary>
         public override List<UserInterfaceItemClass> UserInterfaceItems
@@ -64,11 +64,11 @@ namespace PdfInvoiceFromExport
             get
             {
                 List<UserInterfaceItemClass> Temp = new List<UserInterfaceItemClass> {         
-                new UserInterfaceItemClass() {  Name = "Agreement Number", ID = "040A6E3D-EEF6-4987-A46A-C7E2D36F777D", Type =  UserInterfaceItemType.Integer,UserValue= Convert.ToString(0),	DefaultValue = Convert.ToString(0), Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.GlobalConstant},
-                new UserInterfaceItemClass() {  Name = "User Name", ID = "33701C3C-98D7-4D01-A475-FE323E7F094E", Type =  UserInterfaceItemType.String,UserValue= "",	DefaultValue = "", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.GlobalConstant},
-                new UserInterfaceItemClass() {  Name = "Password", ID = "336E5464-2624-4323-ACD8-0592D5941FFC", Type =  UserInterfaceItemType.Password,UserValue= "",	DefaultValue = "", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.GlobalConstant},
-                new UserInterfaceItemClass() {  Name = "Cashbook bookkeeping name", ID = "BF664E73-B1C9-4B63-9762-255221846AB4", Type =  UserInterfaceItemType.String,UserValue= "Daglig",	DefaultValue = "Daglig", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.GlobalConstant},
-                new UserInterfaceItemClass() {  Name = "Cashbook invoice name", ID = "BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E", Type =  UserInterfaceItemType.String,UserValue= "Daglig",	DefaultValue = "Daglig", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.GlobalConstant}
+                new UserInterfaceItemClass() {  Name = "Agreement Number", ID = "040A6E3D-EEF6-4987-A46A-C7E2D36F777D", Type =  UserInterfaceItemType.Int,UserValue= Convert.ToString(0),	DefaultValue = Convert.ToString(0), Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.App},
+                new UserInterfaceItemClass() {  Name = "User Name", ID = "33701C3C-98D7-4D01-A475-FE323E7F094E", Type =  UserInterfaceItemType.String,UserValue= "",	DefaultValue = "", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.App},
+                new UserInterfaceItemClass() {  Name = "Password", ID = "336E5464-2624-4323-ACD8-0592D5941FFC", Type =  UserInterfaceItemType.Password,UserValue= "",	DefaultValue = "", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.App},
+                new UserInterfaceItemClass() {  Name = "Cashbook bookkeeping name", ID = "BF664E73-B1C9-4B63-9762-255221846AB4", Type =  UserInterfaceItemType.String,UserValue= "Daglig",	DefaultValue = "Daglig", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.App},
+                new UserInterfaceItemClass() {  Name = "Cashbook invoice name", ID = "BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E", Type =  UserInterfaceItemType.String,UserValue= "Daglig",	DefaultValue = "Daglig", Group = "E-conomic app",Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.App}
             };
                 return Temp;
             }

@@ -24,56 +24,56 @@ namespace SplitXMLFile
                     {
                         Name = "Agreement Number",
                         ID = "040A6E3D-EEF6-4987-A46A-C7E2D36F777D",
-                        Type = UserInterfaceItemType.NumberItem,
+                        Type = UserInterfaceItemType.Int,
                         UserValue = Convert.ToString(0),
                         DefaultValue = Convert.ToString(0),
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.ProgramOwned
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     } ,
                    new UserInterfaceItemClass
                     {
                         Name = "User Name",
                         ID = "33701C3C-98D7-4D01-A475-FE323E7F094E",
-                        Type = UserInterfaceItemType.TextItem,
+                        Type = UserInterfaceItemType.String,
                         UserValue = "",
                         DefaultValue = "",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.ProgramOwned
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     } ,
                    new UserInterfaceItemClass
                     {
                         Name = "Password",
                         ID = "336E5464-2624-4323-ACD8-0592D5941FFC",
-                        Type = UserInterfaceItemType.PasswordItem,
+                        Type = UserInterfaceItemType.Password,
                         UserValue = "",
                         DefaultValue = "",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.ProgramOwned
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     } ,
                    new UserInterfaceItemClass
                     {
                         Name = "Cashbook bookkeeping name",
                         ID = "BF664E73-B1C9-4B63-9762-255221846AB4",
-                        Type = UserInterfaceItemType.TextItem,
+                        Type = UserInterfaceItemType.String,
                         UserValue = deafultCashBookBooking,
                         DefaultValue = deafultCashBookBooking,
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.ProgramOwned
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     } ,
                    new UserInterfaceItemClass
                     {
                         Name = "Cashbook invoice name",
                         ID = "BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E",
-                        Type = UserInterfaceItemType.TextItem,
+                        Type = UserInterfaceItemType.String,
                         UserValue = deafultCashBookInvoice,
                         DefaultValue = deafultCashBookInvoice,
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.ProgramOwned
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     }
                 };
             }
@@ -147,11 +147,13 @@ namespace SplitXMLFile
                     // defaults, start 1 and "0000", the third child of "C:\x\in.xml" goes to
                     // "C:\x\in_0003.xml". A format without digit placeholders gives every file the
                     // same name, so each later save overwrites the one before.
-                    var urer = myData.Select((e, i) => new
-                    {
-                        File = path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
-                        Element = e
-                    }).ToList();
+                    // A named tuple, not an anonymous type: the compiler puts an anonymous type
+                    // (an open generic the loader cannot create) ahead of this class.
+                    var urer = myData.Select((e, i) =>
+                    (
+                        File: path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
+                        Element: e
+                    )).ToList();
 
 
                     // The children are already captured in urer, so the root can be emptied. Each
