@@ -9,7 +9,6 @@ using System.Xml.Linq;
 using Meldevio.Economy.ExportDLL;
 using Economic.Api.Data;
 using Economic.Api;
-using Economic.Api.Soap;
 
 
 namespace Meldevio.Economy.Apps.E_conomic
@@ -33,56 +32,56 @@ namespace Meldevio.Economy.Apps.E_conomic
                     {
                         Name = "Agreement Number", 
                         ID = "040A6E3D-EEF6-4987-A46A-C7E2D36F777D",
-                        Type = UserInterfaceItemType.numeric,
+                        Type = UserInterfaceItemType.Int,
                         UserValue = "0",
                         DefaultValue = "0",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.FlagService
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     },
                     new UserInterfaceItemClass
                     {
                         Name = "User Name", 
                         ID = "33701C3C-98D7-4D01-A475-FE323E7F094E",
-                        Type = UserInterfaceItemType.text,
+                        Type = UserInterfaceItemType.String,
                         UserValue = "",
                         DefaultValue ="",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.FlagService
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     },
                     new UserInterfaceItemClass
                     {
                         Name = "Password", 
                         ID = "336E5464-2624-4323-ACD8-0592D5941FFC",
-                        Type = UserInterfaceItemType.password,
+                        Type = UserInterfaceItemType.Password,
                         UserValue = "",
                         DefaultValue ="",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.FlagService
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     },
                     new UserInterfaceItemClass
                     {
                         Name = "Cashbook bookkeeping name", 
                         ID = "BF664E73-B1C9-4B63-9762-255221846AB4",
-                        Type = UserInterfaceItemType.text,
+                        Type = UserInterfaceItemType.String,
                         UserValue = "Daglig",
                         DefaultValue ="Daglig",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.FlagService
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     },
                     new UserInterfaceItemClass
                     {
                         Name = "Cashbook invoice name", 
                         ID = "BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E",
-                        Type = UserInterfaceItemType.text,
+                        Type = UserInterfaceItemType.String,
                         UserValue = "Daglig",
                         DefaultValue ="Daglig",
                         Group = "E-conomic app",
                         Enabled = true,
-                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.FlagService
+                        ItemOwner = UserInterfaceItemClass.ItemOwnerType.App
                     }
                 };
                 return Item;
@@ -307,23 +306,9 @@ namespace Meldevio.Economy.Apps.E_conomic
 
         private void CreateInvoices(EconomyExportBase eeb, List<string> fileList, EconomicSession session)
         {
-            // These values are declared outside the file and invoice loops and are never reset. An
-            // invoice that lacks an element reuses the value from the previous invoice, and dDate
-            // keeps an earlier due date unless a later duedate element fails to parse.
-            DateTime date = System.DateTime.Today;
-            int? debtorInvoiceNumber = 0;
-            int? debtorNumber = 0;
-            int contraAccountNumber = 0;
-            decimal amount = 0.0M;
-            string currency = "";
-            string text = "";
-            DateTime dDate = DateTime.MinValue;
-
-            // The term looked up and the term created have different names, so the lookup never
-            // finds a term created here. The term found or created in this method is not used
-            // afterwards.
+            // The term found or created in this method is not used afterwards.
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
-            if (top == null) { top = session.TermOfPayment.Create("DueDate)", TermOfPaymentType.CurrentMonth, null); }
+            if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, null); }
 
             var txtInter = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
             var cashbbo = txtInter.UserValue;
@@ -335,6 +320,16 @@ namespace Meldevio.Economy.Apps.E_conomic
                     var d = XElement.Load(file).Elements("Invoice").Select(nodes => nodes);
                     foreach (var ht in d)
                     {
+                        // Each invoice starts from these values, so an element it lacks keeps the
+                        // default instead of the previous invoice's value.
+                        DateTime date = System.DateTime.Today;
+                        int? debtorInvoiceNumber = 0;
+                        int? debtorNumber = 0;
+                        int contraAccountNumber = 0;
+                        decimal amount = 0.0M;
+                        string currency = "";
+                        string text = "";
+                        DateTime dDate = DateTime.MinValue;
                         foreach (var el in ht.Elements())
                         {
                             XAttribute pr = el.Attribute("Map");

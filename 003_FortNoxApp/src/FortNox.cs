@@ -612,7 +612,7 @@ namespace FortNoxApp
                             }
 
                             invoiceRow.DeliveredQuantity = row.Quantity;
-                            invoiceRow.HouseWork = invoiceRow.HouseWork;
+                            invoiceRow.HouseWork = row.HouseWork;
                             invoiceRow.Price = row.Price;
                             invoiceRow.Project = row.Project;
                             row.Unit = row.Unit;
@@ -783,8 +783,7 @@ namespace FortNoxApp
 
         /// <summary>
         /// All bookkeeping nodes are posted as one voucher. The date and voucher series come from
-        /// the first node only. When xmlNodeList is empty, indexing node 0 fails, the error is
-        /// caught below, and no voucher is sent.
+        /// the first node only. The caller passes no empty list.
         /// </summary>
         public void CreateBookeeping(XmlNodeList xmlNodeList, List<string> importErrorList, string voucherDescription)
         {

@@ -36,56 +36,56 @@ namespace FortNoxApp
                  { 
                     Name = "Agreement Number",
                     ID = "040A6E3D-EEF6-4987-A46A-C7E2D36F777D" ,
-                    Type = UserInterfaceItemType.eFileSelection, 
+                    Type = UserInterfaceItemType.Int, 
                     UserValue = System.Convert.ToString(0), 
                     DefaultValue = System.Convert.ToString(0), 
                     Group = "E-conomic app", 
                     Enabled = true, 
-                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.eITemOwnerByCategory
+                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.App
                 },
                  new UserInterfaceItemClass() 
                  { 
                     Name = "User Name",
                     ID = "33701C3C-98D7-4D01-A475-FE323E7F094E" ,
-                    Type = UserInterfaceItemType.eStringType, 
+                    Type = UserInterfaceItemType.String, 
                     UserValue = "" , 
                     DefaultValue = "", 
                     Group = "E-conomic app", 
                     Enabled = true, 
-                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.eITemOwnerByCategory
+                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.App
                 },
                  new UserInterfaceItemClass() 
                  { 
                     Name = "Password",
                     ID = "336E5464-2624-4323-ACD8-0592D5941FFC" ,
-                    Type = UserInterfaceItemType.ePasswordType, 
+                    Type = UserInterfaceItemType.Password, 
                     UserValue = "" , 
                     DefaultValue = "", 
                     Group = "E-conomic app", 
                     Enabled = true, 
-                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.eITemOwnerByCategory
+                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.App
                 },
                     new UserInterfaceItemClass() 
                  { 
                     Name = "Cashbook bookkeeping name",
                     ID = "BF664E73-B1C9-4B63-9762-255221846AB4" ,
-                    Type = UserInterfaceItemType.eStringType, 
+                    Type = UserInterfaceItemType.String, 
                     UserValue = "Daglig", 
                     DefaultValue = "Daglig",
                     Group = "E-conomic app", 
                     Enabled = true, 
-                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.eITemOwnerByCategory
+                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.App
                 },
                     new UserInterfaceItemClass() 
                  { 
                     Name = "Cashbook invoice name",
                     ID = "BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E" ,
-                    Type = UserInterfaceItemType.eStringType, 
+                    Type = UserInterfaceItemType.String, 
                     UserValue = "Daglig", 
                     DefaultValue = "Daglig",
                     Group = "E-conomic app", 
                     Enabled = true, 
-                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.eITemOwnerByCategory
+                    ItemOwner =  UserInterfaceItemClass.ItemOwnerType.App
                 }
                     
             };
@@ -342,7 +342,7 @@ namespace FortNoxApp
                 }
 
                 XmlNodeList bookeepingNodes = xmlDoc.DocumentElement.SelectNodes("Bookeeping");
-                if (bookeepingNodes != null && documentRunFlag != "emailonly")
+                if (bookeepingNodes.Count > 0 && documentRunFlag != "emailonly")
                 {
                     List<string> bookeepingErrorList = new List<string>();
                     fortNox.CreateBookeeping(bookeepingNodes, bookeepingErrorList, clientDescription);
