@@ -101,7 +101,7 @@ namespace Meldevio.Economy.ExportDLL
         new ResourceEmbClass{XMLFile="PyramidInvoice.xml",DisplayName="Pyramid Invoice",DepricatedName="Pyramid Invoice",ResourceType=ExportTypes.Invoice,Default=false},
         new ResourceEmbClass{XMLFile="RaindanceInvoice.xml",DisplayName="Raindance Invoice",DepricatedName="Raindance Invoice",ResourceType=ExportTypes.Invoice,Default=false}
       };
-      // Resource names are read from SelroTor.dll in the startup folder, while GetEmbeddedFile
+      // Resource names are read from SelroTor.dll in the engine's own folder, while GetEmbeddedFile
       // reads from the executing assembly, so both must carry the same resources.
       mEmbeddedTemplatesList = DoCreateResourceEmbList(EmbeddedTemplatesClass.GetEmbeddedFileNames(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\SelroTor.dll"),mEmbeddedTemplatesList);
 

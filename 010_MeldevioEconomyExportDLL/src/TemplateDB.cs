@@ -155,7 +155,7 @@ namespace Meldevio.Economy.ExportDLL
         }
 
         /// <summary>
-        /// System templates are read from resources embedded in SelroTor.dll in the startup folder,
+        /// System templates are read from resources embedded in SelroTor.dll in the engine's own folder,
         /// and user templates from the database blob. The returned stream is rewound to position 0.
         /// </summary>
         public static Stream GetTemplateAsStream(TemplateListClass tlc)

@@ -28,8 +28,8 @@ namespace Meldevio.Economy.ExportDLL
         }
 
         /// <summary>
-        /// Builds an export object from a template stored as a resource in SelroTor.dll under the
-        /// startup path. Throws when the template is neither a bookkeeping nor an invoice template.
+        /// Builds an export object from a template stored as a resource in SelroTor.dll in the
+        /// engine's own folder. Throws when the template is neither a bookkeeping nor an invoice template.
         /// </summary>
         private static EconomyExportBase CreateEcononomyExportClassFromEmbeddedResource(EmbeddedTemplatesClass.ResourceEmbClass emb)
         {
