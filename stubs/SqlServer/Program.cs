@@ -394,7 +394,7 @@ namespace SqlServerStandIn
                     while (await rd.NextResultAsync(running.Token));
                     if (!select) rows = rd.RecordsAffected;
                 }
-                if (st.Verb is "CREATE" or "ALTER" or "DROP") Catalog.Forget(db);
+                if (st.Verb is "CREATE" or "ALTER" or "DROP" or "COMMENT") Catalog.Forget(db);
                 ushort command = st.Verb switch { "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => select ? (ushort)0xC1 : (ushort)0 };
                 w.Done(done, (ushort)(0x01 | (command != 0 ? 0x10 : 0)), command, rows);
                 if (tx != null) await Raw("RELEASE SAVEPOINT standin");

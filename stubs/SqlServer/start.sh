@@ -6,8 +6,8 @@
 #  - applies every db/*.sql in name order through the stand-in's T-SQL rewrite. CREATE TABLE only creates
 #    missing tables and ALTER TABLE ADD only missing columns, so rows seeded by hand or by tests stay;
 #  - builds the listener if its sources are newer than its build, and starts it in the background
-#    (log: bin/sqlserver.log). If 1433 already answers, only the db/ files are applied (the running
-#    listener may come from another worktree).
+#    (log: bin/sqlserver.log, process id: bin/sqlserver.pid). If 1433 already answers, only the db/ files
+#    are applied (the running listener may come from another worktree; stop it to run changed code).
 # `start.sh --reset` drops the stand-in's databases first (every row is lost). Safe to run concurrently.
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
@@ -41,6 +41,7 @@ dotnet "$dll" apply "$root"/db/*.sql >/dev/null
 if answers; then exit 0; fi
 
 setsid nohup dotnet "$dll" >"$here/bin/sqlserver.log" 2>&1 </dev/null 9>&- &
+echo $! >"$here/bin/sqlserver.pid"
 for _ in $(seq 150); do answers && exit 0; sleep 0.2; done
 echo "SQL Server stand-in did not answer on 127.0.0.1:1433; see $here/bin/sqlserver.log" >&2
 exit 1
