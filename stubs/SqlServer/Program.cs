@@ -40,7 +40,7 @@ namespace SqlServerStandIn
         static readonly string PgBase = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_PG")
             ?? "Host=127.0.0.1;Port=5432;Username=standin;Password=standin";
 
-        public static string ConnString(string db) => PgBase + ";Database=" + db;
+public static string ConnString(string db) => PgBase + ";Pooling=false;Database=" + db;
 
         static int Main(string[] args)
         {
@@ -86,7 +86,7 @@ namespace SqlServerStandIn
         }
     }
 
-    /// <summary>Per database: which table columns are tinyint, and each column's T-SQL spelling.</summary>
+    /// <summary>Per database (by its oid, new after start.sh --reset): which table columns are tinyint, and each column's T-SQL spelling.</summary>
     sealed class Catalog
     {
         static readonly ConcurrentDictionary<string, Catalog> Cache = new ConcurrentDictionary<string, Catalog>();
@@ -140,6 +140,7 @@ namespace SqlServerStandIn
     {
         static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         static long transactions;
+        static readonly ConcurrentDictionary<string, string> Oids = new ConcurrentDictionary<string, string>();
         readonly TcpClient client;
         readonly NetworkStream net;
         readonly Channel<(byte type, byte status, byte[] data)> inbox = Channel.CreateUnbounded<(byte, byte, byte[])>();
@@ -150,7 +151,7 @@ namespace SqlServerStandIn
         NpgsqlConnection pg;
         NpgsqlTransaction tx;
         long txId;
-        string db;
+        string db, dbKey;
 
         public Session(TcpClient client) { this.client = client; net = client.GetStream(); }
 
@@ -278,9 +279,10 @@ namespace SqlServerStandIn
             await using (var c = new NpgsqlConnection(Program.ConnString("postgres")))
             {
                 await c.OpenAsync();
-                await using var cmd = new NpgsqlCommand("SELECT datname FROM pg_database WHERE lower(datname) = lower($1)", c);
+                await using var cmd = new NpgsqlCommand("SELECT datname, oid::text FROM pg_database WHERE lower(datname) = lower($1)", c);
                 cmd.Parameters.Add(new NpgsqlParameter { Value = want == "" ? "master" : want });
-                db = (string)await cmd.ExecuteScalarAsync();
+                await using var r = await cmd.ExecuteReaderAsync();
+                if (await r.ReadAsync()) { db = r.GetString(0); dbKey = r.GetString(1); }
             }
             if (db == null)
             {
@@ -290,6 +292,9 @@ namespace SqlServerStandIn
             }
             pg = new NpgsqlConnection(Program.ConnString(db));
             await pg.OpenAsync();
+            // Npgsql keeps the types (citext ...) it loaded for a database: a database made again (start.sh --reset) has new ones.
+            if (Oids.TryGetValue(db, out var oid) && oid != dbKey) pg.ReloadTypes();
+            Oids[db] = dbKey;
             int size = BitConverter.ToInt32(d, 8);
             newPacketSize = size >= 512 && size <= 32767 ? size : 4096;
             w.EnvChange(1, db, "master");
@@ -379,7 +384,7 @@ namespace SqlServerStandIn
 
         async Task<bool> Exec(PgStatement st, Dictionary<string, Param> ps, TdsWriter w, byte done)
         {
-            var catalog = Catalog.Get(db, pg, tx);
+            var catalog = Catalog.Get(dbKey, pg, tx);
             if (tx != null) await Raw("SAVEPOINT standin");
             try
             {
@@ -394,7 +399,7 @@ namespace SqlServerStandIn
                     while (await rd.NextResultAsync(running.Token));
                     if (!select) rows = rd.RecordsAffected;
                 }
-                if (st.Verb is "CREATE" or "ALTER" or "DROP" or "COMMENT") Catalog.Forget(db);
+                if (st.Verb is "CREATE" or "ALTER" or "DROP" or "COMMENT") Catalog.Forget(dbKey);
                 ushort command = st.Verb switch { "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => select ? (ushort)0xC1 : (ushort)0 };
                 w.Done(done, (ushort)(0x01 | (command != 0 ? 0x10 : 0)), command, rows);
                 if (tx != null) await Raw("RELEASE SAVEPOINT standin");
