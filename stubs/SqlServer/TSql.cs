@@ -157,7 +157,7 @@ namespace SqlServerStandIn
             return result;
         }
 
-        /// <summary>Splits at ';' and before the SELECT of the identity that LINQ to SQL puts after an INSERT.</summary>
+        /// <summary>Splits at ';' and before the SELECT (of the new identity) that LINQ to SQL puts after INSERT ... VALUES.</summary>
         static List<List<Tok>> Statements(List<Tok> t)
         {
             var res = new List<List<Tok>>();
@@ -168,8 +168,7 @@ namespace SqlServerStandIn
                 var k = t[i];
                 if (k.IsOp("(")) depth++;
                 else if (k.IsOp(")")) depth--;
-                bool identity = depth == 0 && k.Is("SELECT") && cur.Count > 0 && cur[0].Is("INSERT") && i + 1 < t.Count
-                    && (t[i + 1].Is("CONVERT", "SCOPE_IDENTITY") || t[i + 1].Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase));
+                bool identity = depth == 0 && k.Is("SELECT") && cur.Count > 0 && cur[0].Is("INSERT") && cur.Any(x => x.Is("VALUES"));
                 if (depth == 0 && k.IsOp(";") || identity)
                 {
                     if (cur.Count > 0) res.Add(cur);

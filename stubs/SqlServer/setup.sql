@@ -42,11 +42,12 @@ CREATE OR REPLACE FUNCTION dbo.year(timestamp) RETURNS integer LANGUAGE sql IMMU
 CREATE OR REPLACE FUNCTION dbo.month(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT date_part('month', $1)::integer $$;
 CREATE OR REPLACE FUNCTION dbo.day(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT date_part('day', $1)::integer $$;
 
--- CONVERT(varchar, x, style): the date styles the code uses (112 = yyyyMMdd); strings stay as they are.
+-- CONVERT(varchar, x, style): the date styles the code uses (112 = yyyyMMdd); strings and numbers as they are.
 CREATE OR REPLACE FUNCTION dbo.tsql_style(timestamp, integer) RETURNS citext LANGUAGE sql IMMUTABLE AS
 $$ SELECT to_char($1, CASE $2 WHEN 112 THEN 'YYYYMMDD' WHEN 23 THEN 'YYYY-MM-DD' WHEN 120 THEN 'YYYY-MM-DD HH24:MI:SS'
                             WHEN 121 THEN 'YYYY-MM-DD HH24:MI:SS.MS' WHEN 108 THEN 'HH24:MI:SS' ELSE 'Mon DD YYYY HH12:MIAM' END)::citext $$;
 CREATE OR REPLACE FUNCTION dbo.tsql_style(text, integer) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT $1::citext $$;
+CREATE OR REPLACE FUNCTION dbo.tsql_style(numeric, integer) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT $1::text::citext $$;
 
 -- SUM: SQL Server sums ints as int, PostgreSQL as bigint (TSql.cs wraps SUM(...) in dbo.tsql_sum).
 CREATE OR REPLACE FUNCTION dbo.tsql_sum(bigint) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT $1::integer $$;
