@@ -71,11 +71,14 @@ namespace Meldevio.Economy.ExportDLL
 
         /// <summary>
         /// Runs the group's SQL (PreSQL and SELECT in one batch) on its open connection. A new
-        /// pass also allows the diff line of the group again.
+        /// pass also allows the diff line of the group again, and its sums start from 0, so the
+        /// diff line of each pass (each day of merged days) balances that pass's lines only.
         /// </summary>
         public void ExecuteSQL()
         {
             DiffHandlingExecuted = false;
+            foreach (FieldClass fc in List)
+                fc.TempSumFieldValue = 0;
             string sql = StringFuncResolver.ResolveFunction(SQLComposerClass.ComposeSQL(this, SQLComposerClass.ComposeType.Normal), true, false).ResolvedText;
 
             SqlCommand command = new SqlCommand(sql, DBConnection);
@@ -84,7 +87,9 @@ namespace Meldevio.Economy.ExportDLL
         }
 
         /// <summary>
-        /// One column per output name, typed by the field type, for the node conditions.
+        /// One column per output name for the node conditions. The writer stores each field's value
+        /// as it stands (null for a field not read, any type after a post edit), so a column takes
+        /// any object and a condition compares the values by their own types.
         /// </summary>
         public ExportConditionsClass GetExportConditionsInfo()
         {
@@ -97,7 +102,7 @@ namespace Meldevio.Economy.ExportDLL
                 // Fields with the same output name share one column.
                 if (ecc.ConditionTable.Columns.Contains(fc.OutputName))
                     continue;
-                ecc.ConditionTable.Columns.Add(fc.OutputName, ConvertDBType.ConvertToSystemType(fc.FieldType));
+                ecc.ConditionTable.Columns.Add(fc.OutputName, typeof(object));
                 ecc.FilterColumns.Add(fc.OutputName);
             }
             return ecc;

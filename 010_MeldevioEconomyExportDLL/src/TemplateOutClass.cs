@@ -1675,8 +1675,10 @@ namespace Meldevio.Economy.ExportDLL
                 //Tar bort alla rader som innehåller kontonummer för diff-raden
                 DiffAccountNumber remDiffLines = new DiffAccountNumber();
                 // The value "00" turns off diff-line removal. Any other value drops each line
-                // containing it, unless the line also contains "0,00" or "0.00".
+                // holding that number, unless the line also holds an amount of 0,00 or 0.00. Both are
+                // matched as whole numbers, so 10,00 is no zero amount and 192099 no account 92099.
                 string deleteDiffAccountNumberValue = remDiffLines.Execute(remDiffLines.Name).ToString();
+                string diffAccountPattern = @"(?<!\d)" + System.Text.RegularExpressions.Regex.Escape(deleteDiffAccountNumberValue) + @"(?!\d)";
 
                 // Diff-line filtering runs when the EnableDiffLine item is missing, as well as
                 // when it is "true".
@@ -1694,11 +1696,11 @@ namespace Meldevio.Economy.ExportDLL
                                 {
                                     obc.StringBuilder.AppendLine(item);
                                 }
-                                else if (item.IndexOf(deleteDiffAccountNumberValue) == -1)
+                                else if (!System.Text.RegularExpressions.Regex.IsMatch(item, diffAccountPattern))
                                 {
                                     obc.StringBuilder.AppendLine(item);
                                 }
-                                else if (item.IndexOf(deleteDiffAccountNumberValue) >= 0 && item.IndexOf("0,00") == -1 && item.IndexOf("0.00") == -1) //Inkluderar DiffLine om värdet inte är 0
+                                else if (!System.Text.RegularExpressions.Regex.IsMatch(item, @"(?<![\d.,])0[.,]00(?!\d)")) //Inkluderar DiffLine om värdet inte är 0
                                 {
                                     obc.StringBuilder.AppendLine(item);
                                 }

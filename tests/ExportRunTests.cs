@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Meldevio.Economy.ExportDLL;
+using Xunit;
+using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
+
+/// <summary>
+/// A small hotel on the SQL Server stand-in and templates stored in its database, for runs of the export
+/// engine (010) the way the service and the front end start them. Two hotels (71 the main one, 72),
+/// the accounts Room, Cash and the diff account, and the transactions of 11 and 12 February 2019.
+/// </summary>
+static class ExportRun
+{
+    public const string PathDay = "E42CE1B5-6B05-4854-81B5-F2060742C6E1", PathPeriod = "14C68163-DF08-42EB-ADB3-39D13DD38A9F",
+        SplitDomino = "5E800E9C-9C81-4695-8482-2D2DCFCA009E", IgnoreEmpty = "F23F9349-685D-4E13-8869-E874128C8301",
+        MailTo = "2FEC014E-7E66-4935-A72E-6A31806625B3", MailHost = "F3D33BD1-ACBE-4A12-8705-61D6853D778E", MailFrom = "D8CAB8B6-2DE1-42C0-BF40-D8B81D69B261";
+    public const string WithoutVat = "2546131A-B60B-4E4F-8099-DAAEBC358370", Vat = "26e1cc06-97bb-4b4a-825d-c5535b022ad4",
+        HotelNumber = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C";
+    public static readonly DateTime Day11 = new DateTime(2019, 2, 11), Day12 = new DateTime(2019, 2, 12);
+
+    public static int Exec(string sql, params object[] values) { return SqlServerStandIn.Execute(SqlServerStandIn.Hotel, sql, values); }
+
+    public static void Cleanup()
+    {
+        Exec("DELETE FROM dbo.Transactions WHERE HotelCustomerNumber BETWEEN 920070 AND 920079");
+        Exec("DELETE FROM dbo.Customer WHERE CustomerNumber BETWEEN 920070 AND 920079");
+        Exec("DELETE FROM dbo.Accounts WHERE AccountNumber BETWEEN 92000 AND 92099");
+    }
+
+    public static void SeedHotelDays()
+    {
+        Cleanup();
+        Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, HotelNumber, CustomerTypeNumber, LocalHotel, ProvisionPostOnGuest) " +
+             "VALUES (920071, 'Main hotel', 71, 7, 1, 0), (920072, 'Second hotel', 72, 7, 0, 0)");
+        Exec("INSERT INTO dbo.Accounts (AccountNumber, AccountText, Code, AccountType, MarkAsDeleted) " +
+             "VALUES (92010, 'Room', 'R', 1, '0'), (92020, 'Cash', 'C', 2, '0'), (92099, 'Rounding', 'D', 7, '0')");
+        // 11 Feb: a room for 1000 paid with 990 (a diff of 10); 12 Feb: 500 paid in full; hotel 72: 300 paid.
+        Transaction(Day11, 920071, 92010, 1000.0, true, 200m);
+        Transaction(Day11, 920071, 92020, 990.0, false, 0m);
+        Transaction(Day12, 920071, 92010, 500.0, true, 100m);
+        Transaction(Day12, 920071, 92020, 500.0, false, 0m);
+        Transaction(Day11, 920072, 92010, 300.0, true, 60m);
+        Transaction(Day11, 920072, 92020, 300.0, false, 0m);
+    }
+
+    public static void Transaction(DateTime day, int hotelCustomer, int account, double amount, bool debit, decimal vat)
+    {
+        Exec("INSERT INTO dbo.Transactions (DateStamp, UserIDNumber, FolioNumber, Pieces, PriceOverwrite, CurrencyNumber, ShowOnBillFlag, TextOverwrite, " +
+             "Debit, VATValue, MovedDeleted, WareNumber, Payment, AccountNumber, GlobalTransactionNumber, RealDateTimeforTransaction, FK_DepartmentNumber, " +
+             "HotelCustomerNumber, ChargedWithCard, OriginalGlobalTransactionNumber) " +
+             "VALUES (@p0, 1, 1, 1, @p1, 1, 1, 'line', @p2, @p3, 0, 1, 1, @p4, 1, @p0, 1, @p5, 0, 1)", day, amount, debit, vat, account, hotelCustomer);
+    }
+
+    public static void SetSystemDate(DateTime day)
+    {
+        Exec("DELETE FROM dbo.System; INSERT INTO dbo.System (SystemDate) VALUES (@p0)", day.ToString("yyyyMMdd"));
+    }
+
+    /// <summary>
+    /// Sets a hotel setup value in the database and in the engine's cache of it (the engine reads a
+    /// key once per process).
+    /// </summary>
+    public static void SetHotelSetup(string key, string value)
+    {
+        if ((int)SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT COUNT(*) FROM dbo.HOTELSETUP WHERE SEARCHKEY = @p0", key) == 0)
+            Exec("INSERT INTO dbo.HOTELSETUP (SEARCHKEY, KeyValue) VALUES (@p0, @p1)", key, value);
+        HotelSetupClass.GetItem(key).KeyValue = value;
+        HotelSetupClass.SaveItem(new CommonLibrary.Database.HOTELSETUP { SEARCHKEY = key, KeyValue = value });
+    }
+
+    /// <summary>
+    /// A bookkeeping template from the defaults, summing the amounts with VAT per account and day of
+    /// the hotels processed, writing to day and period folders under <paramref name="folder"/>.
+    /// </summary>
+    public static BookkeepingClass Bookkeeping(string folder, ExportFormats format)
+    {
+        var eeb = new BookkeepingClass();
+        eeb.InitializeToDefault();
+        // Settings of its own, so the shared default items stay as they are.
+        var items = eeb.UserInterfaceClass.UserInterFaceCollection;
+        for (int i = 0; i < items.Count; i++)
+            items[i] = items[i].Clone();
+        Setting(eeb, PathDay, Path.Combine(folder, "day"));
+        Setting(eeb, PathPeriod, Path.Combine(folder, "period"));
+        eeb.ExportFormat = format;
+        eeb.Delimiter = ';';
+        FieldCollectionClass group = eeb.FieldCollections[0];
+        group.GetFieldByFieldID(WithoutVat, true).FieldEnabled = false;
+        group.GetFieldByFieldID(Vat, true).FieldEnabled = false;
+        group.GetFieldByFieldID(HotelNumber, true).FilterFormula = "HotelCustomer.HotelNumber IN ({DominoHotelNumberListEnum})";
+        return eeb;
+    }
+
+    /// <summary>A setting's value as stored in the template (a template without stored settings uses the defaults).</summary>
+    public static void Setting(EconomyExportBase eeb, string id, string value)
+    {
+        UserInterfaceItemClass item = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem(id);
+        item.DefaultValue = value;
+        item.UserValue = value;
+    }
+
+    public static string Save(EconomyExportBase eeb)
+    {
+        string name = "ExportRun " + Guid.NewGuid().ToString("N").Substring(0, 12);
+        TemplateDB.SaveTemplateToDB(name, eeb, TemplateDB.UserCreated.User);
+        return name;
+    }
+
+    public static string NewFolder()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "exportrun_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        return folder;
+    }
+
+    /// <summary>
+    /// Runs the action, answering each message box the engine shows on this thread with Yes (or OK),
+    /// and returns the texts of the boxes.
+    /// </summary>
+    public static List<string> AnsweringBoxes(Action action)
+    {
+        var shown = new List<string>();
+        EventHandler idle = delegate
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (box.GetType().Name != "MessageBoxForm" || !box.Visible || box.InvokeRequired || box.DialogResult != DialogResult.None)
+                    continue;
+                FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                shown.Add(text == null ? box.Text : (string)text.GetValue(box));
+                box.DialogResult = box.Controls.OfType<Button>().Any(b => b.Text == "Yes") ? DialogResult.Yes : DialogResult.OK;
+            }
+        };
+        Application.Idle += idle;
+        try { action(); }
+        finally { Application.Idle -= idle; }
+        return shown;
+    }
+
+    /// <summary>The files under the folder, by path relative to it with '/', and their text.</summary>
+    public static SortedDictionary<string, string> Files(string folder)
+    {
+        var files = new SortedDictionary<string, string>(StringComparer.Ordinal);
+        if (Directory.Exists(folder))
+            foreach (string f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                files[f.Substring(folder.Length + 1).Replace('\\', '/')] = File.ReadAllText(f);
+        return files;
+    }
+}
+
+// Export runs end to end: a template stored in the hotel database, its SQL composed and run on the stand-in,
+// the rows written to the export folder.
+[Collection(SqlServerStandIn.Shared)]
+public class ExportRunTests : IDisposable
+{
+    readonly string folder = ExportRun.NewFolder();
+    readonly List<string> templates = new List<string>();
+
+    public ExportRunTests()
+    {
+        ExportRun.SeedHotelDays();
+    }
+
+    public void Dispose()
+    {
+        foreach (string name in templates)
+            TemplateDB.DeleteTemplate(name);
+        ExportRun.Cleanup();
+        Directory.Delete(folder, true);
+    }
+
+    string Save(EconomyExportBase eeb)
+    {
+        string name = ExportRun.Save(eeb);
+        templates.Add(name);
+        return name;
+    }
+
+    static string Lines(params string[] lines)
+    {
+        return string.Concat(lines.Select(l => l + Environment.NewLine));
+    }
+
+    [Fact]
+    public void PeriodRunWritesTheMergedDaysToOneCsvFileWithTheDiffLine()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.MergeDays = true;
+        eeb.OutputFileName = "BR{DateEnumFirst}-{DateEnumLast}.csv";
+        string name = Save(eeb);
+
+        var boxes = ExportRun.AnsweringBoxes(() =>
+            TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day12));
+
+        Assert.StartsWith("Export will be generated from", boxes[0]);
+        Assert.Equal("Done", boxes.Last());
+        var files = ExportRun.Files(folder);
+        Assert.Equal(new[] { "period/BR20190211-20190212.csv" }, files.Keys);
+        // Each day's lines, sorted by account; 11 Feb is 10.00 short, so its diff line takes the
+        // difference to the diff account (12 Feb has none).
+        Assert.Equal(Lines(
+            "\"11.02.2019\";\"92010\";\"Room\";\"1000.00\";\"R\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92010\";\"Room\";\"300.00\";\"R\";\"1\";\"72\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-990.00\";\"C\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\"",
+            "\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\"",
+            "\"12.02.2019\";\"92010\";\"Room\";\"500.00\";\"R\";\"1\";\"71\"",
+            "\"12.02.2019\";\"92020\";\"Cash\";\"-500.00\";\"C\";\"1\";\"71\""), files.Values.Single());
+    }
+
+    [Fact]
+    public void ScheduledRunExportsEachDayNotYetExportedAndStoresTheLastDay()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string name = Save(eeb);
+        ExportRun.SetSystemDate(new DateTime(2019, 2, 13));
+        ExportRun.SetHotelSetup("LastExportDateOfTemplate2", "20190210");
+
+        // As the service calls it: template number 2, planned now, not after the night audit.
+        TemplateExecuterClass.ExecuteTemplate(name, TemplateDB.UserCreated.User, 2, DateTime.Now, false);
+
+        var files = ExportRun.Files(folder);
+        Assert.Equal(new[] { "day/BR20190211.csv", "day/BR20190212.csv" }, files.Keys);
+        Assert.Equal(5, files["day/BR20190211.csv"].Split('\n').Length - 1);
+        Assert.StartsWith("\"12.02.2019\";\"92010\";\"Room\";\"500.00\"", files["day/BR20190212.csv"]);
+        Assert.Equal("20190212", SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT KeyValue FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'LastExportDateOfTemplate2'"));
+
+        // Run again the same day: nothing is left to export, and no file is written.
+        Directory.Delete(Path.Combine(folder, "day"), true);
+        TemplateExecuterClass.ExecuteTemplate(name, TemplateDB.UserCreated.User, 2, DateTime.Now, false);
+        Assert.Empty(ExportRun.Files(folder));
+    }
+
+    [Fact]
+    public void ManualRunExportsTheDaysNotYetExportedAfterTheUserSaysYes()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string name = Save(eeb);
+        ExportRun.SetSystemDate(new DateTime(2019, 2, 12));
+        ExportRun.SetHotelSetup("LastExportDateOfTemplate1", "20190210");
+
+        var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplateNow(name, TemplateDB.UserCreated.User, 1));
+
+        Assert.Contains("from '" + ExportRun.Day11.ToShortDateString() + "' to '" + ExportRun.Day11.ToShortDateString() + "'", boxes[0]);
+        Assert.Equal(new[] { "day/BR20190211.csv" }, ExportRun.Files(folder).Keys);
+        Assert.Equal("20190211", SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT KeyValue FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'LastExportDateOfTemplate1'"));
+    }
+
+    [Fact]
+    public void DominoSplitWritesEachHotelsLinesToItsOwnFolder()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        ExportRun.Setting(eeb, ExportRun.SplitDomino, "True");
+        eeb.OutputFileName = "BR{DateEnum}_{DominoHotelNumberEnum}.csv";
+        string name = Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+
+        var files = ExportRun.Files(Path.Combine(folder, "period"));
+        Assert.Equal(Lines(
+            "\"11.02.2019\";\"92010\";\"Room\";\"1000.00\";\"R\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-990.00\";\"C\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\""), files["71/BR20190211_71.csv"]);
+        Assert.Equal(Lines(
+            "\"11.02.2019\";\"92010\";\"Room\";\"300.00\";\"R\";\"1\";\"72\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\""), files["72/BR20190211_72.csv"]);
+    }
+}
