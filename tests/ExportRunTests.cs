@@ -19,7 +19,7 @@ static class ExportRun
         SplitDomino = "5E800E9C-9C81-4695-8482-2D2DCFCA009E", IgnoreEmpty = "F23F9349-685D-4E13-8869-E874128C8301",
         MailTo = "2FEC014E-7E66-4935-A72E-6A31806625B3", MailHost = "F3D33BD1-ACBE-4A12-8705-61D6853D778E", MailFrom = "D8CAB8B6-2DE1-42C0-BF40-D8B81D69B261";
     public const string WithoutVat = "2546131A-B60B-4E4F-8099-DAAEBC358370", Vat = "26e1cc06-97bb-4b4a-825d-c5535b022ad4",
-        HotelNumber = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C";
+        HotelNumber = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C", WithVat = "A543E2AF-17D7-4ED3-AD22-29DC0BB13BAF";
     public static readonly DateTime Day11 = new DateTime(2019, 2, 11), Day12 = new DateTime(2019, 2, 12);
 
     public static int Exec(string sql, params object[] values) { return SqlServerStandIn.Execute(SqlServerStandIn.Hotel, sql, values); }
@@ -91,7 +91,9 @@ static class ExportRun
         FieldCollectionClass group = eeb.FieldCollections[0];
         group.GetFieldByFieldID(WithoutVat, true).FieldEnabled = false;
         group.GetFieldByFieldID(Vat, true).FieldEnabled = false;
-        group.GetFieldByFieldID(HotelNumber, true).FilterFormula = "HotelCustomer.HotelNumber IN ({DominoHotelNumberListEnum})";
+        FieldClass hotel = group.GetFieldByFieldID(HotelNumber, true);
+        hotel.FilterFormula = "HotelCustomer.HotelNumber IN ({DominoHotelNumberListEnum})";
+        hotel.SortNumber = 2;
         return eeb;
     }
 
@@ -270,5 +272,66 @@ public class ExportRunTests : IDisposable
         Assert.Equal(Lines(
             "\"11.02.2019\";\"92010\";\"Room\";\"300.00\";\"R\";\"1\";\"72\"",
             "\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\""), files["72/BR20190211_72.csv"]);
+    }
+
+    [Fact]
+    public void IgnoreEmptyFileLeavesOutOnlyTheDaysWithoutRows()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        ExportRun.Setting(eeb, ExportRun.IgnoreEmpty, "True");
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string name = Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day12.AddDays(1)));
+
+        Assert.Equal(new[] { "period/BR20190211.csv", "period/BR20190212.csv" }, ExportRun.Files(folder).Keys);
+    }
+
+    [Fact]
+    public void PlaceholdersInFileNameHeaderLinesAndFooterAreResolvedDuringTheRun()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{SystemDate(DateFormat = yyMMdd)}_{DateEnum(DateFormat = ddMM)}.csv";
+        TreeNode group = eeb.TemplateOut.TreeView.Nodes[0].Nodes[0];
+        var data = (TreeNodeDataClass)group.Tag;
+        data.Header = new[] { "H;{MainHotelNumber};{HotelSetupValue(SearchKey = ExportRunCompany)}" };
+        data.Footer = new[] { "T;{SumOfSpecificField(Group = Default group, FieldOutput = PriceOverWrite With Vat)}" };
+        // A running total: the amount post-edited to the sum so far.
+        FieldCollectionClass fields = eeb.FieldCollections[0];
+        FieldClass running = fields.GetFieldByFieldID(ExportRun.WithVat, true).Clone(fields);
+        running.FieldID = Guid.NewGuid().ToString();
+        running.OutputName = "Running";
+        running.PostFieldEditStatic = "{SumField}";
+        running.DiffAccountOutput = "{SumField}";
+        fields.List.Add(running);
+        TreeNode total = group.Nodes.Add("Running");
+        total.Tag = new TreeNodeDataClass(total) { NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field, FieldID = running.FieldID };
+        TreeNode line = group.Nodes.Insert(0, "Line");
+        line.Tag = new TreeNodeDataClass(line) { NodeFormat = TreeNodeDataClass.NodeFormatTypes.Text,
+            Text = "{IncrementalNumber(Name = Line" + Guid.NewGuid().ToString("N") + ", IncrementFormat = 1++, ReturnResult = true)}" };
+        string name = Save(eeb);
+        ExportRun.SetSystemDate(new DateTime(2019, 2, 13));
+        ExportRun.SetHotelSetup("ExportRunCompany", "Hotel Oy");
+        try
+        {
+            ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+        }
+        finally
+        {
+            ExportRun.Exec("DELETE FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'ExportRunCompany'");
+        }
+
+        var files = ExportRun.Files(folder);
+        Assert.Equal(new[] { "period/BR190213_1102.csv" }, files.Keys);
+        // The main hotel is the first local hotel by customer number (the database may hold others' hotels).
+        object main = SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT TOP 1 HotelNumber FROM dbo.Customer WHERE CustomerTypeNumber = 7 AND LocalHotel = 1 ORDER BY CustomerNumber");
+        Assert.Equal(Lines(
+            "H;" + main + ";Hotel Oy",
+            "1;\"11.02.2019\";\"92010\";\"Room\";\"1000.00\";\"R\";\"1\";\"71\";\"1000.00\"",
+            "2;\"11.02.2019\";\"92010\";\"Room\";\"300.00\";\"R\";\"1\";\"72\";\"1300.00\"",
+            "3;\"11.02.2019\";\"92020\";\"Cash\";\"-990.00\";\"C\";\"1\";\"71\";\"310.00\"",
+            "4;\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\";\"10.00\"",
+            "5;\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\";\"10.00\"",
+            "T;10"), files.Values.Single());
     }
 }

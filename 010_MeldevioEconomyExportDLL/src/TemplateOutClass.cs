@@ -2360,6 +2360,10 @@ namespace Meldevio.Economy.ExportDLL
 
             if (d.Group.SqlReader.Read() == true)
             {
+                // A row marks the group's output file as not empty ("ignore export file if
+                // empty"); only a CSV run gives the group an output builder.
+                if (d.OutputCSVBuilderHolder != null)
+                    ResultSetReturned = true;
                 if (TemplateOutGroupNodeEvent != null)
                 {
                     TemplateOutGroupNodeEvent(
