@@ -334,4 +334,54 @@ public class ExportRunTests : IDisposable
             "5;\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\";\"10.00\"",
             "T;10"), files.Values.Single());
     }
+
+    [Fact]
+    public void KidOcrPostEditWritesTheInvoiceNumbersReference()
+    {
+        // An invoice of 1250.00, number 1234567, bill 5501, to the guest company 920075.
+        ExportRun.Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
+                       "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
+        ExportRun.Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, PhoneNumber, CustomerTypeNumber, ProvisionPostOnGuest) VALUES (920075, 'Guest AS', '555 12 34', 1, 0)");
+        ExportRun.Exec("INSERT INTO dbo.PERSONEL (UserIDNumber, UserIDCode, FirstName, LastName, PASSWD, PasswordExpireAfter, DateOfPassword, UserTypeNumber) VALUES (92001, 'EXP', 'Ex', 'Port', 'x', 0, '20190101', 1)");
+        ExportRun.Exec("INSERT INTO dbo.Currency (PK_Currency) VALUES (92001)");
+        ExportRun.Exec("INSERT INTO dbo.RESERVATIONADDRESS (AddressNumber, Link, LastName) VALUES (92001, 920075, 'Guest AS')");
+        ExportRun.Exec("INSERT INTO dbo.FOLIOS (FolioNumber, ReferenceNumber, GuestNumber, ReservationAddressNumber, HotelCustomerNumber) VALUES (92001, 92001, 1, 92001, 920071)");
+        ExportRun.Exec("INSERT INTO dbo.Invoice (PkInvoice, InvoiceNumber, BillNumber, DateTimeStamp, FkStaff) VALUES (92001, 1234567, 5501, @p0, 92001)", ExportRun.Day11);
+        ExportRun.Exec("INSERT INTO dbo.Transactions (DateStamp, UserIDNumber, FolioNumber, Pieces, PriceOverwrite, CurrencyNumber, ShowOnBillFlag, TextOverwrite, Debit, MovedDeleted, " +
+                       "WareNumber, Payment, AccountNumber, GlobalTransactionNumber, RealDateTimeforTransaction, FK_DepartmentNumber, HotelCustomerNumber, ChargedWithCard, OriginalGlobalTransactionNumber) " +
+                       "VALUES (@p0, 92001, 92001, 1, 1250, 92001, 1, 'Room', 1, 0, 1, 1, 92010, 1, @p0, 1, 920071, 0, 1)", ExportRun.Day11);
+        ExportRun.Exec("INSERT INTO dbo.InvoiceTransactionXTab (FkInvoice, FkTransaction) SELECT 92001, TransactionNumber FROM dbo.Transactions WHERE FolioNumber = 92001");
+        try
+        {
+            // The default invoice joins and fields; the fields read the invoice as Invoices, so the
+            // base table names it so too.
+            var eeb = new InvoiceClass();
+            eeb.InitializeToDefault();
+            var items = eeb.UserInterfaceClass.UserInterFaceCollection;
+            for (int i = 0; i < items.Count; i++)
+                items[i] = items[i].Clone();
+            ExportRun.Setting(eeb, ExportRun.PathPeriod, folder);
+            eeb.ExportFormat = ExportFormats.CSV;
+            eeb.Delimiter = ';';
+            eeb.OutputFileName = "DB{DateEnum}.csv";
+            FieldCollectionClass fields = eeb.FieldCollections[0];
+            fields.GlobalSQL.BaseTable = "Invoice INNER JOIN Invoice Invoices WITH (NOLOCK) ON Invoices.PkInvoice = Invoice.PkInvoice";
+            string[] keep = { "BE2BB727-D903-40B1-8749-C7C507F039D7", "BFF7114B-6481-4DED-BD8F-9EF85AC8B985", "42626039-DC43-4A2A-9152-5C1C3BAEC9A6", "6b8c6f1f-58b0-4235-87ca-9f2fb6658890" };
+            fields.List.RemoveAll(f => !keep.Contains(f.FieldID));
+            FieldClass kid = fields.GetFieldByFieldID(keep[3], true);
+            kid.FieldEnabled = true;
+            kid.PostFieldEditStatic = "{Kid_OCR(InvoicePaymentIdentification = InvoiceNumber)}";
+            eeb.TemplateOut.InitializeToDefault();
+            string name = Save(eeb);
+
+            ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+
+            Assert.Equal(Lines("\"11.02.2019\";\"5501\";\"1250.00\";\"12345674\""), ExportRun.Files(folder)["DB20190211.csv"]);
+        }
+        finally
+        {
+            ExportRun.Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
+                           "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
+        }
+    }
 }
