@@ -407,8 +407,10 @@ namespace Meldevio.Economy.ExportDLL
             if (e.DiffHandling)
             {
                 // A rounding line is allowed only when a diff account exists in the database.
+                // Its values are formatted and replaced as a normal line's are (decimal delimiter).
                 e.Allow = StoreDiffHandlingToFields(e.Group) && mDiffAccountExists;
                 Pad_Format_QuoteTempValuesInFields(e.EconomyExport, e.SqlReader, e.Group);
+                DoFinalOutputModifications(e.EconomyExport, e.Group);
             }
             else
             {

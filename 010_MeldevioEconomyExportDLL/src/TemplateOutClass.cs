@@ -885,7 +885,8 @@ namespace Meldevio.Economy.ExportDLL
             }
 
             // When the filter excludes the group, true is returned and no element is written. The
-            // caller still walks the children and writes an end element.
+            // caller still walks the children (which the filter leaves out too) and writes no end
+            // element.
             if (mInPreviewMode == false && ExportNodeDueToFilterCondition(node) == false)
                 return true;
 
@@ -1140,7 +1141,9 @@ namespace Meldevio.Economy.ExportDLL
                                 {
                                     if (HandleGroupNodeXML(eeb, nodes[n], true) == false)
                                     {
-                                        if (EconomyExportWriter.mDiffAccountExists == true)
+                                        // Written only when the diff handling allowed it: a diff
+                                        // account exists and the sums leave a difference.
+                                        if (EconomyExportWriter.mDiffAccountExists == true && d.TempDiffHandling == true)
                                         {
                                             string SkipDiffOnNodeTypeValue = "sdklfjghksdfjlgh";
                                             if (mOwner.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
@@ -1154,8 +1157,10 @@ namespace Meldevio.Economy.ExportDLL
                                                 break;
 
                                             // The group element is opened by hand, because
-                                            // HandleGroupNodeXML returned before writing it.
+                                            // HandleGroupNodeXML returned before writing it. The
+                                            // group's condition judged the last row, not this line.
                                             xmlTextWriter.WriteStartElement(mGeneralXMLData.Prefix, nodes[n].Text, mGeneralXMLData.NameSpace);
+                                            d.TempExportNodeByCondition = true;
                                             WalkTreeviewXML(eeb, nodes[n].Nodes);
                                             xmlTextWriter.WriteEndElement();
                                             break;
@@ -1179,8 +1184,9 @@ namespace Meldevio.Economy.ExportDLL
                                 WalkTreeviewXML(eeb, nodes[n].Nodes);
                                 // The group element opened in HandleGroupNodeXML is closed here
                                 // after its children. When the filter excludes the group, no start
-                                // element was written, yet this still closes one.
-                                xmlTextWriter.WriteEndElement();
+                                // element was written, so none is closed.
+                                if (mInPreviewMode == true || ExportNodeDueToFilterCondition(nodes[n]) == true)
+                                    xmlTextWriter.WriteEndElement();
                             }
                             //Ends latest group handling. 
                             if (IsMainGroupNode(nodes[n]) == true && mInPreviewMode == true)
@@ -1485,7 +1491,9 @@ namespace Meldevio.Economy.ExportDLL
                                             d.OutputCSVBuilderHolder.StringBuilder.AppendLine();
                                             // The group's children are walked once more without
                                             // reading a row, which writes the diff line from the
-                                            // values the diff event left in place.
+                                            // values the diff event left in place. The group's
+                                            // condition judged the last row, not this line.
+                                            d.TempExportNodeByCondition = true;
                                             WalkTreeviewCSV(eeb, nodes[n], false);
                                         }
                                     }
@@ -2331,6 +2339,7 @@ namespace Meldevio.Economy.ExportDLL
         //--------------------------------------------------------------------------
         private bool ReadDiffHandling(TreeNodeDataClass d, EconomyExportBase eeb)
         {
+            d.TempDiffHandling = false;
             if (d.Group.DiffHandlingEnabled == false)
                 return false;
             if (d.Group.DiffHandlingExecuted == true)
@@ -2340,6 +2349,8 @@ namespace Meldevio.Economy.ExportDLL
 
             TemplateOutGroupNodeArgs args = new TemplateOutGroupNodeArgs() { SqlReader = d.Group.SqlReader, Group = d.Group, EconomyExport = eeb, DiffHandling = true };
             TemplateOutGroupNodeEvent(this, args);
+            // Whether the handler allows a diff line is kept on the node for the XML walk.
+            d.TempDiffHandling = args.Allow;
             // The executed flag makes diff handling run at most once per group until something
             // outside this class resets it.
             d.Group.DiffHandlingExecuted = true;

@@ -53,12 +53,11 @@ namespace Meldevio.Economy.ExportDLL
             // length is taken.
             this.Flush();
 
-            byte[] bytes = new byte[BaseStream.Length];
             // The read starts past the encoding preamble so the byte order mark is not converted
-            // into the returned text; the buffer is still sized to the whole stream, so its tail
-            // beyond the data read stays zero bytes.
+            // into the returned text; the buffer holds just the bytes after it.
             BaseStream.Position = mEncoding.GetPreamble().Length;
-            BaseStream.Read(bytes, 0, (int)BaseStream.Length);
+            byte[] bytes = new byte[BaseStream.Length - BaseStream.Position];
+            BaseStream.Read(bytes, 0, bytes.Length);
 
             // Re-encodes from the writer's encoding into the system default code page before
             // decoding, so characters that code page cannot hold are replaced during conversion.
