@@ -1,51 +1,56 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
+using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 
-public class SplitXmlAppTests
+[Collection(SqlServerStandIn.Shared)]
+public class SplitXmlAppTests : IDisposable
 {
-    [Fact]
-    public void TheTemplatesAppSplitsTheExportedXmlIntoOneFilePerChildAndDeletesTheOriginal()
+    readonly string folder = ExportRun.NewFolder();
+    string template;
+
+    public SplitXmlAppTests()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "splitxml_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        try
-        {
-            string export = Path.Combine(dir, "DB20240131.xml");
-            File.WriteAllText(export, "<Export Hotel=\"12\"><Invoice No=\"1\" /><Invoice No=\"2\" /><Bookkeeping No=\"3\" /></Export>");
+        ExportRun.SeedHotelDays();
+    }
 
-            // The template names the App; the engine loads it and runs it on the files the export wrote.
-            var eeb = new InvoiceClass { AppPath = "SplitXMLFile.dll" };
-            eeb.UserInterfaceClass.UserInterFaceCollection.Add(new UserInterfaceItemClass
-            {
-                Name = "DeleteOriginalFile", ID = "split-delete", Type = UserInterfaceItemType.String,
-                UserValue = "true", DefaultValue = "false", Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.User
-            });
-            eeb.LoadApp();
-            Assert.Equal("SplitXMLFile.E_conomicAppMain", eeb.App.GetType().FullName);
-            Assert.NotNull(eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("040A6E3D-EEF6-4987-A46A-C7E2D36F777D"));
-            eeb.App.Execute(eeb, new List<string> { export });
+    public void Dispose()
+    {
+        if (template != null)
+            TemplateDB.DeleteTemplate(template);
+        ExportRun.Cleanup();
+        Directory.Delete(folder, true);
+    }
 
-            Assert.False(File.Exists(export));
-            string[] names = { "Invoice", "Invoice", "Bookkeeping" };
-            for (int i = 0; i < names.Length; i++)
-            {
-                XElement root = XElement.Load(Path.Combine(dir, string.Format("DB20240131_{0:0000}.xml", i + 1)));
-                Assert.Equal("Export", root.Name.LocalName);
-                Assert.Equal("12", (string)root.Attribute("Hotel"));
-                XElement child = Assert.Single(root.Elements());
-                Assert.Equal(names[i], child.Name.LocalName);
-                Assert.Equal((i + 1).ToString(), (string)child.Attribute("No"));
-            }
-            Assert.Equal(3, Directory.GetFiles(dir).Length);
-        }
-        finally
+    [Fact]
+    public void TheTemplatesAppSplitsTheExportedXmlIntoOneFilePerLineAndDeletesTheOriginal()
+    {
+        // The template names the App; the export run loads it and runs it on the files it wrote.
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
+        eeb.AppPath = "SplitXMLFile.dll";
+        eeb.OutputFileName = "BR{DateEnum}.xml";
+        TreeNode group = eeb.TemplateOut.TreeView.Nodes[0].Nodes[0];
+        group.Text = "Line";
+        foreach (TreeNode n in group.Nodes)
+            n.Text = n.Text.Replace(" ", "");
+        template = ExportRun.Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+
+        // 12 Feb: two lines (Room, Cash), so two files, each with the root and one line.
+        var files = ExportRun.Files(Path.Combine(folder, "period"));
+        Assert.Equal(new[] { "BR20190212_0001.xml", "BR20190212_0002.xml" }, files.Keys);
+        string[] accounts = { "\"Room\"", "\"Cash\"" };
+        for (int i = 0; i < accounts.Length; i++)
         {
-            Directory.Delete(dir, true);
+            XElement root = XElement.Parse(files.Values.ElementAt(i));
+            Assert.Equal("RootNode", root.Name.LocalName);
+            XElement line = Assert.Single(root.Elements());
+            Assert.Equal(accounts[i], (string)line.Element("AccountText"));
         }
     }
 }
