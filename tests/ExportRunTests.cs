@@ -384,4 +384,154 @@ public class ExportRunTests : IDisposable
                            "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
         }
     }
+
+    [Fact]
+    public void DeepTestTriesEverySettingCombinationAndReportsTheOneThatFails()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        FieldCollectionClass group = eeb.FieldCollections[0];
+        // A field read only when files are split per hotel (function GroupBy, else System), with SQL that cannot run.
+        FieldClass broken = group.GetFieldByFieldID("C8C97274-D114-4458-A1D0-1761423E6002", true);
+        broken.FieldName = "Accounts.NoSuchColumn";
+        broken.ControlByCollection.Add(new ControlFieldByHSClass(broken) { ControlFieldType_Value = ControlFieldType.UserInterface, Argument1_Value = ExportRun.SplitDomino,
+            Argument2_Value = 0, Compare_Value = 0, Value_Value = "True", Condition1_Value = (int)Meldevio.TypeLibrary.EconomyExportTL.FieldFunction.GroupBy,
+            Condition2_Value = (int)Meldevio.TypeLibrary.EconomyExportTL.FieldFunction.System });
+        var tests = new List<int>();
+        DeepTestPerformEventHandler asked = (sender, e) => tests.Add(e.Count);
+        DeepTestClass.DeepTestPerformEvent += asked;
+        try
+        {
+            // As set (not split) the group runs; the deep test also tries the other setting.
+            Assert.False(SQLComposerClass.IsFieldUsedInSQL(broken));
+            var failure = Assert.Throws<DeepTestClassException>(() => DeepTestClass.RunDeepTestNew(group));
+            Assert.Equal(DeepTestClassException.ExceptionTypes.Condition, failure.ExceptionType);
+            Assert.Contains("will fail in Group: 'Default group'", (string)failure.ExceptionInfo[0]);
+            Assert.Contains("Field: Accounts Code - Condition: If (UI Split domino export files", (string)failure.ExceptionInfo[0]);
+            Assert.Contains("Accounts.NoSuchColumn AS [Accounts Code]", ((StringFuncResolverResult)failure.ExceptionInfo[1]).ResolvedText);
+            Assert.Equal(ScanType.None, eeb.ScanTypePerformed);
+
+            broken.FieldName = "Accounts.Code";
+            DeepTestClass.RunDeepTestNew(group);
+            Assert.Equal(ScanType.Deep, eeb.ScanTypePerformed);
+            Assert.Equal(new[] { 2, 2 }, tests);
+        }
+        finally
+        {
+            DeepTestClass.DeepTestPerformEvent -= asked;
+        }
+    }
+
+    [Fact]
+    public void SchemaPreviewIsWrittenToTheTempFolder()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.Text);
+        string name = Save(eeb);
+        string schema = Path.Combine(Path.GetTempPath(), "Schema for " + name);
+
+        string returned = null;
+        var boxes = ExportRun.AnsweringBoxes(() => returned = TemplateExecuterClass.ExportSchema(name, TemplateDB.UserCreated.User));
+
+        string text = File.ReadAllText(schema);
+        File.Delete(schema);
+        Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\r\n<RootNode>\r\n  <Concorde 45>\r\n    <DateStamp>[DateStamp]</DateStamp>", text);
+        Assert.EndsWith("</RootNode>", text);
+        Assert.Contains("<AccountNumber>[Account Number]</AccountNumber>", text);
+        // The file is then opened in notepad.exe, which only Windows has: the error is shown and "" returned.
+        if (Environment.OSVersion.Platform == PlatformID.Unix)
+        {
+            Assert.Equal("", returned);
+            Assert.Single(boxes);
+        }
+        else
+            Assert.Equal(schema, returned);
+    }
+
+    [Fact]
+    public void MailTestAndTheErrorOfAScheduledRunAreMailedToTheTemplatesServer()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        ExportRun.Setting(eeb, ExportRun.MailTo, "accounts@hotel.example");
+        ExportRun.Setting(eeb, ExportRun.MailHost, "127.0.0.1");
+        ExportRun.Setting(eeb, ExportRun.MailFrom, "export@hotel.example");
+        eeb.FieldCollections[0].GlobalSQL.BaseTable = "NoSuchTable";
+        string name = Save(eeb);
+        ExportRun.SetSystemDate(new DateTime(2019, 2, 13));
+        ExportRun.SetHotelSetup("LastExportDateOfTemplate2", "20190211");
+
+        using (var sink = new SmtpSink())
+        {
+            var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.EmailTest(name, TemplateDB.UserCreated.User));
+            Assert.Equal(new[] { "Email send succesfully." }, boxes);
+            string test = sink.Next();
+            Assert.Contains("To: accounts@hotel.example", test);
+            Assert.Contains("From: export@hotel.example", test);
+            Assert.Contains("Subject: Meldevio Economy Export System error.", test);
+            Assert.Contains("This is for test only. Email was send succesfully", test);
+            Assert.Contains("EconomyExport.log", test);
+
+            // A scheduled run whose SQL fails mails the error with the log attached.
+            TemplateExecuterClass.ExecuteTemplate(name, TemplateDB.UserCreated.User, 2, DateTime.Now, false);
+            string error = sink.Next();
+            Assert.Contains("encountered an error during export", error);
+            Assert.Contains("Error in template: '" + name + "'", error);
+            Assert.Contains("nosuchtable", error.ToLower());
+        }
+        Assert.Empty(ExportRun.Files(folder));
+        Assert.Equal("20190211", SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT KeyValue FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'LastExportDateOfTemplate2'"));
+    }
+
+    /// <summary>An SMTP server on 127.0.0.1:25 (the port SmtpClient(host) uses) keeping each message it is given.</summary>
+    sealed class SmtpSink : IDisposable
+    {
+        readonly System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 25);
+        readonly System.Collections.Concurrent.BlockingCollection<string> messages = new System.Collections.Concurrent.BlockingCollection<string>();
+
+        public SmtpSink()
+        {
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                try { while (true) messages.Add(Receive(listener.AcceptTcpClient())); }
+                catch (System.Net.Sockets.SocketException) { }
+                catch (ObjectDisposedException) { }
+            });
+        }
+
+        /// <summary>The next message (headers and body).</summary>
+        public string Next()
+        {
+            string message;
+            Assert.True(messages.TryTake(out message, 20000), "no mail came");
+            return message;
+        }
+
+        static string Receive(System.Net.Sockets.TcpClient client)
+        {
+            using (client)
+            {
+                var reader = new StreamReader(client.GetStream());
+                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                var message = new System.Text.StringBuilder();
+                bool data = false;
+                writer.WriteLine("220 sink");
+                for (string line; (line = reader.ReadLine()) != null; )
+                {
+                    if (data)
+                    {
+                        if (line == ".") { data = false; writer.WriteLine("250 ok"); }
+                        else message.AppendLine(line);
+                    }
+                    else if (line.StartsWith("DATA", StringComparison.OrdinalIgnoreCase)) { data = true; writer.WriteLine("354 go on"); }
+                    else if (line.StartsWith("QUIT", StringComparison.OrdinalIgnoreCase)) { writer.WriteLine("221 bye"); break; }
+                    else writer.WriteLine("250 ok");
+                }
+                return message.ToString();
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
 }
