@@ -480,6 +480,43 @@ public class ExportRunTests : IDisposable
         Assert.Equal("20190211", SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT KeyValue FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'LastExportDateOfTemplate2'"));
     }
 
+    [Fact]
+    public void FrontEndSetsASettingThroughTheHostAdapterAndRunsThePeriod()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string name = Save(eeb);
+        string chosen = Path.Combine(folder, "chosen");
+
+        IUserInterfaceClass70 engine = new CUserInterfaceClass70();
+        engine.LoadTemplateObject(name, "2");
+        var settings = new Dictionary<string, string>();
+        string periodId = null;
+        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
+        {
+            string itemName, id, userValue, defaultValue, group;
+            UserInterfaceItemType type;
+            Assert.True(engine.GetUserInterfaceInfo(i, out itemName, out id, out type, out userValue, out defaultValue, out group));
+            settings[itemName] = userValue;
+            if (itemName == "Export path period")
+                periodId = id;
+        }
+        Assert.Equal(Path.Combine(folder, "period"), settings["Export path period"]);
+        Assert.Equal("False", settings["Split domino export files"]);
+        engine.SetUserInterfaceInfo("Export path period", chosen, periodId);
+        engine.SaveTemplateObject();
+
+        // A new load finds the setting the front end saved, and the run writes there.
+        engine = new CUserInterfaceClass70();
+        engine.LoadTemplateObject(name, "2");
+        ExportRun.AnsweringBoxes(() => engine.RunExportPeriod(name, "2", 1, "20190212", "20190212"));
+
+        Assert.Equal(new[] { "chosen/BR20190212.csv" }, ExportRun.Files(folder).Keys);
+        Assert.Equal(0, engine.GetSystemTemplateCount());
+        string none;
+        Assert.False(engine.GetSystemTemplateInfo(0, out none));
+    }
+
     /// <summary>An SMTP server on 127.0.0.1:25 (the port SmtpClient(host) uses) keeping each message it is given.</summary>
     sealed class SmtpSink : IDisposable
     {
