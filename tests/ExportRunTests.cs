@@ -275,6 +275,32 @@ public class ExportRunTests : IDisposable
     }
 
     [Fact]
+    public void GroupsWithOneUnionLinkAreReadAsOneResult()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        FieldCollectionClass first = eeb.FieldCollections[0];
+        var second = new FieldCollectionClass(eeb) { FieldCollectionName = "Second hotel", UnionLinkNumber = 1 };
+        second.GlobalSQL = first.GlobalSQL.Clone(second);
+        second.List.AddRange(first.List.Select(f => f.Clone(second)));
+        eeb.FieldCollections.Add(second);
+        first.UnionLinkNumber = 1;
+        first.GlobalSQL.GlobalWhereClause = new[] { "HotelCustomer.HotelNumber = 71" };
+        second.GlobalSQL.GlobalWhereClause = new[] { "HotelCustomer.HotelNumber = 72" };
+        string name = Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+
+        // The first group's node writes both groups' rows, in the first group's order.
+        Assert.Equal(Lines(
+            "\"11.02.2019\";\"92010\";\"Room\";\"1000.00\";\"R\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92010\";\"Room\";\"300.00\";\"R\";\"1\";\"72\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-990.00\";\"C\";\"1\";\"71\"",
+            "\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\"",
+            "\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\""), ExportRun.Files(folder)["period/BR20190211.csv"]);
+    }
+
+    [Fact]
     public void IgnoreEmptyFileLeavesOutOnlyTheDaysWithoutRows()
     {
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
