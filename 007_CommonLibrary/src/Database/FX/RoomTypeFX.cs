@@ -35,11 +35,12 @@ namespace CommonLibrary.Database.FX
             IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
 
             var r = from re in rResult
+                    where re.SortNumber != null
                     orderby re.SortNumber
                     select re;
 
-            // SortNumber is nullable. A row with a null SortNumber throws, because a dictionary
-            // key cannot be null. Two room types with the same SortNumber also throw.
+            // SortNumber is nullable and a dictionary key cannot be null, so room types without a
+            // sort number are left out. Two room types with the same SortNumber throw.
             return r.ToDictionary(cr => cr.SortNumber);
         }
 

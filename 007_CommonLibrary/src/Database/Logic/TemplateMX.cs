@@ -44,13 +44,14 @@ namespace CommonLibrary.Database.Logic
             foreach (var a in anaLyticMISBudgets)
                 DB.AnalyticMISBudgets.DeleteOnSubmit(a);
 
-            // SingleOrDefault throws if two templates share this number. If none matches, the null
-            // result is passed to DeleteOnSubmit below.
+            // SingleOrDefault throws if two templates share this number. If none matches, only the
+            // budget rows are deleted.
             var templates = (from te in DB.Templates
                              where te.TemplateNumber == templateNumber
                              select te).SingleOrDefault();
 
-            DB.Templates.DeleteOnSubmit(templates);
+            if (templates != null)
+                DB.Templates.DeleteOnSubmit(templates);
 
             // Budget rows and the template are queued on the same context, so a single submit
             // removes both.
