@@ -10,6 +10,7 @@ using CommonLibrary.Database;
 using CommonLibrary.Database.FX;
 using CommonLibrary.Database.Logic;
 using DataHelper;
+using Meldevio.TypeLibrary;
 using MeldevioDirect_DB;
 using OnlineSettings;
 using ShoppingBasket;
@@ -90,7 +91,7 @@ namespace LibrariesExample
                 DataClassesMeldevioDataContext DB = new DataClassesMeldevioDataContext(conn);
                 for (short month = 1; month <= 3; month++)
                     DB.AnalyticBudgets.InsertOnSubmit(new AnalyticBudget { TurnoverGroupNumber = 1, Type = 9, Year = 2024, Month = month, Amount = 1000m * month });
-                Template template = new Template { TemplateGroup = 8, Name = "Example budget template", UserCreated = 2, TemplateType = 1 };
+                Template template = new Template { TemplateGroup = (short)TemplateTL.TemplateGroup.tgAnalyticMISBudget, Name = "Example budget template", UserCreated = 2, TemplateType = 1 };
                 template.AnalyticMISBudgets.Add(new AnalyticMISBudget());
                 template.AnalyticMISBudgets.Add(new AnalyticMISBudget());
                 DB.Templates.InsertOnSubmit(template);
