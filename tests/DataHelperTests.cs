@@ -1,6 +1,14 @@
 using System;
+using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
+using System.Web;
+using System.Web.SessionState;
 using DataHelper;
+using MeldevioDirect_DB;
+using Microsoft.CSharp.RuntimeBinder;
+using OnlineSettings;
+using ShoppingBasket;
 using Xunit;
 
 public class DataHelperTests
@@ -43,5 +51,73 @@ public class DataHelperTests
         Assert.Equal(new[] { "apple", "banana" },
             words.DistinctBy(w => w.Substring(0, 1), StringComparer.OrdinalIgnoreCase).ToArray());
         Assert.Throws<ArgumentNullException>(() => ((string[])null).DistinctBy(w => w));
+    }
+
+    [Fact]
+    public void AppSettingsReadsAKeyAsAMemberAndThrowsOnAMissingOne()
+    {
+        Assert.Equal("MeldevioDirect", (string)AppHelper.AppSettings.MeldevioDirectDatabase);
+        Assert.Throws<RuntimeBinderException>(() => (string)AppHelper.AppSettings.NoSuchKey);
+    }
+
+    [Fact]
+    public void ChangeDatabaseRepointsTheContextFromItsConfiguredConnection()
+    {
+        SqlServerStandIn.EnsureRunning();
+        using (var db = new MeldevioDirectDB())
+        {
+            db.ChangeDatabase(initialCatalog: "Meldevio", userId: "other", password: "pw", integratedSecuity: false);
+            var changed = new SqlConnectionStringBuilder(db.Database.Connection.ConnectionString);
+            Assert.Equal("127.0.0.1", changed.DataSource);
+            Assert.Equal("Meldevio", changed.InitialCatalog);
+            Assert.Equal("other", changed.UserID);
+            // The hotel database has no RoutingInfo table: the query now goes there.
+            Assert.ThrowsAny<Exception>(() => RoutingInfo.DoHotelExists(db, "CPH01"));
+        }
+        using (var db = new MeldevioDirectDB())
+        {
+            db.ChangeDatabase(dataSource: "127.0.0.1,1433", integratedSecuity: false);
+            Assert.True(RoutingInfo.DoHotelExists(db, "CPH01"));
+        }
+    }
+
+    [Fact]
+    public void SessionHelperReadsTheHotelBasketAndVariablesOfTheCurrentSession()
+    {
+        // Under Mono a current HttpContext sends configuration reads to the web configuration, for good once
+        // one is made; the reads run in their own application domain so the other tests keep App.config.
+        var domain = AppDomain.CreateDomain("web session", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.DoCallBack(SessionReads);
+            Assert.Equal(new[] { "new hotel", "-1", "same hotel", "same basket", "42", "42", "2024-03-05", "0", "" },
+                (string[])domain.GetData("reads"));
+        }
+        finally { AppDomain.Unload(domain); }
+    }
+
+    static void SessionReads()
+    {
+        var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+        SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
+            new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+        HttpContext.Current = context;
+        var hotel = new Hotel();
+        var basket = new Basket();
+        string before = SessionHelper.GetHotel() != null ? "new hotel" : "no hotel";
+        string idBefore = SessionHelper.GetHotelIDAsInt32().ToString();
+        context.Session["hotel"] = hotel;
+        context.Session["basket"] = basket;
+        context.Session["dbID"] = "42";
+        context.Session["arrival"] = "2024-03-05 14:00";
+        context.Session["nights"] = "three";
+        AppDomain.CurrentDomain.SetData("reads", new[] {
+            before, idBefore,
+            SessionHelper.GetHotel() == hotel ? "same hotel" : "other hotel",
+            SessionHelper.GetBasket() == basket ? "same basket" : "other basket",
+            SessionHelper.GetHotelIDAsString(), SessionHelper.GetHotelIDAsInt32().ToString(),
+            SessionHelper.GetVariableAsInternationalISODate("arrival"),
+            SessionHelper.GetVariableAsInteger("nights").ToString(),
+            (string)SessionHelper.GetVariable("missing") });
     }
 }

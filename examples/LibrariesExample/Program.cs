@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -51,24 +50,6 @@ namespace LibrariesExample
                     + ", hotels there: " + db.RoutingInfo.Count());
             }
 
-            // 002: the session reads inside a web request whose session holds a hotel and a basket
-            Hotel hotel = new Hotel();
-            Basket basket = new Basket();
-            HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
-            HttpSessionStateContainer session = new HttpSessionStateContainer("example", new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
-            SessionStateUtility.AddHttpSessionStateToContext(context, session);
-            HttpContext.Current = context;
-            context.Session["hotel"] = hotel;
-            context.Session["basket"] = basket;
-            context.Session["dbID"] = routingInfoID;
-            context.Session["arrival"] = "2024-03-05 14:00";
-            Console.WriteLine("SessionHelper: hotel from session " + (SessionHelper.GetHotel() == hotel)
-                + ", basket from session " + (SessionHelper.GetBasket() == basket)
-                + ", hotel id " + SessionHelper.GetHotelIDAsString() + " / " + SessionHelper.GetHotelIDAsInt32()
-                + ", arrival " + SessionHelper.GetVariableAsInternationalISODate("arrival")
-                + ", nights " + SessionHelper.GetVariableAsInteger("nights") + "'" + SessionHelper.GetVariable("nights") + "'");
-
             // 007: look-ups, MIS budget reads and the deletes over the hotel database
             using (SqlConnection conn = new SqlConnection(AppHelper.AppSettings.HotelDatabase))
             {
@@ -109,6 +90,26 @@ namespace LibrariesExample
                 TemplateMX.DeleteTemplateByTemplateNumber(conn, number);
                 Console.WriteLine("DeleteTemplateByTemplateNumber again (no such template): nothing to delete");
             }
+
+            // 002: the session reads inside a web request whose session holds a hotel and a basket. Last, since
+            // under Mono a current HttpContext sends configuration reads to the web configuration.
+            Hotel hotel = new Hotel();
+            Basket basket = new Basket();
+            HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            HttpSessionStateContainer session = new HttpSessionStateContainer("example", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+            SessionStateUtility.AddHttpSessionStateToContext(context, session);
+            HttpContext.Current = context;
+            context.Session["hotel"] = hotel;
+            context.Session["basket"] = basket;
+            context.Session["dbID"] = routingInfoID;
+            context.Session["arrival"] = "2024-03-05 14:00";
+            context.Session["nights"] = "3";
+            Console.WriteLine("SessionHelper: hotel from session " + (SessionHelper.GetHotel() == hotel)
+                + ", basket from session " + (SessionHelper.GetBasket() == basket)
+                + ", hotel id " + SessionHelper.GetHotelIDAsString() + " / " + SessionHelper.GetHotelIDAsInt32()
+                + ", arrival " + SessionHelper.GetVariableAsInternationalISODate("arrival")
+                + ", nights " + SessionHelper.GetVariableAsInteger("nights") + ", note '" + SessionHelper.GetVariable("note") + "'");
         }
 
         static void Print(string title, IEnumerable<string> items)

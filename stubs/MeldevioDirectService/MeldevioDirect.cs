@@ -89,7 +89,14 @@ namespace MeldevioDirectService
             BasicHttpBinding binding = new BasicHttpBinding();
             binding.Security.Mode = BasicHttpSecurityMode.None;
             host.AddServiceEndpoint(typeof(IMeldevioDirect), binding, "");
-            host.Open();
+            // Mono's Open leaves an ambient transaction on the calling thread, in which a later SqlConnection
+            // of that thread tries to enlist (the console in a test process): open on a thread of its own.
+            Exception failure = null;
+            Thread opener = new Thread(() => { try { host.Open(); } catch (Exception e) { failure = e; } });
+            opener.Start();
+            opener.Join();
+            if (failure != null)
+                throw failure;
             return host;
         }
 
