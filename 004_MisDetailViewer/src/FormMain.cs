@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Diagnostics;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
@@ -20,11 +21,31 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using MisDetailViewer.Properties;
 using CommonLibrary.Utilities;
+using CommonLibrary.Database.Logic;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors;
+using Meldevio.Utilities;
 
 namespace MisDetailViewer
 {
     public partial class FormMain : Form
     {
+        // The price cell under the mouse, whose related price cells are highlighted (see MouseMove).
+        private int pwln = -2;
+        private int folioNumber = -2;
+        private int staffID = -2;
+        private bool correctionMoved;
+        private bool correctionDeleted;
+
+        private IDbConnection mConnection;
+        // The rows of the last refresh: the grid's data source.
+        private IEnumerable<MisDetail> mMisDetail = new List<MisDetail>();
+
+        public FormMain()
+        {
+            InitializeComponent();
+        }
+
         private void bandedGridViewMisDetail_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
         {
             MisDetail misDetail;
@@ -567,6 +588,207 @@ namespace MisDetailViewer
             }
         }
 
+        /// <summary>
+        /// Opens the hotel database named in UserId.Sys, as the rest of the program does.
+        /// </summary>
+        private void InitConnection()
+        {
+            ConnectionDataClass connectionData = new ConnectionDataClass(null);
+            connectionData.GetConnectionData();
+            mConnection = new SqlConnection(string.Format("server={0:S}; Database={1:S}; uid={2:S}; pwd={3:S};Connection Timeout=180;",
+                connectionData.mServerName, connectionData.mDatabase, connectionData.mUserName, connectionData.mPassword));
+            mConnection.Open();
+            toolStripStatusLabelDB.Text = string.Format("Database: {0} on {1}", connectionData.mDatabase, connectionData.mServerName);
+        }
 
+        private void buttonRefresh_Click(object sender, EventArgs e)
+        {
+            // An empty or non-numeric Ref. no. shows every reservation.
+            int referenceNumber;
+            bool byReference = int.TryParse(textEditRef.Text, out referenceNumber);
+
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                mMisDetail = MisDetailFX.GetMisDetails(mConnection, dateTimePickerFrom.Value, dateTimePickerTo.Value,
+                    comboBoxHotel.SelectedValue as object[], byReference ? referenceNumber : (int?)null);
+                gridControlMisDetail.DataSource = mMisDetail;
+                toolStripStatusLabelRecords.Text = string.Format("Records fetched: {0}", mMisDetail.Count());
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        private void buttonRecalc_Click(object sender, EventArgs e)
+        {
+            // The MIS calculation itself is not in this program: recalculating books each MIS row
+            // of the chosen hotel(s) from the From date on again from the transaction it was made
+            // from (see MisDetailFX), then the view is read again.
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                MisDetailFX.RecalcMisFromDate(mConnection, dateTimePickerFrom.Value, comboBoxHotel.SelectedValue as object[]);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+            toolStripStatusLabelMisRecalcTime.Text = string.Format("Mis recalculate time: {0:N2} s", stopwatch.Elapsed.TotalSeconds);
+            buttonRefresh_Click(sender, e);
+        }
+
+        private void buttonGotoSysDate_Click(object sender, EventArgs e)
+        {
+            DateTime systemDate = SystemMX.SystemDateClass.GetSystemDateAsDateTime(mConnection);
+            dateTimePickerFrom.Value = systemDate;
+            dateTimePickerTo.Value = systemDate;
+        }
+
+        private void dateTimePickerFrom_ValueChanged(object sender, EventArgs e)
+        {
+            // Both pickers share this handler: the range is kept in order, the other picker
+            // following the one just changed.
+            if (dateTimePickerTo.Value.Date < dateTimePickerFrom.Value.Date)
+            {
+                if (sender == dateTimePickerTo)
+                    dateTimePickerFrom.Value = dateTimePickerTo.Value;
+                else
+                    dateTimePickerTo.Value = dateTimePickerFrom.Value;
+            }
+        }
+
+        private void checkEditInclVat_CheckedChanged(object sender, EventArgs e)
+        {
+            // Both radio buttons share this handler. The amounts shown, the unbound prices and
+            // the summaries follow the VAT choice, so the view reads its rows again.
+            bandedGridViewMisDetail.RefreshData();
+        }
+
+        private void bandedGridViewMisDetail_CustomSummaryCalculate(object sender, CustomSummaryEventArgs e)
+        {
+            // Each Custom summary is known by its Tag: footer items name fields that are not in
+            // the rows ("AccountSpec", "BudgetSpec"), and group items the unbound price fields.
+            if (e.SummaryProcess == CustomSummaryProcess.Start)
+                e.TotalValue = decimal.Zero;
+            else if (e.SummaryProcess == CustomSummaryProcess.Calculate)
+                e.TotalValue = (decimal)e.TotalValue + GetSummaryAmount((MisDetail)e.Row, (e.Item as GridSummaryItem).Tag as string);
+        }
+
+        private decimal GetSummaryAmount(MisDetail misDetail, string tag)
+        {
+            switch (tag)
+            {
+                case "ActualPrice": return GetActualPrice(misDetail);
+                case "ActualPriceExPack": return GetActualPriceExPack(misDetail);
+                case "ActualPackage": return GetActualPackage(misDetail);
+                case "ActualAccountSpec": return misDetail.ActualAccountSpec;
+                case "ActualMisExclPack": return misDetail.ActualMisExclPack;
+                case "BookedPrice": return GetBookedPrice(misDetail);
+                case "BookedPriceExPack": return GetBookedPriceExPack(misDetail);
+                case "BookedPackage": return GetBookedPackage(misDetail);
+                case "BookedBudgetSpec": return misDetail.BookedBudgetSpec;
+                case "BookedMisExclPack": return misDetail.BookedMisExclPack;
+            }
+            return decimal.Zero;
+        }
+
+        private void bandedGridViewMisDetail_CustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e)
+        {
+            // The bound price and package columns hold amounts excluding VAT: they show the amount
+            // under the VAT choice, like the unbound prices and the summaries. Other amounts show
+            // with two decimals.
+            MisDetail misDetail = mMisDetail.ElementAt(e.ListSourceRowIndex);
+            if (e.Column == colActualPriceExPack)
+                e.DisplayText = string.Format("{0:N2}", GetActualPriceExPack(misDetail));
+            else if (e.Column == colActualPackage)
+                e.DisplayText = string.Format("{0:N2}", GetActualPackage(misDetail));
+            else if (e.Column == colBookedPriceExPack)
+                e.DisplayText = string.Format("{0:N2}", GetBookedPriceExPack(misDetail));
+            else if (e.Column == colBookedPackage)
+                e.DisplayText = string.Format("{0:N2}", GetBookedPackage(misDetail));
+            else if (e.Value is decimal)
+                e.DisplayText = string.Format("{0:N2}", e.Value);
+        }
+
+        // The amounts shown for a row under the VAT choice. "Price" is the price including the
+        // package (the "Price incl. P." columns).
+        private decimal GetActualPrice(MisDetail misDetail)
+        {
+            return GetActualPriceExPack(misDetail) + GetActualPackage(misDetail);
+        }
+
+        private decimal GetActualPriceExPack(MisDetail misDetail)
+        {
+            return checkEditInclVat.Checked ? misDetail.ActualPriceExPack + misDetail.ActualPriceExPackVat : misDetail.ActualPriceExPack;
+        }
+
+        private decimal GetActualPackage(MisDetail misDetail)
+        {
+            return checkEditInclVat.Checked ? misDetail.ActualPackage + misDetail.ActualPackageVat : misDetail.ActualPackage;
+        }
+
+        private decimal GetBookedPrice(MisDetail misDetail)
+        {
+            return GetBookedPriceExPack(misDetail) + GetBookedPackage(misDetail);
+        }
+
+        private decimal GetBookedPriceExPack(MisDetail misDetail)
+        {
+            return checkEditInclVat.Checked ? misDetail.BookedPriceExPack + misDetail.BookedPriceExPackVat : misDetail.BookedPriceExPack;
+        }
+
+        private decimal GetBookedPackage(MisDetail misDetail)
+        {
+            return checkEditInclVat.Checked ? misDetail.BookedPackage + misDetail.BookedPackageVat : misDetail.BookedPackage;
+        }
+
+        #region UIEvents
+
+        private void bandedGridViewMisDetail_MouseUp(object sender, MouseEventArgs e)
+        {
+            // Items are cleared on every mouse-up, so the menu never keeps entries from an earlier
+            // row, even when the handler exits early.
+            contextMenuStripOpen.Items.Clear();
+
+            // Only the left button is ignored, so a middle click also opens the menu.
+            if (e.Button == System.Windows.Forms.MouseButtons.Left) return;
+
+            DevExpress.XtraGrid.Views.Grid.GridView gridView = sender as DevExpress.XtraGrid.Views.Grid.GridView;
+
+            DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo gridHitInfo = gridView.CalcHitInfo(e.Location);
+
+            if (gridHitInfo.InRow)
+            {
+                // Set focus on selected row (select row)
+                gridView.FocusedRowHandle = gridHitInfo.RowHandle;
+
+                MisDetail misDetail = (MisDetail)gridView.GetRow(gridHitInfo.RowHandle);
+
+                ToolStripMenuItem menuItemDownloadFolio = new ToolStripMenuItem(string.Format("Open folio: {0}", misDetail.FolioNumber));
+                // The clicked row travels in Tag, so the click handlers act on this row even if
+                // focus moves before the menu item is chosen.
+                menuItemDownloadFolio.Tag = misDetail;
+                contextMenuStripOpen.Items.Add(menuItemDownloadFolio);
+                menuItemDownloadFolio.Click += new EventHandler(menuItemFolio_Click);
+
+                ToolStripMenuItem menuItemDownloadReservation = new ToolStripMenuItem(string.Format("Open reservation: {0}", misDetail.ReferenceNumber));
+                menuItemDownloadReservation.Tag = misDetail;
+                contextMenuStripOpen.Items.Add(menuItemDownloadReservation);
+                menuItemDownloadReservation.Click += new EventHandler(menuItemReservation_Click);
+
+                // The hit test and the menu both use the grid control's coordinates, so the menu
+                // opens at the cursor.
+                contextMenuStripOpen.Show(gridView.GridControl, e.Location);
+            }
+        }
+        private void checkEditColAuto_CheckedChanged(object sender, EventArgs e)
+        {
+            bandedGridViewMisDetail.OptionsView.ColumnAutoWidth = (sender as CheckEdit).Checked;
+        }
+
+        #endregion
     }
 }
