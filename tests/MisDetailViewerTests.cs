@@ -1,0 +1,138 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.BandedGrid;
+using MisDetailViewer;
+using Xunit;
+
+/// <summary>
+/// The MIS Detail Viewer driven through its own form: handlers are called as the controls call them.
+/// </summary>
+public class MisDetailViewerTests
+{
+    static T Field<T>(FormMain form, string name)
+    {
+        return (T)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+    }
+
+    static object Call(FormMain form, string name, params object[] args)
+    {
+        return typeof(FormMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+    }
+
+    /// <summary>Shows rows in the form's grid as a refresh does.</summary>
+    static BandedGridView ShowRows(FormMain form, List<MisDetail> rows)
+    {
+        typeof(FormMain).GetField("mMisDetail", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, rows);
+        Field<GridControl>(form, "gridControlMisDetail").DataSource = rows;
+        return Field<BandedGridView>(form, "bandedGridViewMisDetail");
+    }
+
+    static List<MisDetail> Rows()
+    {
+        return new List<MisDetail>
+        {
+            new MisDetail { ValueType = 1, ActualPriceExPack = 100m, ActualPriceExPackVat = 25m, ActualPackage = 40m, ActualPackageVat = 10m,
+                ActualAccountSpec = 140m, ActualMisExclPack = 100m, BookedPriceExPack = 80m, BookedPriceExPackVat = 20m,
+                BookedPackage = 8m, BookedPackageVat = 2m, BookedBudgetSpec = 90m, BookedMisExclPack = 80m, ActualPax = 2, BookedPax = 1 },
+            new MisDetail { ValueType = 1, ActualPriceExPack = 200m, ActualPriceExPackVat = 50m, ActualAccountSpec = 200m, ActualMisExclPack = 200m,
+                BookedPriceExPack = 200m, BookedPriceExPackVat = 50m, BookedBudgetSpec = 210m, BookedMisExclPack = 200m, ActualPax = 1, BookedPax = 3 },
+            new MisDetail { ValueType = 2, ActualPackage = 60m, ActualPackageVat = 15m, ActualAccountSpec = 60m,
+                BookedPackage = 60m, BookedPackageVat = 15m, BookedBudgetSpec = 60m, ActualPax = 4, BookedPax = 4 },
+        };
+    }
+
+    [Fact]
+    public void PriceHelpersGiveTheAmountUnderTheVatChoice()
+    {
+        using (FormMain form = new FormMain())
+        {
+            MisDetail row = Rows()[0];
+            string[] helpers = { "GetActualPrice", "GetActualPriceExPack", "GetActualPackage", "GetBookedPrice", "GetBookedPriceExPack", "GetBookedPackage" };
+            Func<string, decimal> amount = helper => (decimal)Call(form, helper, row);
+
+            Field<CheckEdit>(form, "checkEditInclVat").Checked = true;
+            Assert.False(Field<CheckEdit>(form, "checkEditExclVat").Checked);
+            Assert.Equal(new[] { 175m, 125m, 50m, 110m, 100m, 10m }, Array.ConvertAll(helpers, h => amount(h)));
+
+            Field<CheckEdit>(form, "checkEditExclVat").Checked = true;
+            Assert.False(Field<CheckEdit>(form, "checkEditInclVat").Checked);
+            Assert.Equal(new[] { 140m, 100m, 40m, 88m, 80m, 8m }, Array.ConvertAll(helpers, h => amount(h)));
+        }
+    }
+
+    [Fact]
+    public void CustomSummariesAreKeyedOnTheirTag()
+    {
+        using (FormMain form = new FormMain())
+        {
+            Field<CheckEdit>(form, "checkEditExclVat").Checked = true;
+            BandedGridView view = ShowRows(form, Rows());
+            Func<string, object> footer = column => Field<GridColumn>(form, column).SummaryItem.SummaryValue;
+
+            // Footer items: the Spec items name fields the rows do not have ("AccountSpec", "BudgetSpec").
+            Assert.Equal(400m, footer("colActualPrice"));
+            Assert.Equal(300m, footer("colActualPriceExPack"));
+            Assert.Equal(40m + 60m, footer("colActualPackage"));
+            Assert.Equal(400m, footer("colActualAccountSpec"));
+            Assert.Equal(300m, footer("colActualMisExclPack"));
+            Assert.Equal(348m, footer("colBookedPrice"));
+            Assert.Equal(360m, footer("colBookedBudgetSpec"));
+            Assert.Equal(280m, footer("colBookedMisExclPack"));
+            Assert.Equal(7m, footer("colActualPax"));
+
+            // Group items, per group of the grouped column, under the VAT choice.
+            Field<CheckEdit>(form, "checkEditInclVat").Checked = true;
+            Field<GridColumn>(form, "colValueType").GroupIndex = 0;
+            Hashtable first = view.GetGroupSummaryValues(-1), second = view.GetGroupSummaryValues(-2);
+            Func<Hashtable, string, object> byTag = (values, tag) =>
+            {
+                foreach (DictionaryEntry entry in values)
+                    if (tag.Equals(((GridSummaryItem)entry.Key).Tag)) return entry.Value;
+                return null;
+            };
+            Assert.Equal(425m, byTag(first, "ActualPrice"));
+            Assert.Equal(340m, byTag(first, "ActualAccountSpec"));
+            Assert.Equal(75m, byTag(second, "BookedPrice"));
+            Assert.Equal(60m, byTag(second, "BookedBudgetSpec"));
+        }
+    }
+
+    [Fact]
+    public void FiltersAreKeptBetweenRuns()
+    {
+        try
+        {
+            using (FormMain form = new FormMain())
+            {
+                Call(form, "FormMain_Load", form, EventArgs.Empty);
+                Field<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(2024, 3, 1);
+                Field<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(2024, 3, 5);
+                Field<CheckEdit>(form, "checkEditExclVat").Checked = true;
+                Field<TextEdit>(form, "textEditRef").Text = "501";
+                Call(form, "FormMain_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
+            }
+
+            // The next run reads the settings from the user's file.
+            MisDetailViewer.Properties.Settings.Default.Reload();
+            using (FormMain form = new FormMain())
+            {
+                Call(form, "FormMain_Load", form, EventArgs.Empty);
+                Assert.Equal(new DateTime(2024, 3, 1), Field<DateTimePicker>(form, "dateTimePickerFrom").Value.Date);
+                Assert.Equal(new DateTime(2024, 3, 5), Field<DateTimePicker>(form, "dateTimePickerTo").Value.Date);
+                Assert.False(Field<CheckEdit>(form, "checkEditInclVat").Checked);
+                Assert.True(Field<CheckEdit>(form, "checkEditExclVat").Checked);
+                Assert.Equal("501", Field<TextEdit>(form, "textEditRef").Text);
+            }
+        }
+        finally
+        {
+            MisDetailViewer.Properties.Settings.Default.Reset();
+        }
+    }
+}
