@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -133,6 +135,145 @@ public class MisDetailViewerTests
         finally
         {
             MisDetailViewer.Properties.Settings.Default.Reset();
+        }
+    }
+}
+
+/// <summary>
+/// The viewer's jobs on the stand-in database, seeded with the README's rows (004_MisDetailViewer/seed-mis.sql).
+/// </summary>
+[Collection(SqlServerStandIn.Shared)]
+public class MisDetailViewerDatabaseTests
+{
+    static T Field<T>(FormMain form, string name)
+    {
+        return (T)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+    }
+
+    static void Click(FormMain form, string handler)
+    {
+        typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+    }
+
+    /// <summary>Seeds the rows, then opens the form as it is shown: connection and hotel list.</summary>
+    static FormMain Open()
+    {
+        string seed = File.ReadAllText(Path.Combine(SqlServerStandIn.RepositoryRoot, "004_MisDetailViewer", "seed-mis.sql"));
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, seed);
+        FormMain form = new FormMain();
+        Click(form, "FormMain_Shown");
+        return form;
+    }
+
+    static void Close(FormMain form)
+    {
+        Field<IDbConnection>(form, "mConnection").Dispose();
+        form.Dispose();
+    }
+
+    /// <summary>Chooses the seeded hotel and the dates, then refreshes.</summary>
+    static BandedGridView Refresh(FormMain form, DateTime from, DateTime to)
+    {
+        ComboBox hotels = Field<ComboBox>(form, "comboBoxHotel");
+        hotels.SelectedIndex = hotels.FindStringExact("Viewer Hotel");
+        Assert.NotEqual(-1, hotels.SelectedIndex);
+        Field<DateTimePicker>(form, "dateTimePickerFrom").Value = from;
+        Field<DateTimePicker>(form, "dateTimePickerTo").Value = to;
+        Click(form, "buttonRefresh_Click");
+        return Field<BandedGridView>(form, "bandedGridViewMisDetail");
+    }
+
+    static object Footer(FormMain form, string column)
+    {
+        return Field<GridColumn>(form, column).SummaryItem.SummaryValue;
+    }
+
+    [Fact]
+    public void RefreshShowsTheRowsOfTheDatesWithTheirTotals()
+    {
+        FormMain form = Open();
+        try
+        {
+            Field<CheckEdit>(form, "checkEditInclVat").Checked = true;
+            BandedGridView view = Refresh(form, new DateTime(2024, 3, 1), new DateTime(2024, 3, 2));
+
+            Assert.Equal("Records fetched: 3", Field<ToolStripStatusLabel>(form, "toolStripStatusLabelRecords").Text);
+            Assert.Equal(3, view.DataRowCount);
+            Assert.True(((MisDetail)view.GetRow(2)).CorrectionMoved);
+            Assert.Equal(2612m, Footer(form, "colActualPrice"));
+            Assert.Equal(2562m, Footer(form, "colBookedPrice"));
+            Assert.Equal(2100m, Footer(form, "colActualAccountSpec"));
+            Assert.Equal(2060m, Footer(form, "colBookedBudgetSpec"));
+            Assert.Equal(6m, Footer(form, "colActualPax"));
+        }
+        finally
+        {
+            Close(form);
+        }
+    }
+
+    [Fact]
+    public void VatSwitchChangesTheAmounts()
+    {
+        FormMain form = Open();
+        try
+        {
+            Field<CheckEdit>(form, "checkEditInclVat").Checked = true;
+            BandedGridView view = Refresh(form, new DateTime(2024, 3, 1), new DateTime(2024, 3, 2));
+            GridColumn priceExPack = Field<GridColumn>(form, "colActualPriceExPack");
+            Assert.Equal(string.Format("{0:N2}", 1250m), view.GetRowCellDisplayText(0, priceExPack));
+
+            Field<CheckEdit>(form, "checkEditExclVat").Checked = true;
+            Assert.Equal(string.Format("{0:N2}", 1000m), view.GetRowCellDisplayText(0, priceExPack));
+            Assert.Equal(1000m, view.GetRowCellValue(0, Field<GridColumn>(form, "colActualPrice")));
+            Assert.Equal(2100m, Footer(form, "colActualPrice"));
+            Assert.Equal(2060m, Footer(form, "colBookedPrice"));
+        }
+        finally
+        {
+            Close(form);
+        }
+    }
+
+    [Fact]
+    public void GotoSystemDateSetsThePickers()
+    {
+        FormMain form = Open();
+        try
+        {
+            SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "UPDATE dbo.System SET SystemDate = @p0", "20240229");
+            Click(form, "buttonGotoSysDate_Click");
+            Assert.Equal(new DateTime(2024, 2, 29), Field<DateTimePicker>(form, "dateTimePickerFrom").Value.Date);
+            Assert.Equal(new DateTime(2024, 2, 29), Field<DateTimePicker>(form, "dateTimePickerTo").Value.Date);
+        }
+        finally
+        {
+            Close(form);
+        }
+    }
+
+    [Fact]
+    public void RecalcBooksTheMisRowsFromTheirTransactions()
+    {
+        FormMain form = Open();
+        try
+        {
+            Field<CheckEdit>(form, "checkEditExclVat").Checked = true;
+            BandedGridView view = Refresh(form, new DateTime(2024, 3, 1), new DateTime(2024, 3, 3));
+            Assert.Equal(960m, ((MisDetail)view.GetRow(0)).BookedPriceExPack);
+
+            Click(form, "buttonRecalc_Click");
+
+            Assert.StartsWith("Mis recalculate time: ", Field<ToolStripStatusLabel>(form, "toolStripStatusLabelMisRecalcTime").Text);
+            Assert.Equal(1000m, ((MisDetail)view.GetRow(0)).BookedPriceExPack);
+            Assert.Equal(1000m, Convert.ToDecimal(SqlServerStandIn.Scalar(SqlServerStandIn.Hotel,
+                "SELECT Turnover FROM dbo.Analytic WHERE AnalyticNumber = 904001")));
+            // The booking without a transaction keeps its amount.
+            Assert.Equal(900m, ((MisDetail)view.GetRow(3)).BookedPriceExPack);
+        }
+        finally
+        {
+            Close(form);
         }
     }
 }
