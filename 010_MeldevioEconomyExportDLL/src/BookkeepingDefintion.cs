@@ -127,7 +127,7 @@ namespace Meldevio.Economy.ExportDLL
                     FieldFormat = "0.00",
                     FieldFunction = FieldFunction.Sum,
                     Description = "Sum of the day's VAT, credit negative",
-                    FieldFormula = "SUM(Case when Transactions.Debit = 0 then ISNULL(Transactions.VATValue, 0)*-1 else ISNULL(Transactions.VATValue, 0) end)",
+                    FieldFormula = "SUM(Case when Transactions.Debit = 0 then convert(float, ISNULL(Transactions.VATValue, 0))*-1 else convert(float, ISNULL(Transactions.VATValue, 0)) end)",
                     DiffAccountOutput = "{SumField_DiffOutput}"
                 },
                 new FieldClass()
