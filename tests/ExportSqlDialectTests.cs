@@ -2,6 +2,8 @@ using System.Data.SqlClient;
 using Xunit;
 
 // The T-SQL shapes of the export's field and join SQL (010 InvoiceDefintion.cs), run on the SQL Server stand-in.
+// Its hotel rows would count as hotels of the export runs, so it shares their collection.
+[Collection(SqlServerStandIn.Shared)]
 public class ExportSqlDialectTests
 {
     [Fact]
