@@ -28,16 +28,12 @@ public class ExportWriterTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    SortedDictionaryOfFiles Run(EconomyExportBase eeb, DateTime from, DateTime to)
+    /// <summary>Runs the template for the period and returns the files it wrote to the period folder.</summary>
+    System.Collections.Generic.SortedDictionary<string, string> Run(EconomyExportBase eeb, DateTime from, DateTime to)
     {
         template = ExportRun.Save(eeb);
         ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, from, to));
-        return new SortedDictionaryOfFiles(ExportRun.Files(Path.Combine(folder, "period")));
-    }
-
-    sealed class SortedDictionaryOfFiles : System.Collections.Generic.SortedDictionary<string, string>
-    {
-        public SortedDictionaryOfFiles(System.Collections.Generic.IDictionary<string, string> files) : base(files, StringComparer.Ordinal) { }
+        return ExportRun.Files(Path.Combine(folder, "period"));
     }
 
     /// <summary>The default tree with element names XML allows (no spaces).</summary>
