@@ -8,8 +8,8 @@ using System.Security.Principal;
 using Meldevio.Utilities;
 using Timer = System.Timers.Timer;
 using Meldevio.Economy.ExportDLL;
-using Meldevio.CommonLibrary.Utilities;
-using CommonLibrary.Database.Logic.SystemMX;
+using SystemDateClass = CommonLibrary.Database.Logic.SystemMX.SystemDateClass;
+using ConnectionPool = Meldevio.ConnectionPool;
 using MeldevioService_Installer;
 using System.Diagnostics;
 
@@ -84,7 +84,7 @@ namespace MeldevioService
                         {
                             if (mMeldevioDBClass.hotelSetup.ExportTemplateName1 != "")
                             {
-                                TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName1, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated1), 1);
+                                TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName1, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated1), 1, DateTime.Now, true);
                             }
                         }
 
@@ -92,7 +92,7 @@ namespace MeldevioService
                         {
                             if (mMeldevioDBClass.hotelSetup.ExportTemplateName2 != "")
                             {
-                                TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName2, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated2), 2);
+                                TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName2, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated2), 2, DateTime.Now, true);
                             }
                         }
                     }
@@ -221,14 +221,14 @@ namespace MeldevioService
                                         if (mMeldevioDBClass.hotelSetup.ExportTemplateName1 != "")
                                         {
                                             reOcurrence.Deleted = true;
-                                            TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName1, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated1), 1);
+                                            TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName1, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated1), 1, reOcurrence.StartDateTime, false);
                                         }
                                         break;
                                     case Enum_Schedule.scITXExport2:
                                         if (mMeldevioDBClass.hotelSetup.ExportTemplateName2 != "")
                                         {
                                             reOcurrence.Deleted = true;
-                                            TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName2, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated2), 2);
+                                            TemplateExecuterClass.ExecuteTemplate(mMeldevioDBClass.hotelSetup.ExportTemplateName2, TemplateDB.TranslateUserCreatedValue(mMeldevioDBClass.hotelSetup.UserCreated2), 2, reOcurrence.StartDateTime, false);
                                         }
                                         break;
                                  }
@@ -249,6 +249,7 @@ namespace MeldevioService
                         mMeldevioDBClass.reOcurrence.SchedulesList.RemoveAt(i);
                 }
                 Webupdate(mDBPollCnt, mFirstPoll);
+                ExecuteAfterNightAudit(mDBPollCnt);
                 DeleteOldLogFiles(mDBPollCnt);
             }
             finally

@@ -2,7 +2,6 @@ using System.Configuration.Install;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Meldevio.CommonLibrary;
 using ServiceProcess = System.ServiceProcess;
 
 namespace MeldevioService_Installer

@@ -52,7 +52,7 @@ namespace Meldevio.Utilities
         /// The program's folder is that of the entry assembly (under mono-service the application
         /// base is the current directory instead), or the application base when there is none.
         /// </summary>
-        private static string GetIniFileName()
+        protected static string GetIniFileName()
         {
             Assembly entry = Assembly.GetEntryAssembly();
             string folder = entry != null ? Path.GetDirectoryName(entry.Location) : AppDomain.CurrentDomain.BaseDirectory;
@@ -64,7 +64,7 @@ namespace Meldevio.Utilities
             throw new FileNotFoundException(String.Format("The file {0} was not found in {1}.", INIFILENAME, folder), Path.Combine(folder, INIFILENAME));
         }
 
-        private static string GetValue(Dictionary<string, string> values, string section, string key)
+        protected static string GetValue(Dictionary<string, string> values, string section, string key)
         {
             string value;
             if (values.TryGetValue(section + "]" + key, out value))
@@ -76,7 +76,7 @@ namespace Meldevio.Utilities
         /// Keys are "section]key", compared in any case. Lines starting with ';', '#' or '\'' are
         /// comments.
         /// </summary>
-        private static Dictionary<string, string> ReadIniFile(string fileName)
+        protected static Dictionary<string, string> ReadIniFile(string fileName)
         {
             Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             string section = "";

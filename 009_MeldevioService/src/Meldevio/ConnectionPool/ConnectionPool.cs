@@ -1,5 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
+using Meldevio.Utilities;
 
 namespace Meldevio.ConnectionPool
 {
@@ -8,6 +9,26 @@ namespace Meldevio.ConnectionPool
         const int RECONNECT_COUNT = 3;
 
         public static SqlConnection dbConnection = null;
+
+        /// <summary>
+        /// The hotel's connection settings and service name from UserId.Sys, filled by
+        /// GetConnectionData().
+        /// </summary>
+        public static ConnectionDataClass connectionData = new ConnectionDataClass(null);
+
+        /// <summary>
+        /// Connects with the settings held in connectionData.
+        /// </summary>
+        public static void CreateDatabaseConnection()
+        {
+            CreateDatabaseConnection(new ConnectionPoolData()
+            {
+                Server = connectionData.mServerName,
+                Database = connectionData.mDatabase,
+                UserName = connectionData.mUserName,
+                PassWord = connectionData.mPassword
+            });
+        }
 
         public static void CreateDatabaseConnection(ConnectionPoolData cd)
         {
