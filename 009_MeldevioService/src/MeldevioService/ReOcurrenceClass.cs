@@ -27,7 +27,7 @@ namespace MeldevioService
 
         public void GetSchedules(DataClassMeldevioDataContext db, DateTime currentTime)
         {
-            DateTime fromTime = new DateTime(currentTime.Year, currentTime.Month, currentTime.Day, currentTime.Hour, currentTime.Minute, 0, 0);
+            DateTime fromTime = currentTime;
             foreach (ReOcurrenceClass1 pending in SchedulesList)
             {
                 if (pending.StartDateTime < fromTime)
