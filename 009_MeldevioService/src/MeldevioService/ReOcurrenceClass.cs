@@ -14,7 +14,8 @@ namespace MeldevioService
     public class ReOcurrenceClass
     {
         /// <summary>
-        /// Runs from now (or the oldest run still pending) up to one day ahead, in time order.
+        /// Runs from the current minute (or the oldest run still pending) up to one day ahead, in
+        /// time order.
         /// </summary>
         public List<ReOcurrenceClass1> SchedulesList = new List<ReOcurrenceClass1>();
 
@@ -27,7 +28,7 @@ namespace MeldevioService
 
         public void GetSchedules(DataClassMeldevioDataContext db, DateTime currentTime)
         {
-            DateTime fromTime = currentTime;
+            DateTime fromTime = new DateTime(currentTime.Year, currentTime.Month, currentTime.Day, currentTime.Hour, currentTime.Minute, 0, 0);
             foreach (ReOcurrenceClass1 pending in SchedulesList)
             {
                 if (pending.StartDateTime < fromTime)
