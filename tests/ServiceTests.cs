@@ -66,6 +66,7 @@ public class ServiceTests : IDisposable
 
     public void Dispose()
     {
+        // Not service?.Stop(): Mono 6.8 crashes on ?. through a cross-domain proxy held in a field.
         if (service != null) service.Stop();
         if (domain != null) AppDomain.Unload(domain);
         Clear();
@@ -76,7 +77,7 @@ public class ServiceTests : IDisposable
     {
         SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "DELETE FROM dbo.RecurringPatternSpecified; DELETE FROM dbo.RecurringRule; DELETE FROM dbo.RecurringPattern; " +
             "DELETE FROM dbo.HOTELSETUP WHERE SEARCHKEY IN ('ExportTemplateName1', 'ExportTemplateName2', 'ExecuteExportAfterNightAudit1', 'ExecuteExportAfterNightAudit2', 'CustomerImportProfileID', 'LastExportDateOfTemplate1', 'LastExportDateOfTemplate2'); " +
-            "DELETE FROM dbo.Templates WHERE Name = @p0", Template);
+            "DELETE FROM dbo.Templates WHERE Name = @p0; DELETE FROM dbo.Terminal", Template);
     }
 
     const string Template = "Service test export";
@@ -87,12 +88,13 @@ public class ServiceTests : IDisposable
     static void Setup(string key, string value, string textValue = null) =>
         SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.HOTELSETUP (SEARCHKEY, KeyValue, TextValue) VALUES (@p0, @p1, @p2)", key, value, textValue);
 
-    /// <summary>A schedule running the job once, at the given minute.</summary>
-    static void Schedule(int ruleType, DateTime at)
+    /// <summary>A schedule running the job once, at the given minute, or each day of the period at ruleValue.</summary>
+    static void Schedule(int ruleType, DateTime at, DateTime? end = null, string ruleValue = null, bool deleted = false)
     {
         int id = Convert.ToInt32(SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "INSERT INTO dbo.RecurringPattern DEFAULT VALUES; SELECT CAST(SCOPE_IDENTITY() AS int)"));
-        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.RecurringRule (FK_RecurringPatternId, RuleType) VALUES (@p0, @p1)", id, ruleType);
-        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.RecurringPatternSpecified (FK_RecurringPatternId, StartDateTime, EndDateTime, Deleted) VALUES (@p0, @p1, @p1, 0)", id, at);
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.RecurringRule (FK_RecurringPatternId, RuleType, RuleValue) VALUES (@p0, @p1, @p2)", id, ruleType, ruleValue);
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.RecurringPatternSpecified (FK_RecurringPatternId, StartDateTime, EndDateTime, Deleted) VALUES (@p0, @p1, @p2, @p3)",
+            id, at, ruleValue == null ? at : end, deleted);
     }
 
     static DateTime ThisMinute
@@ -177,6 +179,29 @@ public class ServiceTests : IDisposable
         Assert.Equal(0, service.Pending);
         Assert.Equal("4711;Fjord Travel AS;22334455", File.ReadAllText(Path.Combine(folder, "CustomerImport", "Customers.csv")).Trim());
         Assert.Contains("customer import done: Customer import profile 7: 1 customers added", ServiceLog);
+    }
+
+    [Fact]
+    public void DailyRunsWaitForTheNightAuditAndARunIsNotListedAgainOnReload()
+    {
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MeldevioIntf.dll"), Path.Combine(folder, "MeldevioIntf.dll"));
+        Setup("CustomerImportProfileID", "5");
+        DateTime now = ThisMinute;
+        Schedule(Enum_Schedule.scCustomerImports, now.Date.AddDays(-3), null, now.ToString("HH:mm"));
+        Schedule(Enum_Schedule.scITXExport2, now, deleted: true);
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO dbo.Terminal (TerminalNumber, TerminalName, NightAuditRunning) VALUES (1, 'Reception', 1)");
+
+        ServiceProbe service = Start();
+        Assert.Equal(2, service.Pending); // today's and tomorrow's
+        service.Poll(1);
+        Assert.Equal(2, service.Pending);
+
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "UPDATE dbo.Terminal SET NightAuditRunning = 0");
+        service.Poll(2);
+        Assert.Equal(1, service.Pending);
+        Assert.Contains("Customer import profile 5: nothing to import", ServiceLog);
+        service.Poll(60);
+        Assert.Equal(1, service.Pending);
     }
 
     [Fact]
