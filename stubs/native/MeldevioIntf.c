@@ -114,6 +114,9 @@ static void register_customer(const char *number, const char *line, int *added, 
     reg[i] = strdup(line);
 }
 
+/* a static symbol: the address of an exported one may resolve to another loaded copy of this library */
+static const char self_anchor;
+
 wchar16 *PifImportCustomers(const wchar16 *profile)
 {
     char *name = w_to_utf8(profile, 1), dir[PATH_MAX] = ".", file[PATH_MAX + 300], line[1024], out[PATH_MAX + 600];
@@ -122,7 +125,7 @@ wchar16 *PifImportCustomers(const wchar16 *profile)
     FILE *f;
     const char *p;
 
-    if (dladdr((void *)PifImportCustomers, &self) && self.dli_fname && (p = strrchr(self.dli_fname, '/')))
+    if (dladdr((void *)&self_anchor, &self) && self.dli_fname && (p = strrchr(self.dli_fname, '/')))
         snprintf(dir, sizeof dir, "%.*s", (int)(p - self.dli_fname), self.dli_fname);
     snprintf(file, sizeof file, "%s/CustomerImport/%s.csv", dir, name);
     if (!*name || strchr(name, '/') || !(f = fopen(file, "r"))) {
