@@ -2,114 +2,103 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
+using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 
 /// <summary>
-/// The e-conomic App (001) as the engine runs it: a bookkeeping template whose AppPath names the App is
-/// loaded by the engine's own loader, the App's settings are filled in, and the App is run on an export
-/// file written by hand, against the e-conomic stand-in's store.
+/// The e-conomic App (001) run by an export run: a bookkeeping template writing the day's lines as
+/// <c>&lt;Bookkeeping&gt;</c> and its invoices as <c>&lt;Invoice&gt;</c> elements, each value with the Map
+/// attribute the App reads, names the App; the run posts them to the e-conomic stand-in's store.
 /// </summary>
-public class EconomicAppTests : IDisposable
+[Collection(SqlServerStandIn.Shared)]
+public class EconomicAppTests : ExportRunTestBase
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "economic-" + Guid.NewGuid().ToString("N"));
     readonly string store;
 
     public EconomicAppTests()
     {
-        Directory.CreateDirectory(dir);
-        store = Path.Combine(dir, "EconomicStore.xml");
+        ExportRun.SeedInvoice();
+        store = Path.Combine(folder, "EconomicStore.xml");
         Environment.SetEnvironmentVariable("ECONOMIC_API_STORE", store);
         File.WriteAllText(store, @"<EconomicStore>
   <AgreementNumber>123456</AgreementNumber><UserName>hotel</UserName><Password>secret</Password>
   <LastVoucherNumber>100</LastVoucherNumber>
   <Accounts>
-    <Account><Number>1000</Number><Type>Heading</Type></Account>
-    <Account><Number>1010</Number><Type>Enterable</Type></Account>
-    <Account><Number>5820</Number><Type>Enterable</Type></Account>
+    <Account><Number>92010</Number><Type>Enterable</Type></Account>
+    <Account><Number>92020</Number><Type>Enterable</Type></Account>
+    <Account><Number>92099</Number><Type>Enterable</Type></Account>
   </Accounts>
   <CashBooks><CashBook><Number>1</Number><Name>Daglig</Name></CashBook></CashBooks>
   <DebtorGroups><DebtorGroup><Number>1</Number><Name>Guests</Name></DebtorGroup></DebtorGroups>
-  <Debtors><Debtor><Number>500</Number><GroupNumber>1</GroupNumber><Name>Regular AS</Name></Debtor></Debtors>
-  <VatAccounts><VatAccount><VatCode>U25</VatCode></VatAccount></VatAccounts>
   <Departments><Department><Number>1</Number></Department></Departments>
-  <Currencies><Currency><Code>DKK</Code></Currency></Currencies>
 </EconomicStore>");
     }
 
-    public void Dispose()
+    /// <summary>Runs 11 Feb with a template naming the App and logging in with the password; the message boxes shown.</summary>
+    List<string> Run(string password)
     {
-        Directory.Delete(dir, true);
-    }
-
-    /// <summary>A bookkeeping template naming the App, loaded the engine's way, with the App's login set.</summary>
-    static EconomyExportBase Template(string password)
-    {
-        var eeb = new BookkeepingClass();
-        // The test host is not the program folder the engine resolves a bare file name against.
-        eeb.AppPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MeldevioEconomyAppsEconomic.dll");
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
+        eeb.OutputFileName = "BR{DateEnum}.xml";
+        ExportRun.XmlGroup(eeb.TemplateOut.TreeView.Nodes[0].Nodes[0], "Bookkeeping");
+        ExportRun.XmlGroup(ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.Date, ExportRun.BillNumber, ExportRun.Customer, ExportRun.LastName, ExportRun.InvoiceAmount), "Invoice");
+        // The App reads dates as yyyyMMdd (the diff line's too), and each value by its Map attribute.
+        foreach (FieldCollectionClass group in eeb.FieldCollections)
+            group.GetFieldByFieldID(ExportRun.Date, true).FieldFormat = "yyyyMMdd";
+        eeb.FieldCollections[0].GetFieldByFieldID(ExportRun.Date, true).DiffAccountOutput = "{DateEnum}";
+        var maps = new Dictionary<string, string> { { ExportRun.Date, "Date" }, { "D8F71C08-9C6A-41E5-B38A-F628664B46D9", "Account" },
+            { "E1573BEF-5999-4690-A56C-8580654BA317", "Text" }, { ExportRun.WithVat, "Amount" }, { "BFDE5227-6E50-478D-BDC1-3042F31D1565", "Department" },
+            { ExportRun.BillNumber, "DebtorInvoiceNumber" }, { ExportRun.Customer, "Debtor" }, { ExportRun.LastName, "Name" }, { ExportRun.InvoiceAmount, "Amount" } };
+        foreach (TreeNode node in TemplateOutClass.GetTreeNodesList(eeb.TemplateOut.TreeView.Nodes[0]))
+        {
+            var data = (TreeNodeDataClass)node.Tag;
+            if (maps.ContainsKey(data.FieldID))
+                data.AdditionalAttributes.Add(new TreeNodeDataClass.AdditionalAttributesClass { LocalName = "Map", Value = maps[data.FieldID] });
+        }
+        eeb.AppPath = "MeldevioEconomyAppsEconomic.dll";
         eeb.LoadApp();
-        eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("040A6E3D-EEF6-4987-A46A-C7E2D36F777D").UserValue = "123456";
-        eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("33701C3C-98D7-4D01-A475-FE323E7F094E").UserValue = "hotel";
-        eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("336E5464-2624-4323-ACD8-0592D5941FFC").UserValue = password;
-        return eeb;
-    }
+        ExportRun.Setting(eeb, "040A6E3D-EEF6-4987-A46A-C7E2D36F777D", "123456");
+        ExportRun.Setting(eeb, "33701C3C-98D7-4D01-A475-FE323E7F094E", "hotel");
+        ExportRun.Setting(eeb, "336E5464-2624-4323-ACD8-0592D5941FFC", password);
+        string template = Save(eeb);
 
-    string ExportFile()
-    {
-        string file = Path.Combine(dir, "BR20240131.xml");
-        File.WriteAllText(file, @"<Export>
-  <Bookkeeping><D Map=""Date"">20240131</D><A Map=""Account"">1010</A><M Map=""Amount"">-1000</M><C Map=""Currency"">DKK</C><T Map=""Text"">Rooms</T><V Map=""VatCode"">U25</V><Dp Map=""Department"">1</Dp></Bookkeeping>
-  <Bookkeeping><D Map=""Date"">20240131</D><A Map=""Account"">5820</A><M Map=""Amount"">1000</M><T Map=""Text"">Bank</T></Bookkeeping>
-  <Invoice><D Map=""Date"">20240131</D><N Map=""DebtorInvoiceNumber"">9001</N><Db Map=""Debtor"">777</Db><Nm Map=""Name"">New Guest</Nm><Ct Map=""City"">Aarhus</Ct>
-    <Ca Map=""ContraAccount"">1010</Ca><M Map=""Amount"">250</M><C Map=""Currency"">DKK</C><T Map=""Text"">Stay</T><Du Map=""DueDate"">15-02-2024</Du></Invoice>
-  <Invoice><D Map=""Date"">20240201</D><N Map=""DebtorInvoiceNumber"">9002</N><Db Map=""Debtor"">500</Db><M Map=""Amount"">80</M></Invoice>
-</Export>");
-        return file;
+        return ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
     }
 
     [Fact]
-    public void PostingRunCreatesTheMissingDebtorTheInvoicesAndOneVoucherForTheFilesLines()
+    public void PostingRunCreatesTheMissingDebtorTheInvoiceAndOneVoucherForTheDaysLines()
     {
-        var eeb = Template("secret");
-        eeb.App.Execute(eeb, new List<string> { ExportFile() });
+        Assert.Equal("Done", Run("secret").Last());
 
         var s = XElement.Load(store);
-        var debtor = s.Element("Debtors").Elements().Single(d => (string)d.Element("Number") == "777");
-        Assert.Equal("New Guest", (string)debtor.Element("Name"));
-        Assert.Equal("Aarhus", (string)debtor.Element("City"));
-        Assert.Equal("true", (string)debtor.Element("IsAccessible"));
+        var debtor = s.Element("Debtors").Elements().Single();
+        Assert.Equal("920075", (string)debtor.Element("Number"));
+        Assert.Equal("Guest AS", (string)debtor.Element("Name"));
 
         var entries = s.Element("CashBookEntries").Elements().ToList();
-        var invoices = entries.Where(e => (string)e.Element("Type") == "Invoice").ToList();
-        Assert.Equal(new[] { "777", "500" }, invoices.Select(e => (string)e.Element("DebtorNumber")));
-        Assert.Equal(new[] { "9001", "9002" }, invoices.Select(e => (string)e.Element("DebtorInvoiceNumber")));
-        Assert.Equal(new[] { "250", "80" }, invoices.Select(e => (string)e.Element("Amount")));
-        Assert.Equal("2024-02-15T00:00:00", (string)invoices[0].Element("DueDate"));
-        Assert.Equal("1010", (string)invoices[0].Element("ContraAccountNumber"));
-        // The second invoice names no text, contra account, currency or due date: none is carried over.
-        Assert.Equal("", (string)invoices[1].Element("Text"));
-        Assert.Null(invoices[1].Element("CurrencyCode"));
-        Assert.Equal("true", (string)invoices[1].Element("ContraAccountNumber").Attribute(XName.Get("nil", "http://www.w3.org/2001/XMLSchema-instance")));
+        var invoice = entries.Single(e => (string)e.Element("Type") == "Invoice");
+        Assert.Equal("920075", (string)invoice.Element("DebtorNumber"));
+        Assert.Equal("5501", (string)invoice.Element("DebtorInvoiceNumber"));
+        Assert.Equal("1250.00", (string)invoice.Element("Amount"));
+        Assert.Equal("2019-02-11T00:00:00", (string)invoice.Element("Date"));
 
+        // The day's lines (the invoiced room among them) and the diff line balancing them, on one voucher.
         var lines = entries.Where(e => (string)e.Element("Type") == "Deposit").ToList();
-        Assert.Equal(new[] { "1010", "5820" }, lines.Select(e => (string)e.Element("AccountNumber")));
-        Assert.Equal(new[] { "-1000", "1000" }, lines.Select(e => (string)e.Element("Amount")));
-        Assert.Equal("U25", (string)lines[0].Element("VatCode"));
+        Assert.Equal(new[] { "92010", "92010", "92020", "92020", "92099" }, lines.Select(e => (string)e.Element("AccountNumber")));
+        Assert.Equal(new[] { "2250.00", "300.00", "-990.00", "-300.00", "-1260.00" }, lines.Select(e => (string)e.Element("Amount")));
         Assert.Equal("1", (string)lines[0].Element("DepartmentNumber"));
-        // Both lines share the voucher number taken after the invoices'; the throwaway entry is gone.
-        Assert.Equal(new[] { "103", "103" }, lines.Select(e => (string)e.Element("VoucherNumber")));
-        Assert.Equal(4, entries.Count);
+        Assert.Equal(new[] { "102" }, lines.Select(e => (string)e.Element("VoucherNumber")).Distinct());
+        Assert.Equal(6, entries.Count);
     }
 
     [Fact]
     public void WrongPasswordFailsTheRunAsTheAppReportsItAndPostsNothing()
     {
-        var eeb = Template("wrong");
-        var ex = Assert.Throws<Exception>(() => eeb.App.Execute(eeb, new List<string> { ExportFile() }));
+        var boxes = Run("wrong");
 
-        Assert.StartsWith("Connecting to E-conomic failed with following error: ", ex.Message);
+        Assert.Contains("Executing App 'MeldevioEconomyAppsEconomic.dll' failed with following error message: Connecting to E-conomic failed with following error: ", boxes.Last());
         Assert.Empty(XElement.Load(store).Descendants("CashBookEntry"));
     }
 }

@@ -20,12 +20,17 @@ static class ExportRun
         MailTo = "2FEC014E-7E66-4935-A72E-6A31806625B3", MailHost = "F3D33BD1-ACBE-4A12-8705-61D6853D778E", MailFrom = "D8CAB8B6-2DE1-42C0-BF40-D8B81D69B261";
     public const string WithoutVat = "2546131A-B60B-4E4F-8099-DAAEBC358370", Vat = "26e1cc06-97bb-4b4a-825d-c5535b022ad4",
         HotelNumber = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C", WithVat = "A543E2AF-17D7-4ED3-AD22-29DC0BB13BAF";
+    // Fields of the invoice defaults (the date's ID is the bookkeeping date's too).
+    public const string Date = "BE2BB727-D903-40B1-8749-C7C507F039D7", BillNumber = "BFF7114B-6481-4DED-BD8F-9EF85AC8B985",
+        InvoiceAmount = "42626039-DC43-4A2A-9152-5C1C3BAEC9A6", Customer = "BBDAA41A-BCFA-40BC-A436-39B86771EB97", LastName = "F1DE1A89-D0C1-432E-9906-584D528C4D3B";
     public static readonly DateTime Day11 = new DateTime(2019, 2, 11), Day12 = new DateTime(2019, 2, 12);
 
     public static int Exec(string sql, params object[] values) { return SqlServerStandIn.Execute(SqlServerStandIn.Hotel, sql, values); }
 
     public static void Cleanup()
     {
+        Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
+             "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
         Exec("DELETE FROM dbo.Transactions WHERE HotelCustomerNumber BETWEEN 920070 AND 920079");
         Exec("DELETE FROM dbo.Customer WHERE CustomerNumber BETWEEN 920070 AND 920079");
         Exec("DELETE FROM dbo.Accounts WHERE AccountNumber BETWEEN 92000 AND 92099");
@@ -45,6 +50,24 @@ static class ExportRun
         Transaction(Day12, 920071, 92020, 500.0, false, 0m);
         Transaction(Day11, 920072, 92010, 300.0, true, 60m);
         Transaction(Day11, 920072, 92020, 300.0, false, 0m);
+    }
+
+    /// <summary>
+    /// An invoice of 1250.00 for a room on 11 Feb (hotel 71, account Room), number 1234567, bill 5501, to the
+    /// guest company 920075 (Guest AS).
+    /// </summary>
+    public static void SeedInvoice()
+    {
+        Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, PhoneNumber, CustomerTypeNumber, ProvisionPostOnGuest) VALUES (920075, 'Guest AS', '555 12 34', 1, 0)");
+        Exec("INSERT INTO dbo.PERSONEL (UserIDNumber, UserIDCode, FirstName, LastName, PASSWD, PasswordExpireAfter, DateOfPassword, UserTypeNumber) VALUES (92001, 'EXP', 'Ex', 'Port', 'x', 0, '20190101', 1)");
+        Exec("INSERT INTO dbo.Currency (PK_Currency) VALUES (92001)");
+        Exec("INSERT INTO dbo.RESERVATIONADDRESS (AddressNumber, Link, LastName) VALUES (92001, 920075, 'Guest AS')");
+        Exec("INSERT INTO dbo.FOLIOS (FolioNumber, ReferenceNumber, GuestNumber, ReservationAddressNumber, HotelCustomerNumber) VALUES (92001, 92001, 1, 92001, 920071)");
+        Exec("INSERT INTO dbo.Invoice (PkInvoice, InvoiceNumber, BillNumber, DateTimeStamp, FkStaff) VALUES (92001, 1234567, 5501, @p0, 92001)", Day11);
+        Exec("INSERT INTO dbo.Transactions (DateStamp, UserIDNumber, FolioNumber, Pieces, PriceOverwrite, CurrencyNumber, ShowOnBillFlag, TextOverwrite, Debit, MovedDeleted, " +
+             "WareNumber, Payment, AccountNumber, GlobalTransactionNumber, RealDateTimeforTransaction, FK_DepartmentNumber, HotelCustomerNumber, ChargedWithCard, OriginalGlobalTransactionNumber) " +
+             "VALUES (@p0, 92001, 92001, 1, 1250, 92001, 1, 'Room', 1, 0, 1, 1, 92010, 1, @p0, 1, 920071, 0, 1)", Day11);
+        Exec("INSERT INTO dbo.InvoiceTransactionXTab (FkInvoice, FkTransaction) SELECT 92001, TransactionNumber FROM dbo.Transactions WHERE FolioNumber = 92001");
     }
 
     public static void Transaction(DateTime day, int hotelCustomer, int account, double amount, bool debit, decimal vat)
@@ -78,7 +101,20 @@ static class ExportRun
     /// </summary>
     public static BookkeepingClass Bookkeeping(string folder, ExportFormats format)
     {
-        var eeb = new BookkeepingClass();
+        var eeb = Template<BookkeepingClass>(folder, format);
+        FieldCollectionClass group = eeb.FieldCollections[0];
+        group.GetFieldByFieldID(WithoutVat, true).FieldEnabled = false;
+        group.GetFieldByFieldID(Vat, true).FieldEnabled = false;
+        FieldClass hotel = group.GetFieldByFieldID(HotelNumber, true);
+        hotel.FilterFormula = "HotelCustomer.HotelNumber IN ({DominoHotelNumberListEnum})";
+        hotel.SortNumber = 2;
+        return eeb;
+    }
+
+    /// <summary>A template of the kind from its defaults, writing to day and period folders under <paramref name="folder"/>.</summary>
+    public static T Template<T>(string folder, ExportFormats format) where T : EconomyExportBase, new()
+    {
+        var eeb = new T();
         eeb.InitializeToDefault();
         // Settings of its own, so the shared default items stay as they are.
         var items = eeb.UserInterfaceClass.UserInterFaceCollection;
@@ -88,13 +124,69 @@ static class ExportRun
         Setting(eeb, PathPeriod, Path.Combine(folder, "period"));
         eeb.ExportFormat = format;
         eeb.Delimiter = ';';
-        FieldCollectionClass group = eeb.FieldCollections[0];
-        group.GetFieldByFieldID(WithoutVat, true).FieldEnabled = false;
-        group.GetFieldByFieldID(Vat, true).FieldEnabled = false;
-        FieldClass hotel = group.GetFieldByFieldID(HotelNumber, true);
-        hotel.FilterFormula = "HotelCustomer.HotelNumber IN ({DominoHotelNumberListEnum})";
-        hotel.SortNumber = 2;
         return eeb;
+    }
+
+    /// <summary>
+    /// A group of the invoice defaults (the day's invoices, one line each, with the default joins) with only
+    /// the fields given by ID, in that order: an invoice template's own group, a bookkeeping template's second.
+    /// Its group node, named <paramref name="name"/>, with a node per field, is the last under the root.
+    /// </summary>
+    public static TreeNode InvoiceGroup(EconomyExportBase eeb, string name, params string[] fieldIds)
+    {
+        TreeNode root = eeb.TemplateOut.TreeView.Nodes[0];
+        FieldCollectionClass group = eeb.FieldCollections[0];
+        if (eeb is InvoiceClass)
+            root.Nodes.Clear();
+        else
+            eeb.FieldCollections.Add(group = new FieldCollectionClass(eeb));
+        group.FieldCollectionName = name;
+        group.GlobalSQL = InvoiceDefintion.DefaultGlobalSQL.Clone(group);
+        // The fields read the invoice as Invoices, so the base table names it so too.
+        group.GlobalSQL.BaseTable = "Invoice INNER JOIN Invoice Invoices WITH (NOLOCK) ON Invoices.PkInvoice = Invoice.PkInvoice";
+        group.List.Clear();
+        foreach (string id in fieldIds)
+        {
+            FieldClass field = InvoiceDefintion.DefaultFieldCollection.First(f => f.FieldID == id).Clone(group);
+            field.FieldEnabled = true;
+            group.List.Add(field);
+        }
+        TreeNode node = root.Nodes.Add(name);
+        node.Tag = new TreeNodeDataClass(node) { NodeFormat = TreeNodeDataClass.NodeFormatTypes.Group, Group = group, GroupName = name };
+        eeb.TemplateOut.TreeView.SelectedNode = node;
+        TemplateOutClass.SynchronizeGroup(eeb.TemplateOut.TreeView);
+        return node;
+    }
+
+    /// <summary>
+    /// Readies a group for XML output: its node named <paramref name="name"/>, the nodes under it without the
+    /// spaces an XML name cannot hold, its fields' values unquoted.
+    /// </summary>
+    public static void XmlGroup(TreeNode group, string name)
+    {
+        group.Text = name;
+        foreach (TreeNode n in group.Nodes)
+            n.Text = n.Text.Replace(" ", "");
+        foreach (FieldClass f in ((TreeNodeDataClass)group.Tag).Group.List)
+            f.QuoteWith = "";
+    }
+
+    /// <summary>
+    /// Settings found by name (as Apps read theirs), each given as "name=value", added as the user's own where
+    /// the template has none of that name.
+    /// </summary>
+    public static void NamedSettings(EconomyExportBase eeb, params string[] settings)
+    {
+        foreach (string setting in settings)
+        {
+            string name = setting.Substring(0, setting.IndexOf('=')), value = setting.Substring(name.Length + 1);
+            UserInterfaceItemClass item = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName(name);
+            if (item == null)
+                eeb.UserInterfaceClass.UserInterFaceCollection.Add(item = new UserInterfaceItemClass { Name = name, ID = Guid.NewGuid().ToString().ToUpper(),
+                    Type = UserInterfaceItemType.String, Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.User });
+            item.DefaultValue = value;
+            item.UserValue = value;
+        }
     }
 
     /// <summary>A setting's value as stored in the template (a template without stored settings uses the defaults).</summary>
@@ -154,15 +246,16 @@ static class ExportRun
     }
 }
 
-// Export runs end to end: a template stored in the hotel database, its SQL composed and run on the stand-in,
-// the rows written to the export folder.
-[Collection(SqlServerStandIn.Shared)]
-public class ExportRunTests : IDisposable
+/// <summary>
+/// A test class running exports: the hotel days seeded, an export folder, and the templates it saves;
+/// the rows, the folder and the templates are removed after each test.
+/// </summary>
+public abstract class ExportRunTestBase : IDisposable
 {
-    readonly string folder = ExportRun.NewFolder();
+    protected readonly string folder = ExportRun.NewFolder();
     readonly List<string> templates = new List<string>();
 
-    public ExportRunTests()
+    protected ExportRunTestBase()
     {
         ExportRun.SeedHotelDays();
     }
@@ -175,13 +268,19 @@ public class ExportRunTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    string Save(EconomyExportBase eeb)
+    protected string Save(EconomyExportBase eeb)
     {
         string name = ExportRun.Save(eeb);
         templates.Add(name);
         return name;
     }
+}
 
+// Export runs end to end: a template stored in the hotel database, its SQL composed and run on the stand-in,
+// the rows written to the export folder.
+[Collection(SqlServerStandIn.Shared)]
+public class ExportRunTests : ExportRunTestBase
+{
     static string Lines(params string[] lines)
     {
         return string.Concat(lines.Select(l => l + Environment.NewLine));
@@ -364,51 +463,17 @@ public class ExportRunTests : IDisposable
     [Fact]
     public void KidOcrPostEditWritesTheInvoiceNumbersReference()
     {
-        // An invoice of 1250.00, number 1234567, bill 5501, to the guest company 920075.
-        ExportRun.Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
-                       "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
-        ExportRun.Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, PhoneNumber, CustomerTypeNumber, ProvisionPostOnGuest) VALUES (920075, 'Guest AS', '555 12 34', 1, 0)");
-        ExportRun.Exec("INSERT INTO dbo.PERSONEL (UserIDNumber, UserIDCode, FirstName, LastName, PASSWD, PasswordExpireAfter, DateOfPassword, UserTypeNumber) VALUES (92001, 'EXP', 'Ex', 'Port', 'x', 0, '20190101', 1)");
-        ExportRun.Exec("INSERT INTO dbo.Currency (PK_Currency) VALUES (92001)");
-        ExportRun.Exec("INSERT INTO dbo.RESERVATIONADDRESS (AddressNumber, Link, LastName) VALUES (92001, 920075, 'Guest AS')");
-        ExportRun.Exec("INSERT INTO dbo.FOLIOS (FolioNumber, ReferenceNumber, GuestNumber, ReservationAddressNumber, HotelCustomerNumber) VALUES (92001, 92001, 1, 92001, 920071)");
-        ExportRun.Exec("INSERT INTO dbo.Invoice (PkInvoice, InvoiceNumber, BillNumber, DateTimeStamp, FkStaff) VALUES (92001, 1234567, 5501, @p0, 92001)", ExportRun.Day11);
-        ExportRun.Exec("INSERT INTO dbo.Transactions (DateStamp, UserIDNumber, FolioNumber, Pieces, PriceOverwrite, CurrencyNumber, ShowOnBillFlag, TextOverwrite, Debit, MovedDeleted, " +
-                       "WareNumber, Payment, AccountNumber, GlobalTransactionNumber, RealDateTimeforTransaction, FK_DepartmentNumber, HotelCustomerNumber, ChargedWithCard, OriginalGlobalTransactionNumber) " +
-                       "VALUES (@p0, 92001, 92001, 1, 1250, 92001, 1, 'Room', 1, 0, 1, 1, 92010, 1, @p0, 1, 920071, 0, 1)", ExportRun.Day11);
-        ExportRun.Exec("INSERT INTO dbo.InvoiceTransactionXTab (FkInvoice, FkTransaction) SELECT 92001, TransactionNumber FROM dbo.Transactions WHERE FolioNumber = 92001");
-        try
-        {
-            // The default invoice joins and fields; the fields read the invoice as Invoices, so the
-            // base table names it so too.
-            var eeb = new InvoiceClass();
-            eeb.InitializeToDefault();
-            var items = eeb.UserInterfaceClass.UserInterFaceCollection;
-            for (int i = 0; i < items.Count; i++)
-                items[i] = items[i].Clone();
-            ExportRun.Setting(eeb, ExportRun.PathPeriod, folder);
-            eeb.ExportFormat = ExportFormats.CSV;
-            eeb.Delimiter = ';';
-            eeb.OutputFileName = "DB{DateEnum}.csv";
-            FieldCollectionClass fields = eeb.FieldCollections[0];
-            fields.GlobalSQL.BaseTable = "Invoice INNER JOIN Invoice Invoices WITH (NOLOCK) ON Invoices.PkInvoice = Invoice.PkInvoice";
-            string[] keep = { "BE2BB727-D903-40B1-8749-C7C507F039D7", "BFF7114B-6481-4DED-BD8F-9EF85AC8B985", "42626039-DC43-4A2A-9152-5C1C3BAEC9A6", "6b8c6f1f-58b0-4235-87ca-9f2fb6658890" };
-            fields.List.RemoveAll(f => !keep.Contains(f.FieldID));
-            FieldClass kid = fields.GetFieldByFieldID(keep[3], true);
-            kid.FieldEnabled = true;
-            kid.PostFieldEditStatic = "{Kid_OCR(InvoicePaymentIdentification = InvoiceNumber)}";
-            eeb.TemplateOut.InitializeToDefault();
-            string name = Save(eeb);
+        ExportRun.SeedInvoice();
+        var eeb = ExportRun.Template<InvoiceClass>(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "DB{DateEnum}.csv";
+        string kid = "6b8c6f1f-58b0-4235-87ca-9f2fb6658890";
+        ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.Date, ExportRun.BillNumber, ExportRun.InvoiceAmount, kid);
+        eeb.FieldCollections[0].GetFieldByFieldID(kid, true).PostFieldEditStatic = "{Kid_OCR(InvoicePaymentIdentification = InvoiceNumber)}";
+        string name = Save(eeb);
 
-            ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
 
-            Assert.Equal(Lines("\"11.02.2019\";\"5501\";\"1250.00\";\"12345674\""), ExportRun.Files(folder)["DB20190211.csv"]);
-        }
-        finally
-        {
-            ExportRun.Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
-                           "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
-        }
+        Assert.Equal(Lines("\"11.02.2019\";\"5501\";\"1250.00\";\"12345674\""), ExportRun.Files(folder)["period/DB20190211.csv"]);
     }
 
     [Fact]
@@ -542,59 +607,59 @@ public class ExportRunTests : IDisposable
         string none;
         Assert.False(engine.GetSystemTemplateInfo(0, out none));
     }
+}
 
-    /// <summary>An SMTP server on 127.0.0.1:25 (the port SmtpClient(host) uses) keeping each message it is given.</summary>
-    sealed class SmtpSink : IDisposable
+/// <summary>An SMTP server on 127.0.0.1:25 (the port SmtpClient(host) uses) keeping each message it is given.</summary>
+sealed class SmtpSink : IDisposable
+{
+    readonly System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 25);
+    readonly System.Collections.Concurrent.BlockingCollection<string> messages = new System.Collections.Concurrent.BlockingCollection<string>();
+
+    public SmtpSink()
     {
-        readonly System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 25);
-        readonly System.Collections.Concurrent.BlockingCollection<string> messages = new System.Collections.Concurrent.BlockingCollection<string>();
-
-        public SmtpSink()
+        listener.Start();
+        System.Threading.Tasks.Task.Run(() =>
         {
-            listener.Start();
-            System.Threading.Tasks.Task.Run(() =>
+            try { while (true) messages.Add(Receive(listener.AcceptTcpClient())); }
+            catch (System.Net.Sockets.SocketException) { }
+            catch (ObjectDisposedException) { }
+        });
+    }
+
+    /// <summary>The next message (headers and body).</summary>
+    public string Next()
+    {
+        string message;
+        Assert.True(messages.TryTake(out message, 20000), "no mail came");
+        return message;
+    }
+
+    static string Receive(System.Net.Sockets.TcpClient client)
+    {
+        using (client)
+        {
+            var reader = new StreamReader(client.GetStream());
+            var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+            var message = new System.Text.StringBuilder();
+            bool data = false;
+            writer.WriteLine("220 sink");
+            for (string line; (line = reader.ReadLine()) != null; )
             {
-                try { while (true) messages.Add(Receive(listener.AcceptTcpClient())); }
-                catch (System.Net.Sockets.SocketException) { }
-                catch (ObjectDisposedException) { }
-            });
-        }
-
-        /// <summary>The next message (headers and body).</summary>
-        public string Next()
-        {
-            string message;
-            Assert.True(messages.TryTake(out message, 20000), "no mail came");
-            return message;
-        }
-
-        static string Receive(System.Net.Sockets.TcpClient client)
-        {
-            using (client)
-            {
-                var reader = new StreamReader(client.GetStream());
-                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-                var message = new System.Text.StringBuilder();
-                bool data = false;
-                writer.WriteLine("220 sink");
-                for (string line; (line = reader.ReadLine()) != null; )
+                if (data)
                 {
-                    if (data)
-                    {
-                        if (line == ".") { data = false; writer.WriteLine("250 ok"); }
-                        else message.AppendLine(line);
-                    }
-                    else if (line.StartsWith("DATA", StringComparison.OrdinalIgnoreCase)) { data = true; writer.WriteLine("354 go on"); }
-                    else if (line.StartsWith("QUIT", StringComparison.OrdinalIgnoreCase)) { writer.WriteLine("221 bye"); break; }
-                    else writer.WriteLine("250 ok");
+                    if (line == ".") { data = false; writer.WriteLine("250 ok"); }
+                    else message.AppendLine(line);
                 }
-                return message.ToString();
+                else if (line.StartsWith("DATA", StringComparison.OrdinalIgnoreCase)) { data = true; writer.WriteLine("354 go on"); }
+                else if (line.StartsWith("QUIT", StringComparison.OrdinalIgnoreCase)) { writer.WriteLine("221 bye"); break; }
+                else writer.WriteLine("250 ok");
             }
+            return message.ToString();
         }
+    }
 
-        public void Dispose()
-        {
-            listener.Stop();
-        }
+    public void Dispose()
+    {
+        listener.Stop();
     }
 }

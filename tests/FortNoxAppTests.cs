@@ -2,188 +2,133 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using FortNoxApp;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
+using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
+using NodeFormat = Meldevio.Economy.ExportDLL.TreeNodeDataClass.NodeFormatTypes;
 
 /// <summary>
-/// The Fortnox App (003) as the engine runs it: an invoice template whose AppPath names the App is loaded
-/// by the engine's own loader, its settings are filled in, and the App is run on export files written by
-/// hand, against the FortnoxAPILibrary stand-in's store and an SMTP sink on 127.0.0.1.
+/// The Fortnox App (003) against the FortnoxAPILibrary stand-in's store: run by an export run whose template
+/// writes the day's lines as <c>&lt;Bookeeping&gt;</c> and its invoices as <c>&lt;Invoice&gt;</c> elements in the
+/// shape the App reads; its error report, by the engine's loader on a file written by hand.
 /// </summary>
-public class FortNoxAppTests : IDisposable
+[Collection(SqlServerStandIn.Shared)]
+public class FortNoxAppTests : ExportRunTestBase
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "fortnox-" + Guid.NewGuid().ToString("N"));
     readonly string store;
-    readonly SmtpSink sink = new SmtpSink();
 
     public FortNoxAppTests()
     {
-        Directory.CreateDirectory(dir);
-        store = Path.Combine(dir, "FortnoxStore.xml");
+        store = Path.Combine(folder, "FortnoxStore.xml");
         Environment.SetEnvironmentVariable("FORTNOX_STORE", store);
-        File.WriteAllText(store, "<FortnoxStore><AccessToken>tok-1</AccessToken><ClientSecret>sec-1</ClientSecret>" +
-            "<Accounts><Account><Number>3010</Number></Account></Accounts></FortnoxStore>");
+        File.WriteAllText(store, "<FortnoxStore><AccessToken>tok-1</AccessToken><ClientSecret>sec-1</ClientSecret></FortnoxStore>");
     }
 
-    public void Dispose()
+    /// <summary>The App's settings, which it reads by name.</summary>
+    static void AppSettings(EconomyExportBase eeb)
     {
-        sink.Dispose();
-        Directory.Delete(dir, true);
+        eeb.AppPath = "FortNoxApp.dll";
+        ExportRun.NamedSettings(eeb, "SMPT Host=127.0.0.1", "Email From=export@hotel.example", "AccessToken=tok-1", "ClientSecret=sec-1",
+            "Error report email recipients=accounts@hotel.example", "Subject=Fortnox import errors");
     }
 
-    EconomyExportBase Template()
+    static TreeNode Add(TreeNode parent, string name, NodeFormat format, string text = "")
     {
-        var eeb = new InvoiceClass();
-        eeb.InitializeToDefault();
-        var items = eeb.UserInterfaceClass.UserInterFaceCollection;
-        // InitializeToDefault shares the definition's item objects; this template's values stay its own.
-        for (int i = 0; i < items.Count; i++) items[i] = items[i].Clone();
-        eeb.AppPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FortNoxApp.dll");
-        eeb.LoadApp();
-
-        Set(eeb, "Export path period", dir);
-        Set(eeb, "SMPT Host", "127.0.0.1:" + sink.Port);
-        Set(eeb, "Email From", "export@hotel.example");
-        Set(eeb, "AccessToken", "tok-1");
-        Set(eeb, "ClientSecret", "sec-1");
-        Set(eeb, "Error report email recipients", "accounts@hotel.example");
-        Set(eeb, "Subject", "Fortnox import errors");
-        return eeb;
+        TreeNode node = parent.Nodes.Add(name);
+        node.Tag = new TreeNodeDataClass(node) { NodeFormat = format, Text = text };
+        return node;
     }
-
-    /// <summary>Sets a setting, adding it as the user's own when the template has none of that name.</summary>
-    static void Set(EconomyExportBase eeb, string name, string value)
-    {
-        var item = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName(name);
-        if (item == null)
-        {
-            item = new UserInterfaceItemClass { Name = name, ID = Guid.NewGuid().ToString().ToUpper(), Type = UserInterfaceItemType.String, Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.User };
-            eeb.UserInterfaceClass.UserInterFaceCollection.Add(item);
-        }
-        item.UserValue = value;
-        item.DefaultValue = value;
-    }
-
-    string ExportFile(string name, string content)
-    {
-        string file = Path.Combine(dir, name);
-        File.WriteAllText(file, "<Export>" + content + "</Export>");
-        return file;
-    }
-
-    const string GoodInvoice = @"<Invoice><DocumentNumber>5001</DocumentNumber><CustomerNumber>C42</CustomerNumber><CustomerName>Guest Ltd</CustomerName>
-  <City>Lund</City><CostCenter>H1</CostCenter><CostCenterName>Hotel one</CostCenterName><InvoiceDate>2024-01-31</InvoiceDate><Currency>SEK</Currency>
-  <Rows>
-    <Row><AccountNumber>3010</AccountNumber><ArticleNumber>ROOM</ArticleNumber><ArticleName>Room night</ArticleName><Price>900</Price><Quantity>2</Quantity><HouseWork>true</HouseWork><VatProcent>12</VatProcent></Row>
-    <Row><AccountNumber>3020</AccountNumber><ArticleNumber>BRK</ArticleNumber><ArticleName>Breakfast</ArticleName><Price>100</Price><Quantity>2</Quantity><VatProcent>12</VatProcent></Row>
-  </Rows></Invoice>";
 
     [Fact]
-    public void ImportRunStoresCustomerAccountsArticlesInvoiceAndOneVoucher()
+    public void ImportRunStoresCustomerAccountsArticleInvoiceAndOneVoucher()
     {
-        var eeb = Template();
-        string file = ExportFile("DB20240131.xml", GoodInvoice + @"
-  <Bookeeping><DateStamp>2024-01-31</DateStamp><AccountNumber>1910</AccountNumber><AccountText>Cash</AccountText><PriceOverWrite>1000,00</PriceOverWrite><BookVoucherSeries>A</BookVoucherSeries></Bookeeping>
-  <Bookeeping><DateStamp>2024-01-31</DateStamp><AccountNumber>3010</AccountNumber><AccountText>Rooms</AccountText><PriceOverWrite>-1000,00</PriceOverWrite></Bookeeping>");
+        ExportRun.SeedInvoice();
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
+        eeb.OutputFileName = "DB{DateEnum}.xml";
+        AppSettings(eeb);
+        ExportRun.XmlGroup(eeb.TemplateOut.TreeView.Nodes[0].Nodes[0], "Bookeeping");
+        // The invoice's fields named as the App reads them, the row's under Rows/Row (the group reads a line per
+        // invoice row, so an invoice of one row, as the day's is, makes one <Invoice>).
+        TreeNode invoice = ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.BillNumber, ExportRun.Customer, ExportRun.LastName, ExportRun.Date,
+            "3C512A73-49C2-4ED2-9202-FDDCB13E310B", "9455588C-3795-417F-B11E-2CD667ECA192", "9F4C4981-1DEF-4570-A343-709A9D2081A5", ExportRun.InvoiceAmount, "7242A688-BFE9-4297-B7C7-201DB0D2396C");
+        string[] names = { "DocumentNumber", "CustomerNumber", "CustomerName", "InvoiceDate", "AccountNumber", "ArticleNumber", "ArticleName", "Price", "Quantity" };
+        for (int i = 0; i < names.Length; i++)
+            eeb.FieldCollections[1].List[i].OutputName = names[i];
+        ExportRun.XmlGroup(invoice, "Invoice");
+        List<TreeNode> rowFields = invoice.Nodes.Cast<TreeNode>().Skip(4).ToList();
+        TreeNode row = Add(Add(invoice, "Rows", NodeFormat.None), "Row", NodeFormat.None);
+        foreach (TreeNode n in rowFields)
+        {
+            n.Remove();
+            row.Nodes.Add(n);
+        }
+        Add(row, "VatProcent", NodeFormat.Text, "12");
+        foreach (FieldCollectionClass group in eeb.FieldCollections)
+            group.GetFieldByFieldID(ExportRun.Date, true).FieldFormat = "yyyy-MM-dd";
+        string template = Save(eeb);
 
-        eeb.App.Execute(eeb, new List<string> { file });
+        var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
 
+        Assert.Equal("Done", boxes.Last());
         var s = XElement.Load(store);
         Func<string, string, IEnumerable<string>> values = (list, key) => s.Element(list).Elements().Select(e => (string)e.Element(key));
-        Assert.Equal(new[] { "C42" }, values("Customers", "CustomerNumber"));
-        Assert.Equal(new[] { "H1" }, values("CostCenters", "Code"));
-        Assert.Equal(new[] { "3010", "3020", "1910" }, values("Accounts", "Number"));
-        Assert.Equal(new[] { "ROOM", "BRK" }, values("Articles", "ArticleNumber"));
+        Assert.Equal(new[] { "920075" }, values("Customers", "CustomerNumber"));
+        Assert.Equal(new[] { "Guest AS" }, values("Customers", "Name"));
+        Assert.Equal(new[] { "92010", "92020", "92099" }, values("Accounts", "Number"));
+        Assert.Equal(new[] { "R" }, values("Articles", "ArticleNumber"));
 
-        var invoice = s.Element("Invoices").Elements().Single();
-        Assert.Equal("5001", (string)invoice.Element("DocumentNumber"));
-        Assert.Equal("C42", (string)invoice.Element("CustomerNumber"));
-        var rows = invoice.Element("InvoiceRows").Elements().ToList();
-        Assert.Equal(new[] { "ROOM", "BRK" }, rows.Select(r => (string)r.Element("ArticleNumber")));
-        Assert.Equal("true", (string)rows[0].Element("HouseWork"));
+        var stored = s.Element("Invoices").Elements().Single();
+        Assert.Equal("5501", (string)stored.Element("DocumentNumber"));
+        Assert.Equal("920075", (string)stored.Element("CustomerNumber"));
+        Assert.Equal("2019-02-11", (string)stored.Element("InvoiceDate"));
+        var rows = stored.Element("InvoiceRows").Elements().ToList();
+        Assert.Equal(new[] { "R" }, rows.Select(r => (string)r.Element("ArticleNumber")));
+        Assert.Equal(new[] { "1250.00" }, rows.Select(r => (string)r.Element("Price")));
 
+        // The day's lines (the invoiced room among them) and the diff line balancing them, as one voucher.
         var voucher = s.Element("Vouchers").Elements().Single();
-        Assert.Equal("A", (string)voucher.Element("VoucherSeries"));
-        Assert.Equal("2024-01-31", (string)voucher.Element("TransactionDate"));
+        Assert.Equal("2019-02-11", (string)voucher.Element("TransactionDate"));
         var voucherRows = voucher.Element("VoucherRows").Elements().ToList();
-        Assert.Equal(new[] { "1910", "3010" }, voucherRows.Select(r => (string)r.Element("Account")));
-        Assert.Equal(new[] { "1000.00", "0" }, voucherRows.Select(r => (string)r.Element("Debit")));
-        Assert.Empty(((FortNoxImport)eeb.App).ImportErrorList);
+        Assert.Equal(new[] { "92010", "92010", "92020", "92020", "92099" }, voucherRows.Select(r => (string)r.Element("Account")));
+        Assert.Equal(new[] { "2250.00", "300.00", "0", "0", "0" }, voucherRows.Select(r => (string)r.Element("Debit")));
+        Assert.Equal(new[] { "0", "0", "-990.00", "-300.00", "-1260.00" }, voucherRows.Select(r => (string)r.Element("Credit")));
     }
 
     [Fact]
     public void BadInvoiceGoesToTheErrorReportMail()
     {
-        var eeb = Template();
-        string file = ExportFile("DB20240201.xml", GoodInvoice + "<Invoice><DocumentNumber>5002</DocumentNumber><CustomerNumber> </CustomerNumber></Invoice>");
+        var eeb = ExportRun.Template<InvoiceClass>(folder, ExportFormats.XML);
+        AppSettings(eeb);
+        ExportRun.Setting(eeb, ExportRun.PathPeriod, folder);
+        eeb.LoadApp();
+        string file = Path.Combine(folder, "DB20240201.xml");
+        File.WriteAllText(file, @"<Export><Invoice><DocumentNumber>5001</DocumentNumber><CustomerNumber>C42</CustomerNumber><CustomerName>Guest Ltd</CustomerName>
+  <InvoiceDate>2024-01-31</InvoiceDate><Rows><Row><AccountNumber>3010</AccountNumber><ArticleNumber>ROOM</ArticleNumber><Price>900</Price><Quantity>2</Quantity><VatProcent>12</VatProcent></Row></Rows></Invoice>
+  <Invoice><DocumentNumber>5002</DocumentNumber><CustomerNumber> </CustomerNumber></Invoice></Export>");
 
-        var ex = Record.Exception(() => eeb.App.Execute(eeb, new List<string> { file }));
-
-        // Only the bad invoice is reported; the file has no bookkeeping, which is no error.
-        var errors = ((FortNoxImport)eeb.App).ImportErrorList;
-        Assert.Equal(new[] { "File: " + file, "InvoiceNumber/BillNumber: 5002, InvoiceDate: . Error message: Customer number is empty" }, errors);
-        if (Type.GetType("Mono.Runtime") != null)
+        using (var sink = new SmtpSink())
         {
-            // Mono's SmtpClient refuses UseDefaultCredentials = true, which the App sets before sending.
-            Assert.IsType<NotImplementedException>(ex);
-            Assert.Contains("set_UseDefaultCredentials", ex.StackTrace);
-        }
-        else
-        {
-            Assert.Null(ex);
-            Assert.True(sink.Mail.Wait(10000));
-            Assert.Contains("Subject: Fortnox import errors", sink.Mail.Result);
-            Assert.Contains("Customer number is empty", sink.Mail.Result);
-        }
-    }
+            var ex = Record.Exception(() => eeb.App.Execute(eeb, new List<string> { file }));
 
-    /// <summary>Takes one SMTP conversation on 127.0.0.1 and keeps the message it was given.</summary>
-    sealed class SmtpSink : IDisposable
-    {
-        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        public readonly Task<string> Mail;
-
-        public SmtpSink()
-        {
-            listener.Start();
-            Mail = Task.Run(() => Receive());
-        }
-
-        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-        string Receive()
-        {
-            using (var client = listener.AcceptTcpClient())
+            // Only the bad invoice is reported; the file has no bookkeeping, which is no error.
+            var errors = ((FortNoxImport)eeb.App).ImportErrorList;
+            Assert.Equal(new[] { "File: " + file, "InvoiceNumber/BillNumber: 5002, InvoiceDate: . Error message: Customer number is empty" }, errors);
+            if (Type.GetType("Mono.Runtime") != null)
             {
-                var reader = new StreamReader(client.GetStream());
-                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-                var message = new StringBuilder();
-                bool data = false;
-                writer.WriteLine("220 sink");
-                for (string line; (line = reader.ReadLine()) != null; )
-                {
-                    if (data)
-                    {
-                        if (line == ".") { data = false; writer.WriteLine("250 ok"); }
-                        else message.AppendLine(line);
-                    }
-                    else if (line.StartsWith("DATA", StringComparison.OrdinalIgnoreCase)) { data = true; writer.WriteLine("354 go on"); }
-                    else if (line.StartsWith("QUIT", StringComparison.OrdinalIgnoreCase)) { writer.WriteLine("221 bye"); break; }
-                    else writer.WriteLine("250 ok");
-                }
-                return message.ToString();
+                // Mono's SmtpClient refuses UseDefaultCredentials = true, which the App sets before sending.
+                Assert.IsType<NotImplementedException>(ex);
+                Assert.Contains("set_UseDefaultCredentials", ex.StackTrace);
             }
-        }
-
-        public void Dispose()
-        {
-            listener.Stop();
+            else
+            {
+                Assert.Null(ex);
+                string mail = sink.Next();
+                Assert.Contains("Subject: Fortnox import errors", mail);
+                Assert.Contains("Customer number is empty", mail);
+            }
         }
     }
 }

@@ -1,53 +1,47 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
+using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 
-public class PdfInvoiceAppTests
+[Collection(SqlServerStandIn.Shared)]
+public class PdfInvoiceAppTests : ExportRunTestBase
 {
-    static UserInterfaceItemClass Setting(string name, string defaultValue)
-    {
-        return new UserInterfaceItemClass
-        {
-            Name = name, ID = "pdf-" + name, Type = UserInterfaceItemType.String, UserValue = "", DefaultValue = defaultValue,
-            Enabled = true, ItemOwner = UserInterfaceItemClass.ItemOwnerType.User
-        };
-    }
-
     [Fact]
     public void TheTemplatesAppHasTheInvoicePrinterWriteOnePdfPerCsvLine()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "pdfinvoice_" + Guid.NewGuid().ToString("N"));
-        string pdfDir = Path.Combine(dir, "pdf");
+        ExportRun.SeedInvoice();
+        // The day's invoices as CSV lines: date, bill number, hotel number and the PDF's file name.
+        var eeb = ExportRun.Template<InvoiceClass>(folder, ExportFormats.CSV);
+        eeb.Delimiter = ',';
+        eeb.OutputFileName = "DB{DateEnum}.csv";
+        eeb.AppPath = "PdfInvoiceFromExport.dll";
+        ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.Date, ExportRun.BillNumber);
+        FieldCollectionClass fields = eeb.FieldCollections[0];
+        foreach (string[] f in new[] { new[] { "Hotel", "HotelCustomer.HotelNumber", "" }, new[] { "Pdf", "Invoices.BillNumber", "'bill_'0'.pdf'" } })
+        {
+            FieldClass field = fields.List[1].Clone(fields);
+            field.FieldID = Guid.NewGuid().ToString();
+            field.OutputName = f[0];
+            field.FieldName = f[1];
+            field.FieldFormat = f[2];
+            fields.List.Add(field);
+        }
+        TemplateOutClass.SynchronizeGroup(eeb.TemplateOut.TreeView);
+        string pdfDir = Path.Combine(folder, "pdf");
         Directory.CreateDirectory(pdfDir);
-        try
-        {
-            string export = Path.Combine(dir, "DB20240131.csv");
-            File.WriteAllText(export, "4711,12,bill_4711.pdf\n4712,12,\"bill_4712.pdf\"\n");
+        ExportRun.NamedSettings(eeb, "UseBillNumber=true", "UsePkInvoice=false", "BillNumberColoumn=1", "HotelNumberColoumn=2",
+            "PdfDllToLoad=InterfaceMeldevio.dll", "InvoicePdfPath=" + pdfDir);
+        string template = Save(eeb);
 
-            var eeb = new InvoiceClass { AppPath = "PdfInvoiceFromExport.dll" };
-            eeb.UserInterfaceClass.UserInterFaceCollection.AddRange(new[]
-            {
-                Setting("UseBillNumber", "true"), Setting("UsePkInvoice", "false"),
-                Setting("BillNumberColoumn", "0"), Setting("HotelNumberColoumn", "1"),
-                Setting("PdfDllToLoad", "InterfaceMeldevio.dll"), Setting("InvoicePdfPath", pdfDir)
-            });
-            eeb.LoadApp();
-            Assert.Equal("PdfInvoiceFromExport.PdfInvoice", eeb.App.GetType().FullName);
-            eeb.App.Execute(eeb, new List<string> { export });
+        var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
 
-            Assert.Equal(2, Directory.GetFiles(pdfDir).Length);
-            string pdf = Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(pdfDir, "bill_4711.pdf")));
-            Assert.StartsWith("%PDF-1.4", pdf);
-            Assert.Contains("(Bill number: 4711)", pdf);
-            Assert.Contains("(Hotel number: 12)", pdf);
-            Assert.Contains("(Bill number: 4712)", File.ReadAllText(Path.Combine(pdfDir, "bill_4712.pdf")));
-        }
-        finally
-        {
-            Directory.Delete(dir, true);
-        }
+        Assert.Equal("\"11.02.2019\",\"5501\",\"71\",\"bill_5501.pdf\"" + Environment.NewLine, ExportRun.Files(folder)["period/DB20190211.csv"]);
+        string printed = Encoding.ASCII.GetString(File.ReadAllBytes(Assert.Single(Directory.GetFiles(pdfDir))));
+        Assert.StartsWith("%PDF-1.4", printed);
+        Assert.Contains("(Bill number: 5501)", printed);
+        Assert.Contains("(Hotel number: 71)", printed);
+        Assert.Equal("Done", boxes[boxes.Count - 1]);
     }
 }

@@ -1,31 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
 using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 
 [Collection(SqlServerStandIn.Shared)]
-public class SplitXmlAppTests : IDisposable
+public class SplitXmlAppTests : ExportRunTestBase
 {
-    readonly string folder = ExportRun.NewFolder();
-    string template;
-
-    public SplitXmlAppTests()
-    {
-        ExportRun.SeedHotelDays();
-    }
-
-    public void Dispose()
-    {
-        if (template != null)
-            TemplateDB.DeleteTemplate(template);
-        ExportRun.Cleanup();
-        Directory.Delete(folder, true);
-    }
-
     [Fact]
     public void TheTemplatesAppSplitsTheExportedXmlIntoOneFilePerLineAndDeletesTheOriginal()
     {
@@ -33,18 +16,15 @@ public class SplitXmlAppTests : IDisposable
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
         eeb.AppPath = "SplitXMLFile.dll";
         eeb.OutputFileName = "BR{DateEnum}.xml";
-        TreeNode group = eeb.TemplateOut.TreeView.Nodes[0].Nodes[0];
-        group.Text = "Line";
-        foreach (TreeNode n in group.Nodes)
-            n.Text = n.Text.Replace(" ", "");
-        template = ExportRun.Save(eeb);
+        ExportRun.XmlGroup(eeb.TemplateOut.TreeView.Nodes[0].Nodes[0], "Line");
+        string template = Save(eeb);
 
         ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
 
         // 12 Feb: two lines (Room, Cash), so two files, each with the root and one line.
         var files = ExportRun.Files(Path.Combine(folder, "period"));
         Assert.Equal(new[] { "BR20190212_0001.xml", "BR20190212_0002.xml" }, files.Keys);
-        string[] accounts = { "\"Room\"", "\"Cash\"" };
+        string[] accounts = { "Room", "Cash" };
         for (int i = 0; i < accounts.Length; i++)
         {
             XElement root = XElement.Parse(files.Values.ElementAt(i));
