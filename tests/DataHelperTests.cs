@@ -85,7 +85,10 @@ public class DataHelperTests
     public void SessionHelperReadsTheHotelBasketAndVariablesOfTheCurrentSession()
     {
         // Under Mono a current HttpContext sends configuration reads to the web configuration, for good once
-        // one is made; the reads run in their own application domain so the other tests keep App.config.
+        // one is made, and sections this domain has not read yet are then found empty here too: the reads run
+        // in their own application domain, after this domain has read the sections the other tests read.
+        System.Configuration.ConfigurationManager.GetSection("appSettings");
+        System.Configuration.ConfigurationManager.GetSection("connectionStrings");
         var domain = AppDomain.CreateDomain("web session", null, AppDomain.CurrentDomain.SetupInformation);
         try
         {
