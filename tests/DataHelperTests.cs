@@ -1,14 +1,11 @@
 using System;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Web;
-using System.Web.SessionState;
 using DataHelper;
 using MeldevioDirect_DB;
 using Microsoft.CSharp.RuntimeBinder;
-using OnlineSettings;
-using ShoppingBasket;
 using Xunit;
 
 public class DataHelperTests
@@ -84,43 +81,17 @@ public class DataHelperTests
     [Fact]
     public void SessionHelperReadsTheHotelBasketAndVariablesOfTheCurrentSession()
     {
-        // Under Mono a current HttpContext sends configuration reads to the web configuration, for good once
-        // one is made, and sections this domain has not read yet are then found empty here too: the reads run
-        // in their own application domain, after this domain has read the sections the other tests read.
-        System.Configuration.ConfigurationManager.GetSection("appSettings");
-        System.Configuration.ConfigurationManager.GetSection("connectionStrings");
-        var domain = AppDomain.CreateDomain("web session", null, AppDomain.CurrentDomain.SetupInformation);
-        try
+        // Under Mono a current HttpContext sends the whole process's configuration reads to the web
+        // configuration, so the session reads run where the libraries example runs them: last, in its own process.
+        SqlServerStandIn.EnsureRunning();
+        string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "examples", "LibrariesExample", "bin", "Debug"));
+        var start = new ProcessStartInfo("mono", "LibrariesExample.exe") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+        using (var example = Process.Start(start))
         {
-            domain.DoCallBack(SessionReads);
-            Assert.Equal(new[] { "new hotel", "-1", "same hotel", "same basket", "42", "42", "2024-03-05", "0", "" },
-                (string[])domain.GetData("reads"));
+            string output = example.StandardOutput.ReadToEnd();
+            example.WaitForExit();
+            Assert.EndsWith("SessionHelper: hotel from session True, basket from session True, hotel id 1 / 1, arrival 2024-03-05, nights 3, note ''",
+                output.TrimEnd());
         }
-        finally { AppDomain.Unload(domain); }
-    }
-
-    static void SessionReads()
-    {
-        var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
-        SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
-            new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-        HttpContext.Current = context;
-        var hotel = new Hotel();
-        var basket = new Basket();
-        string before = SessionHelper.GetHotel() != null ? "new hotel" : "no hotel";
-        string idBefore = SessionHelper.GetHotelIDAsInt32().ToString();
-        context.Session["hotel"] = hotel;
-        context.Session["basket"] = basket;
-        context.Session["dbID"] = "42";
-        context.Session["arrival"] = "2024-03-05 14:00";
-        context.Session["nights"] = "three";
-        AppDomain.CurrentDomain.SetData("reads", new[] {
-            before, idBefore,
-            SessionHelper.GetHotel() == hotel ? "same hotel" : "other hotel",
-            SessionHelper.GetBasket() == basket ? "same basket" : "other basket",
-            SessionHelper.GetHotelIDAsString(), SessionHelper.GetHotelIDAsInt32().ToString(),
-            SessionHelper.GetVariableAsInternationalISODate("arrival"),
-            SessionHelper.GetVariableAsInteger("nights").ToString(),
-            (string)SessionHelper.GetVariable("missing") });
     }
 }
