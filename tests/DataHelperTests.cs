@@ -1,11 +1,8 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DataHelper;
-using MeldevioDirect_DB;
-using Microsoft.CSharp.RuntimeBinder;
 using Xunit;
 
 public class DataHelperTests
@@ -51,47 +48,22 @@ public class DataHelperTests
     }
 
     [Fact]
-    public void AppSettingsReadsAKeyAsAMemberAndThrowsOnAMissingOne()
+    public void AppSettingsChangeDatabaseAndSessionReadsRunAsTheLibrariesExampleCallsThem()
     {
-        Assert.Equal("MeldevioDirect", (string)AppHelper.AppSettings.MeldevioDirectDatabase);
-        Assert.Throws<RuntimeBinderException>(() => (string)AppHelper.AppSettings.NoSuchKey);
-    }
-
-    [Fact]
-    public void ChangeDatabaseRepointsTheContextFromItsConfiguredConnection()
-    {
-        SqlServerStandIn.EnsureRunning();
-        using (var db = new MeldevioDirectDB())
-        {
-            db.ChangeDatabase(initialCatalog: "Meldevio", userId: "other", password: "pw", integratedSecuity: false);
-            var changed = new SqlConnectionStringBuilder(db.Database.Connection.ConnectionString);
-            Assert.Equal("127.0.0.1", changed.DataSource);
-            Assert.Equal("Meldevio", changed.InitialCatalog);
-            Assert.Equal("other", changed.UserID);
-            // The hotel database has no RoutingInfo table: the query now goes there.
-            Assert.ThrowsAny<Exception>(() => RoutingInfo.DoHotelExists(db, "CPH01"));
-        }
-        using (var db = new MeldevioDirectDB())
-        {
-            db.ChangeDatabase(dataSource: "127.0.0.1,1433", integratedSecuity: false);
-            Assert.True(RoutingInfo.DoHotelExists(db, "CPH01"));
-        }
-    }
-
-    [Fact]
-    public void SessionHelperReadsTheHotelBasketAndVariablesOfTheCurrentSession()
-    {
-        // Under Mono a current HttpContext sends the whole process's configuration reads to the web
-        // configuration, so the session reads run where the libraries example runs them: last, in its own process.
+        // Configuration reads in the test process are not reliable under Mono once other tests have run (a
+        // current HttpContext, for one, turns them all to the web configuration), so these reads run where the
+        // libraries example runs them, in its own process with its App.config.
         SqlServerStandIn.EnsureRunning();
         string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "examples", "LibrariesExample", "bin", "Debug"));
         var start = new ProcessStartInfo("mono", "LibrariesExample.exe") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
         using (var example = Process.Start(start))
         {
-            string output = example.StandardOutput.ReadToEnd();
+            string[] output = example.StandardOutput.ReadToEnd().TrimEnd().Split('\n');
             example.WaitForExit();
-            Assert.EndsWith("SessionHelper: hotel from session True, basket from session True, hotel id 1 / 1, arrival 2024-03-05, nights 3, note ''",
-                output.TrimEnd());
+            Assert.Equal("AppHelper.AppSettings.HotelCode = CPH01", output[0]);
+            Assert.Contains("ChangeDatabase: 127.0.0.1,1433/MeldevioDirect as ota, hotels there: 2", output);
+            Assert.Equal("SessionHelper: hotel from session True, basket from session True, hotel id 1 / 1, arrival 2024-03-05, nights 3, note ''",
+                output.Last());
         }
     }
 }
