@@ -10,28 +10,12 @@ using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 // The export writer's formats (010 TemplateOutClass through EconomyExportWriter), each from a period run
 // of the small hotel in ExportRun.
 [Collection(SqlServerStandIn.Shared)]
-public class ExportWriterTests : IDisposable
+public class ExportWriterTests : ExportRunTestBase
 {
-    readonly string folder = ExportRun.NewFolder();
-    string template;
-
-    public ExportWriterTests()
-    {
-        ExportRun.SeedHotelDays();
-    }
-
-    public void Dispose()
-    {
-        if (template != null)
-            TemplateDB.DeleteTemplate(template);
-        ExportRun.Cleanup();
-        Directory.Delete(folder, true);
-    }
-
     /// <summary>Runs the template for the period and returns the files it wrote to the period folder.</summary>
     System.Collections.Generic.SortedDictionary<string, string> Run(EconomyExportBase eeb, DateTime from, DateTime to)
     {
-        template = ExportRun.Save(eeb);
+        string template = Save(eeb);
         ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, from, to));
         return ExportRun.Files(Path.Combine(folder, "period"));
     }
