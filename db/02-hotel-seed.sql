@@ -4,3 +4,9 @@
 INSERT INTO dbo.System (SystemDate)
 SELECT '20240305'
 WHERE NOT EXISTS (SELECT 1 FROM dbo.System);
+
+-- The setup defaults a hotel database holds for the keys HOTELSETUP lacks: CentralBookingType, read by the
+-- invoice defaults' hotel number rule (7 = central booking; this hotel is none).
+INSERT INTO dbo.HotelSetup_DefaultValues (Number, SearchKey, DefaultValue)
+SELECT 1, 'CentralBookingType', '0'
+WHERE NOT EXISTS (SELECT 1 FROM dbo.HotelSetup_DefaultValues WHERE SearchKey = 'CentralBookingType');

@@ -2,7 +2,7 @@
 -- The tables and columns the export SQL of the invoice defaults reads (010 InvoiceDefintion.cs: base table,
 -- joins, field formulas), beside those of 01-hotel.sql. Types follow the fields' types in the defaults.
 
-CREATE TABLE dbo.Invoice (
+CREATE TABLE dbo.Invoices (
     PkInvoice     int NOT NULL PRIMARY KEY,
     InvoiceNumber int,
     BillNumber    int,

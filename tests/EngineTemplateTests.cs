@@ -89,34 +89,21 @@ public class EngineTemplateTests
     [Fact]
     public void NewInvoiceTemplateSavesToXmlAndLoadsBackIntact()
     {
-        // Reading the hotel number rule of the invoice defaults looks up the CentralBookingType setting.
-        string hotel = SqlServerStandIn.Hotel;
-        bool added = Convert.ToInt32(SqlServerStandIn.Scalar(hotel, "SELECT COUNT(*) FROM dbo.HOTELSETUP WHERE SEARCHKEY = @p0", "CentralBookingType")) == 0;
-        if (added)
-            SqlServerStandIn.Execute(hotel, "INSERT INTO dbo.HOTELSETUP (SEARCHKEY, KeyValue) VALUES (@p0, @p1)", "CentralBookingType", "7");
-        try
-        {
-            var eeb = new InvoiceClass();
-            eeb.InitializeToDefault();
-            string first, second;
-            var back = RoundTrip(eeb, out first, out second);
+        var eeb = new InvoiceClass();
+        eeb.InitializeToDefault();
+        string first, second;
+        var back = RoundTrip(eeb, out first, out second);
 
-            Assert.Equal(first, second);
-            FieldCollectionClass group = back.FieldCollections[0];
-            Assert.Equal(InvoiceDefintion.DefaultFieldCollection.Count, group.List.Count);
-            Assert.Equal(InvoiceDefintion.DefaultGlobalSQL.GlobalJoins.Select(j => j.Condition1_Value), group.GlobalSQL.GlobalJoins.Select(j => j.Condition1_Value));
-            Assert.Equal(InvoiceDefintion.DefaultGlobalSQL.GlobalWhereClause, group.GlobalSQL.GlobalWhereClause);
-            Assert.Equal(" Transactions.Payment IN (3, " + (int)Meldevio.TypeLibrary.EconomyTL.PaymentType.DirectMiscellaneousDebit + ")", group.GetFieldByFieldID("b592093e-adfa-4f4f-b78e-7a2140cd5240", true).Filter.GetWhereSQL());
-            ControlFieldByHSClass rule = group.GetFieldByFieldID("efd5eef9-e78e-4f78-a12e-7ef147aeeb1b", true).ControlByCollection.Single();
-            Assert.Equal(ControlFieldType.HotelSetup, rule.ControlFieldType_Value);
-            Assert.Equal("CentralBookingType", rule.Argument1_Value);
-            Assert.True(rule.StepNextCondition_Value1);
-            Assert.Equal(group.Get_PotentialExportedFieldsToList(false).Count, back.TemplateOut.TreeView.Nodes[0].Nodes[0].Nodes.Count);
-        }
-        finally
-        {
-            if (added)
-                SqlServerStandIn.Execute(hotel, "DELETE FROM dbo.HOTELSETUP WHERE SEARCHKEY = @p0", "CentralBookingType");
-        }
+        Assert.Equal(first, second);
+        FieldCollectionClass group = back.FieldCollections[0];
+        Assert.Equal(InvoiceDefintion.DefaultFieldCollection.Count, group.List.Count);
+        Assert.Equal(InvoiceDefintion.DefaultGlobalSQL.GlobalJoins.Select(j => j.Condition1_Value), group.GlobalSQL.GlobalJoins.Select(j => j.Condition1_Value));
+        Assert.Equal(InvoiceDefintion.DefaultGlobalSQL.GlobalWhereClause, group.GlobalSQL.GlobalWhereClause);
+        Assert.Equal(" Transactions.Payment NOT IN (3, " + (int)Meldevio.TypeLibrary.EconomyTL.PaymentType.DirectMiscellaneousDebit + ")", group.GetFieldByFieldID("b592093e-adfa-4f4f-b78e-7a2140cd5240", true).Filter.GetWhereSQL());
+        ControlFieldByHSClass rule = group.GetFieldByFieldID("efd5eef9-e78e-4f78-a12e-7ef147aeeb1b", true).ControlByCollection.Single();
+        Assert.Equal(ControlFieldType.HotelSetup, rule.ControlFieldType_Value);
+        Assert.Equal("CentralBookingType", rule.Argument1_Value);
+        Assert.True(rule.StepNextCondition_Value1);
+        Assert.Equal(group.Get_PotentialExportedFieldsToList(false).Count, back.TemplateOut.TreeView.Nodes[0].Nodes[0].Nodes.Count);
     }
 }

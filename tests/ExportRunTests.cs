@@ -29,8 +29,9 @@ static class ExportRun
 
     public static void Cleanup()
     {
-        Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice = 92001; DELETE FROM dbo.Invoice WHERE PkInvoice = 92001; DELETE FROM dbo.FOLIOS WHERE FolioNumber = 92001; " +
-             "DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber = 92001; DELETE FROM dbo.PERSONEL WHERE UserIDNumber = 92001; DELETE FROM dbo.Currency WHERE PK_Currency = 92001");
+        Exec("DELETE FROM dbo.InvoiceTransactionXTab WHERE FkInvoice BETWEEN 92001 AND 92009; DELETE FROM dbo.Invoices WHERE PkInvoice BETWEEN 92001 AND 92009; " +
+             "DELETE FROM dbo.FOLIOS WHERE FolioNumber BETWEEN 92001 AND 92009; DELETE FROM dbo.RESERVATIONADDRESS WHERE AddressNumber BETWEEN 92001 AND 92009; " +
+             "DELETE FROM dbo.PERSONEL WHERE UserIDNumber BETWEEN 92001 AND 92009; DELETE FROM dbo.Currency WHERE PK_Currency BETWEEN 92001 AND 92009");
         Exec("DELETE FROM dbo.Transactions WHERE HotelCustomerNumber BETWEEN 920070 AND 920079");
         Exec("DELETE FROM dbo.Customer WHERE CustomerNumber BETWEEN 920070 AND 920079");
         Exec("DELETE FROM dbo.Accounts WHERE AccountNumber BETWEEN 92000 AND 92099");
@@ -58,16 +59,27 @@ static class ExportRun
     /// </summary>
     public static void SeedInvoice()
     {
-        Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, PhoneNumber, CustomerTypeNumber, ProvisionPostOnGuest) VALUES (920075, 'Guest AS', '555 12 34', 1, 0)");
-        Exec("INSERT INTO dbo.PERSONEL (UserIDNumber, UserIDCode, FirstName, LastName, PASSWD, PasswordExpireAfter, DateOfPassword, UserTypeNumber) VALUES (92001, 'EXP', 'Ex', 'Port', 'x', 0, '20190101', 1)");
-        Exec("INSERT INTO dbo.Currency (PK_Currency) VALUES (92001)");
-        Exec("INSERT INTO dbo.RESERVATIONADDRESS (AddressNumber, Link, LastName) VALUES (92001, 920075, 'Guest AS')");
-        Exec("INSERT INTO dbo.FOLIOS (FolioNumber, ReferenceNumber, GuestNumber, ReservationAddressNumber, HotelCustomerNumber) VALUES (92001, 92001, 1, 92001, 920071)");
-        Exec("INSERT INTO dbo.Invoice (PkInvoice, InvoiceNumber, BillNumber, DateTimeStamp, FkStaff) VALUES (92001, 1234567, 5501, @p0, 92001)", Day11);
+        SeedInvoice(1, "Guest AS", null, 1234567, 5501, 1250);
+    }
+
+    /// <summary>
+    /// Invoice <paramref name="n"/> (1 to 9; rows 9200n, customer 92007(4+n)) for a room on 11 Feb (hotel 71,
+    /// account Room) to the company <paramref name="company"/>, with its debtor account or none.
+    /// </summary>
+    public static void SeedInvoice(int n, string company, string debtorAccount, int invoiceNumber, int billNumber, double amount)
+    {
+        int id = 92000 + n, customer = 920074 + n;
+        Exec("INSERT INTO dbo.Customer (CustomerNumber, LastName, PhoneNumber, DebtorAccount, CustomerTypeNumber, ProvisionPostOnGuest) VALUES (@p0, @p1, '555 12 34', @p2, 1, 0)",
+             customer, company, (object)debtorAccount ?? DBNull.Value);
+        Exec("INSERT INTO dbo.PERSONEL (UserIDNumber, UserIDCode, FirstName, LastName, PASSWD, PasswordExpireAfter, DateOfPassword, UserTypeNumber) VALUES (@p0, 'EXP', 'Ex', 'Port', 'x', 0, '20190101', 1)", id);
+        Exec("INSERT INTO dbo.Currency (PK_Currency) VALUES (@p0)", id);
+        Exec("INSERT INTO dbo.RESERVATIONADDRESS (AddressNumber, Link, LastName) VALUES (@p0, @p1, @p2)", id, customer, company);
+        Exec("INSERT INTO dbo.FOLIOS (FolioNumber, ReferenceNumber, GuestNumber, ReservationAddressNumber, HotelCustomerNumber) VALUES (@p0, @p0, 1, @p0, 920071)", id);
+        Exec("INSERT INTO dbo.Invoices (PkInvoice, InvoiceNumber, BillNumber, DateTimeStamp, FkStaff) VALUES (@p0, @p1, @p2, @p3, @p0)", id, invoiceNumber, billNumber, Day11);
         Exec("INSERT INTO dbo.Transactions (DateStamp, UserIDNumber, FolioNumber, Pieces, PriceOverwrite, CurrencyNumber, ShowOnBillFlag, TextOverwrite, Debit, MovedDeleted, " +
              "WareNumber, Payment, AccountNumber, GlobalTransactionNumber, RealDateTimeforTransaction, FK_DepartmentNumber, HotelCustomerNumber, ChargedWithCard, OriginalGlobalTransactionNumber) " +
-             "VALUES (@p0, 92001, 92001, 1, 1250, 92001, 1, 'Room', 1, 0, 1, 1, 92010, 1, @p0, 1, 920071, 0, 1)", Day11);
-        Exec("INSERT INTO dbo.InvoiceTransactionXTab (FkInvoice, FkTransaction) SELECT 92001, TransactionNumber FROM dbo.Transactions WHERE FolioNumber = 92001");
+             "VALUES (@p0, @p1, @p1, 1, @p2, @p1, 1, 'Room', 1, 0, 1, 1, 92010, 1, @p0, 1, 920071, 0, 1)", Day11, id, amount);
+        Exec("INSERT INTO dbo.InvoiceTransactionXTab (FkInvoice, FkTransaction) SELECT @p0, TransactionNumber FROM dbo.Transactions WHERE FolioNumber = @p0", id);
     }
 
     public static void Transaction(DateTime day, int hotelCustomer, int account, double amount, bool debit, decimal vat)
@@ -142,8 +154,6 @@ static class ExportRun
             eeb.FieldCollections.Add(group = new FieldCollectionClass(eeb));
         group.FieldCollectionName = name;
         group.GlobalSQL = InvoiceDefintion.DefaultGlobalSQL.Clone(group);
-        // The fields read the invoice as Invoices, so the base table names it so too.
-        group.GlobalSQL.BaseTable = "Invoice INNER JOIN Invoice Invoices WITH (NOLOCK) ON Invoices.PkInvoice = Invoice.PkInvoice";
         group.List.Clear();
         foreach (string id in fieldIds)
         {
@@ -458,6 +468,31 @@ public class ExportRunTests : ExportRunTestBase
             "4;\"11.02.2019\";\"92020\";\"Cash\";\"-300.00\";\"C\";\"1\";\"72\";\"10.00\"",
             "5;\"11.02.2019\";\"92099\";\"Rounding\";\"-10.00\";\"D\";\"\";\"\";\"10.00\"",
             "T;10"), files.Values.Single());
+    }
+
+    [Fact]
+    public void NewInvoiceTemplateRunsFromItsDefaults()
+    {
+        ExportRun.SeedInvoice(1, "Guest AS", null, 1234567, 5501, 1250);
+        ExportRun.SeedInvoice(2, "Firm AB", "4711", 1234568, 5502, 800);
+        var eeb = new InvoiceClass();
+        eeb.InitializeToDefault();
+        string name = Save(eeb);
+
+        // As the front end runs it: the period folder set, the template saved and run for 11 Feb.
+        IUserInterfaceClass70 engine = new CUserInterfaceClass70();
+        engine.LoadTemplateObject(name, "2");
+        engine.SetUserInterfaceInfo("Export path period", Path.Combine(folder, "period"), ExportRun.PathPeriod);
+        engine.SaveTemplateObject();
+        Assert.Equal("Done", ExportRun.AnsweringBoxes(() => engine.RunExportPeriod(name, "2", 1, "20190211", "20190211")).Last());
+
+        // The defaults' format (Text) writes each invoice as an element of the group; the debtor is the
+        // customer's debtor account, else the invoice address's customer number.
+        string file = ExportRun.Files(folder)["period/DB20190211.dat"];
+        Assert.Equal(2, file.Split(new[] { "</Concorde 45>" }, StringSplitOptions.None).Length - 1);
+        foreach (string[] invoice in new[] { new[] { "920075", "5501", "1250.00" }, new[] { "4711", "5502", "800.00" } })
+            Assert.Contains(Lines("<DEBTORACCOUNT>\"" + invoice[0] + "\"</DEBTORACCOUNT>", "    <BillNumber>\"" + invoice[1] + "\"</BillNumber>",
+                "    <InvoiceAmount>\"" + invoice[2] + "\"</InvoiceAmount>", "    <Creditnote>\"1\"</Creditnote>", "    <Creditor>\"D\"</Creditor>"), file);
     }
 
     [Fact]

@@ -21,7 +21,9 @@ public class ExportSqlDialectTests
                 "SELECT Cust.CustomerNumber AS [Kunde nr], " +
                 "convert(varchar,isnull(CUSTOMER.HotelNumber, 0)) + ',' + Isnull(customer.PhoneNumber, '') AS [KID/OCR], " +
                 "(select top 1 HotelNumber from Customer (nolock) where CustomerNumber = (Cust.AgencyLinkNumber)) AS Agency, " +
-                "convert(varchar, DATEADD(day, 30, '20240305'), 112) AS Due, DATEDIFF(month, '20240105', '20240305') AS Months, COUNT(*) OVER () AS [Rows] " +
+                "convert(varchar, DATEADD(day, 30, '20240305'), 112) AS Due, DATEDIFF(month, '20240105', '20240305') AS Months, COUNT(*) OVER () AS [Rows], " +
+                // SQL Server types a CASE of int and varchar branches int, whichever comes first.
+                "CASE WHEN Cust.LocalHotel = 1 THEN Cust.HotelNumber ELSE Cust.PhoneNumber END AS Mixed " +
                 "FROM [dbo].[Customer] AS Cust WITH (NOLOCK) INNER JOIN Customer WITH (NOLOCK) ON Customer.CustomerNumber = Cust.CustomerNumber " +
                 "WHERE Cust.CustomerNumber IN (@p0, @p1) AND (Cust.LocalHotel = 1) AND CUST.phonenumber = '555-1' ORDER BY Cust.CustomerNumber";
             using (var conn = new SqlConnection(hotel))
@@ -40,6 +42,7 @@ public class ExportSqlDialectTests
                     Assert.Equal("20240404", r.GetString(3));
                     Assert.Equal(2, r.GetInt32(4));
                     Assert.Equal(1, r.GetInt32(5));
+                    Assert.Equal(5, r.GetInt32(6));
                     Assert.False(r.Read());
                 }
             }

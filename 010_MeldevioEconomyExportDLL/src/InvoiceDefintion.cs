@@ -17,12 +17,12 @@ namespace Meldevio.Economy.ExportDLL
 
             DefaultGlobalSQL = new GlobalSQLClass()
             {
-                BaseTable = "Invoice",
+                BaseTable = "Invoices",
                 GlobalJoins = new List<GlobalJoins>()
                 {
                     new GlobalJoins()
                     {
-                        Condition1_Value = "INNER JOIN InvoiceTransactionXTab ITX WITH (NOLOCK) ON ITX.FkInvoice = Invoice.PkInvoice"
+                        Condition1_Value = "INNER JOIN InvoiceTransactionXTab ITX WITH (NOLOCK) ON ITX.FkInvoice = Invoices.PkInvoice"
                     },
                     new GlobalJoins()
                     {
@@ -59,7 +59,7 @@ namespace Meldevio.Economy.ExportDLL
                     },
                     new GlobalJoins()
                     {
-                        Condition1_Value = "INNER JOIN Personel WITH (NOLOCK) ON Personel.UserIDNumber = Invoice.FkStaff"
+                        Condition1_Value = "INNER JOIN Personel WITH (NOLOCK) ON Personel.UserIDNumber = Invoices.FkStaff"
                     },
                     new GlobalJoins()
                     {
@@ -94,7 +94,7 @@ namespace Meldevio.Economy.ExportDLL
                         Condition1_Value = "LEFT JOIN MailAddresses WITH (NOLOCK) ON MailAddresses.CustomerNumber = Customer.CustomerNumber AND MailAddresses.MailAddressType = 0"
                     }
                 },
-                GlobalWhereClause = new string[] { "Invoice.CancelDate IS NULL and (Transactions.ShowOnBillFlag = 1) AND Transactions.Payment IN (1, 2, 14) AND (Transactions.MovedDeleted = 0)" }
+                GlobalWhereClause = new string[] { "Invoices.CancelDate IS NULL and (Transactions.ShowOnBillFlag = 1) AND Transactions.Payment IN (1, 2, 14) AND (Transactions.MovedDeleted = 0)" }
             };
 
 
@@ -226,7 +226,7 @@ namespace Meldevio.Economy.ExportDLL
                     FieldFormula = "Case when Transactions.Payment = 14 then 'K' else 'D' end",
                     DiffAccountOutput = "",
                     FilterFormula = "",
-                    Filter = new FilterPaymentTypeClass() {  Inc_Exc = FilterInc_Exc.Include, SelectionList = new string[] {Meldevio.TypeLibrary.EconomyTL.PaymentType.Cash.ToString(), Meldevio.TypeLibrary.EconomyTL.PaymentType.DirectMiscellaneousDebit.ToString()}}
+                    Filter = new FilterPaymentTypeClass() {  Inc_Exc = FilterInc_Exc.Exclude, SelectionList = new string[] {Meldevio.TypeLibrary.EconomyTL.PaymentType.Cash.ToString(), Meldevio.TypeLibrary.EconomyTL.PaymentType.DirectMiscellaneousDebit.ToString()}}
                 },
                 new FieldClass()
                 { 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Text.RegularExpressions;
 using static Meldevio.TypeLibrary.EconomyExportTL;
 
 namespace Meldevio.Economy.ExportDLL
@@ -27,6 +28,7 @@ namespace Meldevio.Economy.ExportDLL
         }
 
         private const string NL = "\r\n";
+        private static readonly Regex Aggregate = new Regex(@"\b(SUM|COUNT|AVG|MIN|MAX)\s*\(", RegexOptions.IgnoreCase);
 
         public static bool IsFieldUsedInSQL(FieldClass fc)
         {
@@ -112,8 +114,9 @@ namespace Meldevio.Economy.ExportDLL
                 AddDistinct(where, fc.FilterFormula);
                 if (fc.Filter != null)
                     AddDistinct(where, fc.Filter.GetWhereSQL());
+                // A formula over aggregates (the invoice defaults' Credit note) reads its group: it is not grouped by.
                 if ((ff == FieldFunction.GroupBy || ff == FieldFunction.Grouping || ff == FieldFunction.OnlyForHeadlines) && fc.GroupByEnabled)
-                    AddDistinct(groupBy, fc.GroupbyFormula != "" ? fc.GroupbyFormula : GetFieldExpression(fc));
+                    AddDistinct(groupBy, fc.GroupbyFormula != "" ? fc.GroupbyFormula : Aggregate.IsMatch(GetFieldExpression(fc)) ? null : GetFieldExpression(fc));
                 AddDistinct(having, fc.HavingFormula);
             }
             foreach (string g in fcc.GlobalSQL.GlobalGroupByClause)

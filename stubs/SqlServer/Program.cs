@@ -385,6 +385,7 @@ public static string ConnString(string db) => PgBase + ";Pooling=false;Database=
         async Task<bool> Exec(PgStatement st, Dictionary<string, Param> ps, TdsWriter w, byte done)
         {
             var catalog = Catalog.Get(dbKey, pg, tx);
+            retry:
             if (tx != null) await Raw("SAVEPOINT standin");
             try
             {
@@ -408,6 +409,7 @@ public static string ConnString(string db) => PgBase + ";Pooling=false;Database=
             catch (PostgresException e)
             {
                 if (tx != null) await Raw("ROLLBACK TO SAVEPOINT standin");
+                if (e.SqlState == "42804" && TSql.CastCaseBranches(st, e.MessageText, e.Position)) goto retry;
                 w.Error(ErrorNumber(e.SqlState), e.MessageText + (e.Detail != null ? " (" + e.Detail + ")" : ""));
                 return false;
             }

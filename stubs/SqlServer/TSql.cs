@@ -4,7 +4,8 @@
 // (-> LIMIT), ISNULL, CONVERT(type, x[, style]), CAST(x AS type), COUNT / SUM typed back as SQL Server types
 // them, DATEADD / DATEDIFF / DATEPART units, INSERT ... SELECT CONVERT(Int,SCOPE_IDENTITY()) (split in two),
 // SET TRANSACTION ISOLATION LEVEL and other SET options, @params (-> $n), and the DDL of db/*.sql
-// (CREATE TABLE / ALTER TABLE ADD / CREATE INDEX with T-SQL types). GETDATE, LEN, SCOPE_IDENTITY, text +,
+// (CREATE TABLE / ALTER TABLE ADD / CREATE INDEX with T-SQL types), and a CASE mixing character and integer
+// branches (typed int, when PostgreSQL refuses it: CastCaseBranches). GETDATE, LEN, SCOPE_IDENTITY, text +,
 // bit = int and the date functions need no rewrite: setup.sql creates them in the database.
 using System;
 using System.Collections.Generic;
@@ -37,6 +38,7 @@ namespace SqlServerStandIn
         public string Verb;                                   // first word, upper case
         public List<string> ParamNames = new List<string>();  // T-SQL names (lower case) of $1, $2, ...
         public Dictionary<string, string> Names;              // lower-case name -> spelling in the statement
+        public List<Tok> Tokens;                              // Sql's tokens
     }
 
     static class TSql
@@ -150,6 +152,7 @@ namespace SqlServerStandIn
                     k.Kind = K.Op;
                     k.Text = "$" + (idx + 1);
                 }
+                ps.Tokens = t;
                 ps.Sql = string.Join(" ", t);
                 result.Add(ps);
                 result.AddRange(comments.Select(c => new PgStatement { Verb = "COMMENT", Sql = c, Names = names }));
@@ -179,6 +182,54 @@ namespace SqlServerStandIn
             }
             if (cur.Count > 0) res.Add(cur);
             return res;
+        }
+
+        static readonly string[] Characters = { "citext", "text", "character varying", "character" }, Integers = { "integer", "smallint", "bigint" };
+
+        /// <summary>
+        /// PostgreSQL refuses a CASE whose branches mix character and integer types ("CASE types integer and citext
+        /// cannot be matched", at the position of a branch); SQL Server gives it the type of higher precedence, int,
+        /// and converts the other branches. Wraps each branch of the CASE around that position in dbo.tsql_case_int
+        /// (setup.sql: strings to int, other values as they are). False for any other error or a CASE so wrapped.
+        /// </summary>
+        public static bool CastCaseBranches(PgStatement st, string message, int position)
+        {
+            var types = message.StartsWith("CASE types ") && message.EndsWith(" cannot be matched")
+                ? message.Substring(11, message.Length - 29).Split(" and ") : new string[0];
+            if (types.Length != 2 || !(Characters.Contains(types[0]) && Integers.Contains(types[1]) || Integers.Contains(types[0]) && Characters.Contains(types[1])))
+                return false;
+            var t = st.Tokens;
+            int at = 0;
+            for (int offset = 0; at < t.Count && (offset += t[at].ToString().Length + 1) < position; at++) { }
+            int start = -1;
+            for (int i = at - 1, depth = 0; i >= 0 && start < 0; i--)
+            {
+                if (t[i].Is("END")) depth++;
+                else if (t[i].Is("CASE") && depth-- == 0) start = i;
+            }
+            if (start < 0) return false;
+            var r = t.Take(start + 1).ToList();
+            int level = 0, j = start + 1;
+            for (bool branch = false; j < t.Count; j++)
+            {
+                var k = t[j];
+                bool ends = level == 0 && k.Is("WHEN", "ELSE", "END");
+                if (ends && branch) { r.Add(Op(")")); branch = false; }
+                if (ends && k.Is("END")) break;
+                r.Add(k);
+                if (k.IsOp("(") || k.Is("CASE")) level++;
+                else if (k.IsOp(")") || k.Is("END")) level--;
+                else if (level == 0 && k.Is("THEN", "ELSE"))
+                {
+                    if (j + 1 < t.Count && t[j + 1].Is("dbo.tsql_case_int")) return false;
+                    r.AddRange(Toks("dbo.tsql_case_int ("));
+                    branch = true;
+                }
+            }
+            r.AddRange(t.Skip(j));
+            st.Tokens = r;
+            st.Sql = string.Join(" ", r);
+            return true;
         }
 
         static readonly HashSet<string> Hints = new HashSet<string>(StringComparer.OrdinalIgnoreCase)

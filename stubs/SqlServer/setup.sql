@@ -55,6 +55,13 @@ CREATE OR REPLACE FUNCTION dbo.tsql_sum(numeric) RETURNS numeric LANGUAGE sql IM
 CREATE OR REPLACE FUNCTION dbo.tsql_sum(double precision) RETURNS double precision LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
 CREATE OR REPLACE FUNCTION dbo.tsql_sum(real) RETURNS real LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
 
+-- A CASE mixing character and integer branches is typed int, as in SQL Server: TSql.cs wraps its branches in
+-- dbo.tsql_case_int, which converts strings ('' and blanks to 0) and leaves other values as they are.
+CREATE OR REPLACE FUNCTION dbo.tsql_case_int(citext) RETURNS integer LANGUAGE sql IMMUTABLE AS
+$$ SELECT CASE WHEN btrim($1) = '' THEN 0 ELSE btrim($1)::integer END $$;
+CREATE OR REPLACE FUNCTION dbo.tsql_case_int(text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT dbo.tsql_case_int($1::citext) $$;
+CREATE OR REPLACE FUNCTION dbo.tsql_case_int(anyelement) RETURNS anyelement LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
+
 -- bit compared with an integer ([LocalHotel] = 1), and + on strings.
 CREATE OR REPLACE FUNCTION dbo.bool_eq_int(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$ SELECT $1 = ($2 <> 0) $$;
 CREATE OR REPLACE FUNCTION dbo.int_eq_bool(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$ SELECT ($1 <> 0) = $2 $$;
