@@ -2,16 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
-using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
 
 /// <summary>
-/// The e-conomic App (001) run by an export run: a bookkeeping template writing the day's lines as
-/// <c>&lt;Bookkeeping&gt;</c> and its invoices as <c>&lt;Invoice&gt;</c> elements, each value with the Map
-/// attribute the App reads, names the App; the run posts them to the e-conomic stand-in's store.
+/// The e-conomic App (001) run by an export run of the system template "Economic App", which writes the day's
+/// lines as <c>&lt;Bookkeeping&gt;</c> and its invoices as <c>&lt;Invoice&gt;</c> elements, each value with the
+/// Map attribute the App reads, and names the App; the run posts them to the e-conomic stand-in's store.
 /// </summary>
 [Collection(SqlServerStandIn.Shared)]
 public class EconomicAppTests : ExportRunTestBase
@@ -37,34 +35,14 @@ public class EconomicAppTests : ExportRunTestBase
 </EconomicStore>");
     }
 
-    /// <summary>Runs 11 Feb with a template naming the App and logging in with the password; the message boxes shown.</summary>
+    /// <summary>
+    /// Runs 11 Feb with the system template "Economic App", its settings filled in as the front end does,
+    /// logging in with the password; the message boxes shown.
+    /// </summary>
     List<string> Run(string password)
     {
-        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
-        eeb.OutputFileName = "BR{DateEnum}.xml";
-        ExportRun.XmlGroup(eeb.TemplateOut.TreeView.Nodes[0].Nodes[0], "Bookkeeping");
-        ExportRun.XmlGroup(ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.Date, ExportRun.BillNumber, ExportRun.Customer, ExportRun.LastName, ExportRun.InvoiceAmount), "Invoice");
-        // The App reads dates as yyyyMMdd (the diff line's too), and each value by its Map attribute.
-        foreach (FieldCollectionClass group in eeb.FieldCollections)
-            group.GetFieldByFieldID(ExportRun.Date, true).FieldFormat = "yyyyMMdd";
-        eeb.FieldCollections[0].GetFieldByFieldID(ExportRun.Date, true).DiffAccountOutput = "{DateEnum}";
-        var maps = new Dictionary<string, string> { { ExportRun.Date, "Date" }, { "D8F71C08-9C6A-41E5-B38A-F628664B46D9", "Account" },
-            { "E1573BEF-5999-4690-A56C-8580654BA317", "Text" }, { ExportRun.WithVat, "Amount" }, { "BFDE5227-6E50-478D-BDC1-3042F31D1565", "Department" },
-            { ExportRun.BillNumber, "DebtorInvoiceNumber" }, { ExportRun.Customer, "Debtor" }, { ExportRun.LastName, "Name" }, { ExportRun.InvoiceAmount, "Amount" } };
-        foreach (TreeNode node in TemplateOutClass.GetTreeNodesList(eeb.TemplateOut.TreeView.Nodes[0]))
-        {
-            var data = (TreeNodeDataClass)node.Tag;
-            if (maps.ContainsKey(data.FieldID))
-                data.AdditionalAttributes.Add(new TreeNodeDataClass.AdditionalAttributesClass { LocalName = "Map", Value = maps[data.FieldID] });
-        }
-        eeb.AppPath = "MeldevioEconomyAppsEconomic.dll";
-        eeb.LoadApp();
-        ExportRun.Setting(eeb, "040A6E3D-EEF6-4987-A46A-C7E2D36F777D", "123456");
-        ExportRun.Setting(eeb, "33701C3C-98D7-4D01-A475-FE323E7F094E", "hotel");
-        ExportRun.Setting(eeb, "336E5464-2624-4323-ACD8-0592D5941FFC", password);
-        string template = Save(eeb);
-
-        return ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+        SystemTemplateSettings("Economic App", "Export path period=" + folder, "Agreement Number=123456", "User Name=hotel", "Password=" + password);
+        return ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod("Economic App", TemplateDB.UserCreated.System, 1, ExportRun.Day11, ExportRun.Day11));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CommonLibrary.Database;
 using Meldevio.Economy.ExportDLL;
@@ -23,8 +24,6 @@ public class EngineDatabaseTests
         try
         {
             Assert.Contains(TemplateDB.GetTemplateList_User(), t => t.Name == name && t.CreatedBy == TemplateDB.UserCreated.User);
-            // No system templates are embedded in this build.
-            Assert.Empty(TemplateDB.GetTemplateList_System());
             Assert.Contains(TemplateDB.GetTemplateList_System_User(), t => t.Name == name);
 
             EconomyExportBase loaded = TemplateExecuterClass.CreateEcononomyExportClass(name, TemplateDB.UserCreated.User);
@@ -48,6 +47,34 @@ public class EngineDatabaseTests
         }
         Assert.Null(TemplateDB.TemplateExists(name));
         Assert.Equal(0, Convert.ToInt32(SqlServerStandIn.Scalar(Hotel, "SELECT COUNT(*) FROM dbo.Templates WHERE Name = @p0", name)));
+    }
+
+    [Fact]
+    public void SystemTemplatesOfTheAppsAreListedLoadedWithTheirSettingsAndFoundByTheirDeprecatedName()
+    {
+        IUserInterfaceClass70 engine = new CUserInterfaceClass70();
+        var names = new List<string>();
+        string name;
+        for (int i = 0; engine.GetSystemTemplateInfo(i, out name); i++)
+            names.Add(name);
+        Assert.Equal(new[] { "Economic App", "Fortnox App", "Fortnox Mixed App" }, names);
+        Assert.Equal(3, engine.GetSystemTemplateCount());
+
+        engine.LoadTemplateObject("Economic App", "1");
+        var settings = new Dictionary<string, string>();
+        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
+        {
+            string id, userValue, defaultValue, group;
+            UserInterfaceItemType type;
+            engine.GetUserInterfaceInfo(i, out name, out id, out type, out userValue, out defaultValue, out group);
+            settings[name] = userValue;
+        }
+        // The App's own settings, its login left empty, beside the engine's.
+        Assert.Equal("Daglig", settings["Cashbook bookkeeping name"]);
+        Assert.Equal("", settings["Password"]);
+        Assert.Equal(@"C:\Hotel\Period", settings["Export path period"]);
+
+        Assert.Equal("Fortnox Mixed App", engine.GetTemplateNameIfDepricated("Fortnox Mixed App with integration to Fortnox api"));
     }
 
     [Fact]

@@ -22,7 +22,7 @@ static class ExportRun
         HotelNumber = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C", WithVat = "A543E2AF-17D7-4ED3-AD22-29DC0BB13BAF";
     // Fields of the invoice defaults (the date's ID is the bookkeeping date's too).
     public const string Date = "BE2BB727-D903-40B1-8749-C7C507F039D7", BillNumber = "BFF7114B-6481-4DED-BD8F-9EF85AC8B985",
-        InvoiceAmount = "42626039-DC43-4A2A-9152-5C1C3BAEC9A6", Customer = "BBDAA41A-BCFA-40BC-A436-39B86771EB97", LastName = "F1DE1A89-D0C1-432E-9906-584D528C4D3B";
+        InvoiceAmount = "42626039-DC43-4A2A-9152-5C1C3BAEC9A6";
     public static readonly DateTime Day11 = new DateTime(2019, 2, 11), Day12 = new DateTime(2019, 2, 12);
 
     public static int Exec(string sql, params object[] values) { return SqlServerStandIn.Execute(SqlServerStandIn.Hotel, sql, values); }
@@ -283,6 +283,27 @@ public abstract class ExportRunTestBase : IDisposable
         string name = ExportRun.Save(eeb);
         templates.Add(name);
         return name;
+    }
+
+    /// <summary>
+    /// Fills in settings of a system template, each given as "name=value", as the front end does (the
+    /// template loaded through the host adapter, its listed settings set by name and saved).
+    /// </summary>
+    protected void SystemTemplateSettings(string template, params string[] settings)
+    {
+        templates.Add(template);
+        IUserInterfaceClass70 engine = new CUserInterfaceClass70();
+        engine.LoadTemplateObject(template, "1");
+        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
+        {
+            string name, id, userValue, defaultValue, group;
+            UserInterfaceItemType type;
+            engine.GetUserInterfaceInfo(i, out name, out id, out type, out userValue, out defaultValue, out group);
+            string setting = settings.FirstOrDefault(s => s.StartsWith(name + "="));
+            if (setting != null)
+                engine.SetUserInterfaceInfo(name, setting.Substring(name.Length + 1), id);
+        }
+        engine.SaveTemplateObject();
     }
 }
 

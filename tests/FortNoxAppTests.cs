@@ -2,18 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using FortNoxApp;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
 using ExportFormats = Meldevio.TypeLibrary.EconomyExportTL.ExportFormats;
-using NodeFormat = Meldevio.Economy.ExportDLL.TreeNodeDataClass.NodeFormatTypes;
 
 /// <summary>
-/// The Fortnox App (003) against the FortnoxAPILibrary stand-in's store: run by an export run whose template
-/// writes the day's lines as <c>&lt;Bookeeping&gt;</c> and its invoices as <c>&lt;Invoice&gt;</c> elements in the
-/// shape the App reads; its error report, by the engine's loader on a file written by hand.
+/// The Fortnox App (003) against the FortnoxAPILibrary stand-in's store: run by the service's export run of the
+/// system template "Fortnox Mixed App", which writes the day's lines as <c>&lt;Bookeeping&gt;</c> and its invoices
+/// as <c>&lt;Invoice&gt;</c> elements in the shape the App reads; its error report, by the engine's loader on a
+/// file written by hand.
 /// </summary>
 [Collection(SqlServerStandIn.Shared)]
 public class FortNoxAppTests : ExportRunTestBase
@@ -35,44 +34,19 @@ public class FortNoxAppTests : ExportRunTestBase
             "Error report email recipients=accounts@hotel.example", "Subject=Fortnox import errors");
     }
 
-    static TreeNode Add(TreeNode parent, string name, NodeFormat format, string text = "")
-    {
-        TreeNode node = parent.Nodes.Add(name);
-        node.Tag = new TreeNodeDataClass(node) { NodeFormat = format, Text = text };
-        return node;
-    }
-
     [Fact]
-    public void ImportRunStoresCustomerAccountsArticleInvoiceAndOneVoucher()
+    public void ServiceRunOfTheMixedSystemTemplateStoresCustomerAccountsArticleInvoiceAndOneVoucher()
     {
         ExportRun.SeedInvoice();
-        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.XML);
-        eeb.OutputFileName = "DB{DateEnum}.xml";
-        AppSettings(eeb);
-        ExportRun.XmlGroup(eeb.TemplateOut.TreeView.Nodes[0].Nodes[0], "Bookeeping");
-        // The invoice's fields named as the App reads them, the row's under Rows/Row (the group reads a line per
-        // invoice row, so an invoice of one row, as the day's is, makes one <Invoice>).
-        TreeNode invoice = ExportRun.InvoiceGroup(eeb, "Invoice", ExportRun.BillNumber, ExportRun.Customer, ExportRun.LastName, ExportRun.Date,
-            "3C512A73-49C2-4ED2-9202-FDDCB13E310B", "9455588C-3795-417F-B11E-2CD667ECA192", "9F4C4981-1DEF-4570-A343-709A9D2081A5", ExportRun.InvoiceAmount, "7242A688-BFE9-4297-B7C7-201DB0D2396C");
-        string[] names = { "DocumentNumber", "CustomerNumber", "CustomerName", "InvoiceDate", "AccountNumber", "ArticleNumber", "ArticleName", "Price", "Quantity" };
-        for (int i = 0; i < names.Length; i++)
-            eeb.FieldCollections[1].List[i].OutputName = names[i];
-        ExportRun.XmlGroup(invoice, "Invoice");
-        List<TreeNode> rowFields = invoice.Nodes.Cast<TreeNode>().Skip(4).ToList();
-        TreeNode row = Add(Add(invoice, "Rows", NodeFormat.None), "Row", NodeFormat.None);
-        foreach (TreeNode n in rowFields)
-        {
-            n.Remove();
-            row.Nodes.Add(n);
-        }
-        Add(row, "VatProcent", NodeFormat.Text, "12");
-        foreach (FieldCollectionClass group in eeb.FieldCollections)
-            group.GetFieldByFieldID(ExportRun.Date, true).FieldFormat = "yyyy-MM-dd";
-        string template = Save(eeb);
+        // The front end fills in the App's settings of the system template; the service runs it as export 1
+        // (HOTELSETUP TextValue 1: a system template) for the days after the last export.
+        SystemTemplateSettings("Fortnox Mixed App", "Export path day=" + folder, "Export path period=" + folder, "SMPT Host=127.0.0.1",
+            "Email From=export@hotel.example", "AccessToken=tok-1", "ClientSecret=sec-1", "Error report email recipients=accounts@hotel.example");
+        ExportRun.SetSystemDate(ExportRun.Day12);
+        ExportRun.SetHotelSetup("LastExportDateOfTemplate1", "20190210");
 
-        var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
+        TemplateExecuterClass.ExecuteTemplate("Fortnox Mixed App", TemplateDB.TranslateUserCreatedValue("1"), 1, DateTime.Now, false);
 
-        Assert.Equal("Done", boxes.Last());
         var s = XElement.Load(store);
         Func<string, string, IEnumerable<string>> values = (list, key) => s.Element(list).Elements().Select(e => (string)e.Element(key));
         Assert.Equal(new[] { "920075" }, values("Customers", "CustomerNumber"));

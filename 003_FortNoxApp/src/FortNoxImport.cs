@@ -143,19 +143,19 @@ namespace FortNoxApp
             // throws. A blank optional setting keeps its default.
             if (clientSecretTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(clientSecretTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(clientSecretTemp.UserValue))
                 {
                     throw new Exception("ClientSecret is missing.");
                 }
                 else
                 {
-                    clientSecret = clientSecretTemp.DefaultValue;
+                    clientSecret = clientSecretTemp.UserValue;
                 }
             }
 
-            if (APIkeyUC != null && !string.IsNullOrWhiteSpace(APIkeyUC.DefaultValue))
+            if (APIkeyUC != null && !string.IsNullOrWhiteSpace(APIkeyUC.UserValue))
             {
-                APIkey = APIkeyUC.DefaultValue;
+                APIkey = APIkeyUC.UserValue;
                 try
                 {
 
@@ -173,122 +173,122 @@ namespace FortNoxApp
 
             if (exportPathPeriodUC != null)
             {
-                if (string.IsNullOrWhiteSpace(exportPathPeriodUC.DefaultValue))
+                if (string.IsNullOrWhiteSpace(exportPathPeriodUC.UserValue))
                 {
                     throw new Exception("ExportPathPeriod is missing.");
                 }
                 else
                 {
-                    exportPathPeriodTemp = exportPathPeriodUC.DefaultValue;
+                    exportPathPeriodTemp = exportPathPeriodUC.UserValue;
                 }
             }
 
             if (accessTokenTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(accessTokenTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(accessTokenTemp.UserValue))
                 {
                     throw new Exception("AccessToken is missing.");
                 }
                 else
                 {
-                    accessToken = accessTokenTemp.DefaultValue;
+                    accessToken = accessTokenTemp.UserValue;
                 }
             }
 
             if (smtpHostTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(smtpHostTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(smtpHostTemp.UserValue))
                 {
                     throw new Exception("SmtpHost is missing.");
                 }
                 else
                 {
-                    smtpHost = smtpHostTemp.DefaultValue;
+                    smtpHost = smtpHostTemp.UserValue;
                 }
             }
 
             if (userNameTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(userNameTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(userNameTemp.UserValue))
                 {
-                    userName = userNameTemp.DefaultValue;
+                    userName = userNameTemp.UserValue;
                 }
             }
 
             if (passwordTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(passwordTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(passwordTemp.UserValue))
                 {
-                    password = passwordTemp.DefaultValue;
+                    password = passwordTemp.UserValue;
                 }
             }
 
             if (emailRecipientsTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(emailRecipientsTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(emailRecipientsTemp.UserValue))
                 {
                     // Lowercased so the "emailonly" and "noemail" checks below ignore case.
-                    documentRunFlag = emailRecipientsTemp.DefaultValue.ToLower();
+                    documentRunFlag = emailRecipientsTemp.UserValue.ToLower();
                 }
             }
 
             if (mailForTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(mailForTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(mailForTemp.UserValue))
                 {
                     throw new Exception("MailFrom is missing.");
                 }
                 else
                 {
-                    mailFrom = mailForTemp.DefaultValue;
+                    mailFrom = mailForTemp.UserValue;
                 }
             }
 
             if (mailToTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(mailToTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(mailToTemp.UserValue))
                 {
                     throw new Exception("Error report email recipients is missing.");
                 }
                 else
                 {
-                    mailTo = mailToTemp.DefaultValue;
+                    mailTo = mailToTemp.UserValue;
                 }
             }
 
             if (subjectTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(subjectTemp.DefaultValue))
+                if (string.IsNullOrWhiteSpace(subjectTemp.UserValue))
                 {
                     throw new Exception("Subject is missing.");
                 }
                 else
                 {
-                    subject = subjectTemp.DefaultValue;
+                    subject = subjectTemp.UserValue;
                 }
             }
 
             if (clientDescriptionTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(clientDescriptionTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(clientDescriptionTemp.UserValue))
                 {
-                    clientDescription = clientDescriptionTemp.DefaultValue;
+                    clientDescription = clientDescriptionTemp.UserValue;
                 }
             }
             
             if (diffAccountTemp != null)
 	        {
-                if (!string.IsNullOrWhiteSpace(diffAccountTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(diffAccountTemp.UserValue))
                 {
-                    diffAccountNumber = diffAccountTemp.DefaultValue;
+                    diffAccountNumber = diffAccountTemp.UserValue;
                 }
             }
 
             if (diffAccountCostCenterNumberTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(diffAccountCostCenterNumberTemp.DefaultValue))
+                if (!string.IsNullOrWhiteSpace(diffAccountCostCenterNumberTemp.UserValue))
                 {
-                    diffAccountCostCenterNumber = diffAccountCostCenterNumberTemp.DefaultValue;
+                    diffAccountCostCenterNumber = diffAccountCostCenterNumberTemp.UserValue;
                 }
             }
 
