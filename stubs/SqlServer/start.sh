@@ -17,7 +17,8 @@ exec 9>/tmp/meldevio-sqlserver.lock
 flock 9   # processes started below get 9>&-, or they would hold the lock
 
 answers() { (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; }
-psql_su() { runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 "$@"; }
+# from /, and files on standard input: the user postgres may not enter a private checkout
+psql_su() { (cd / && runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 "$@"); }
 
 read -r version cluster _ < <(pg_lsclusters -h | head -n 1)
 if ! pg_lsclusters -h | grep -q " online"; then pg_ctlcluster "$version" "$cluster" start 9>&-; fi
@@ -31,7 +32,7 @@ for db in $databases; do
   if [ -z "$(psql_su -d postgres -tA -c "SELECT 1 FROM pg_database WHERE datname = '$db'")" ]; then
     psql_su -d postgres -c "CREATE DATABASE \"$db\" OWNER standin"
   fi
-  psql_su -d "$db" -f "$here/setup.sql" >/dev/null
+  psql_su -d "$db" <"$here/setup.sql" >/dev/null
 done
 
 if [ ! -f "$dll" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$dll")" ]; then
