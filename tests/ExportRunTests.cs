@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Meldevio.Economy.ExportDLL;
 using Xunit;
@@ -512,29 +513,41 @@ public class ExportRunTests : ExportRunTestBase
         }
     }
 
+    [DllImport("libc")] static extern int dup(int fd);
+    [DllImport("libc")] static extern int dup2(int fd, int fd2);
+    [DllImport("libc")] static extern int close(int fd);
+
     [Fact]
-    public void SchemaPreviewIsWrittenToTheTempFolder()
+    public void SchemaPreviewIsWrittenToTheTempFolderAndShownInNotepad()
     {
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.Text);
         string name = Save(eeb);
         string schema = Path.Combine(Path.GetTempPath(), "Schema for " + name);
 
+        // Notepad is the stand-in (stubs/notepad on PATH, as the README starts the exporting programs): it prints
+        // the file to the standard output, here a file of the test's.
+        string path = Environment.GetEnvironmentVariable("PATH"), shown = Path.Combine(folder, "shown");
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(SqlServerStandIn.RepositoryRoot, "stubs", "notepad") + ":" + path);
+        int stdout = dup(1);
         string returned = null;
-        var boxes = ExportRun.AnsweringBoxes(() => returned = TemplateExecuterClass.ExportSchema(name, TemplateDB.UserCreated.User));
+        List<string> boxes;
+        using (var output = File.Create(shown))
+        {
+            dup2((int)output.SafeFileHandle.DangerousGetHandle(), 1);
+            try { boxes = ExportRun.AnsweringBoxes(() => returned = new CUserInterfaceClass70().ExportSchema(name, "2")); }
+            finally { dup2(stdout, 1); close(stdout); Environment.SetEnvironmentVariable("PATH", path); }
+        }
 
         string text = File.ReadAllText(schema);
+        for (int i = 0; i < 100 && !File.ReadAllText(shown).Contains(text); i++)
+            System.Threading.Thread.Sleep(100);
         File.Delete(schema);
+        Assert.Contains(text, File.ReadAllText(shown));
+        Assert.Equal(schema, returned);
+        Assert.Empty(boxes);
         Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\r\n<RootNode>\r\n  <Concorde 45>\r\n    <DateStamp>[DateStamp]</DateStamp>", text);
         Assert.EndsWith("</RootNode>", text);
         Assert.Contains("<AccountNumber>[Account Number]</AccountNumber>", text);
-        // The file is then opened in notepad.exe, which only Windows has: the error is shown and "" returned.
-        if (Environment.OSVersion.Platform == PlatformID.Unix)
-        {
-            Assert.Equal("", returned);
-            Assert.Single(boxes);
-        }
-        else
-            Assert.Equal(schema, returned);
     }
 
     [Fact]
