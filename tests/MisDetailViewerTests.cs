@@ -213,6 +213,28 @@ public class MisDetailViewerDatabaseTests
     }
 
     [Fact]
+    public void RefNoTakesDigitsOnlyAndShowsThatReservation()
+    {
+        FormMain form = Open();
+        try
+        {
+            TextEdit reference = Field<TextEdit>(form, "textEditRef");
+            foreach (char key in "ab8002x")
+                reference.Text += key;   // key by key, as typed
+            Assert.Equal("8002", reference.Text);
+
+            // 1 to 3 March hold four rows: three of reservation 8001, one of 8002.
+            BandedGridView view = Refresh(form, new DateTime(2024, 3, 1), new DateTime(2024, 3, 3));
+            Assert.Equal(1, view.DataRowCount);
+            Assert.Equal(8002, ((MisDetail)view.GetRow(0)).ReferenceNumber);
+        }
+        finally
+        {
+            Close(form);
+        }
+    }
+
+    [Fact]
     public void VatSwitchChangesTheAmounts()
     {
         FormMain form = Open();
