@@ -182,6 +182,26 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
+    public void EmptyImportProfileRunsTheExportsAndImportsNothing()
+    {
+        SystemDate("20240305");
+        Setup("ExportTemplateName2", Template, "2");
+        Setup("LastExportDateOfTemplate2", "20240303");
+        Setup("CustomerImportProfileID", "");
+        DateTime now = ThisMinute;
+        Schedule(Enum_Schedule.scITXExport2, now);
+        Schedule(Enum_Schedule.scCustomerImports, now);
+
+        ServiceProbe service = Start();
+        service.SaveTemplate(Template, Path.Combine(folder, "Day"));
+        service.Poll(1);
+
+        Assert.Equal(new[] { "BR20240304.dat" }, Array.ConvertAll(Directory.GetFiles(Path.Combine(folder, "Day")), Path.GetFileName));
+        Assert.Equal(1, service.Pending); // the import, not run
+        Assert.DoesNotContain("CustomerImport", ServiceLog);
+    }
+
+    [Fact]
     public void DailyRunsWaitForTheNightAuditAndARunIsNotListedAgainOnReload()
     {
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MeldevioIntf.dll"), Path.Combine(folder, "MeldevioIntf.dll"));

@@ -14,7 +14,7 @@ namespace MeldevioService
         /// HOTELSETUP values, by search key: ExportTemplateName1|2 (KeyValue the template name,
         /// TextValue "1" system or "2" user template), ExecuteExportAfterNightAudit1|2 (KeyValue
         /// "1" on, "0" off) and CustomerImportProfileID (KeyValue the profile number). A missing
-        /// key leaves its value as set here.
+        /// key, or an empty profile, leaves its value as set here.
         /// </summary>
         public class HotelSetupValues
         {
@@ -61,7 +61,7 @@ namespace MeldevioService
             if (item != null)
                 hs.ExecuteExportAfterNightAudit2 = item.KeyValue == "1";
             item = GetHotelSetupItem(db, "CustomerImportProfileID");
-            if (item != null)
+            if (item != null && !string.IsNullOrWhiteSpace(item.KeyValue))
                 hs.CustomerImportProfileID = Convert.ToInt32(item.KeyValue);
             hotelSetup = hs;
 
