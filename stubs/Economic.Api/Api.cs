@@ -1,7 +1,7 @@
 // Stand-in for the e-conomic API client library (Economic.Api): only the types and members the e-conomic
 // App (001) calls, written from those calls. Instead of the web service it works on a local store of one
-// agreement (Data/EconomicStore.cs): ECONOMIC_API_STORE names the file, default EconomicStore.xml beside
-// this assembly.
+// agreement (Data/EconomicStore.cs): ECONOMIC_API_STORE names the file, default EconomicStore.xml in
+// the program's folder.
 using System;
 using System.Linq;
 using Economic.Api.Data;

@@ -1,6 +1,6 @@
 // Stand-in for the e-conomic API client library: the local store of one agreement that takes the place of
 // the web service. One XML file (XmlSerializer), named by the environment variable ECONOMIC_API_STORE,
-// default EconomicStore.xml beside this assembly; every change is written back at once.
+// default EconomicStore.xml in the program's folder; every change is written back at once.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,7 @@
 // Stand-in for FortnoxAPILibrary: the entities the Fortnox App (003) fills in, the credentials it sets, and
 // the local store of the company's data that takes the place of the web service. One XML file
-// (XmlSerializer), named by the environment variable FORTNOX_STORE, default FortnoxStore.xml beside this
-// assembly; it must exist (seed at least its AccessToken and ClientSecret).
+// (XmlSerializer), named by the environment variable FORTNOX_STORE, default FortnoxStore.xml in the
+// program's folder; it must exist (seed at least its AccessToken and ClientSecret).
 using System;
 using System.Collections.Generic;
 using System.IO;
