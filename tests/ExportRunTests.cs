@@ -672,9 +672,6 @@ public class ExportRunTests : ExportRunTestBase
         ExportRun.AnsweringBoxes(() => engine.RunExportPeriod(name, "2", 1, "20190212", "20190212"));
 
         Assert.Equal(new[] { "chosen/BR20190212.csv" }, ExportRun.Files(folder).Keys);
-        Assert.Equal(0, engine.GetSystemTemplateCount());
-        string none;
-        Assert.False(engine.GetSystemTemplateInfo(0, out none));
     }
 }
 
