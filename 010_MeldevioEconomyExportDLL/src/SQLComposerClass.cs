@@ -104,8 +104,9 @@ namespace Meldevio.Economy.ExportDLL
                 if (!IsFieldRead(fc))
                     continue;
                 FieldFunction ff = fc.GetFieldFunctionComputed();
+                string expression = GetFieldExpression(fc);
                 if (ff != FieldFunction.Grouping)
-                    select.Add((ff == FieldFunction.System ? "NULL" : GetFieldExpression(fc)) + " AS " + GetAlias(fc));
+                    select.Add((ff == FieldFunction.System ? "NULL" : expression) + " AS " + GetAlias(fc));
                 if (ff == FieldFunction.System)
                     continue;
 
@@ -116,7 +117,7 @@ namespace Meldevio.Economy.ExportDLL
                     AddDistinct(where, fc.Filter.GetWhereSQL());
                 // A formula over aggregates (the invoice defaults' Credit note) reads its group: it is not grouped by.
                 if ((ff == FieldFunction.GroupBy || ff == FieldFunction.Grouping || ff == FieldFunction.OnlyForHeadlines) && fc.GroupByEnabled)
-                    AddDistinct(groupBy, fc.GroupbyFormula != "" ? fc.GroupbyFormula : Aggregate.IsMatch(GetFieldExpression(fc)) ? null : GetFieldExpression(fc));
+                    AddDistinct(groupBy, fc.GroupbyFormula != "" ? fc.GroupbyFormula : Aggregate.IsMatch(expression) ? null : expression);
                 AddDistinct(having, fc.HavingFormula);
             }
             foreach (string g in fcc.GlobalSQL.GlobalGroupByClause)
