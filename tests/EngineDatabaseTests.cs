@@ -61,18 +61,11 @@ public class EngineDatabaseTests
         Assert.Equal(3, engine.GetSystemTemplateCount());
 
         engine.LoadTemplateObject("Economic App", "1");
-        var settings = new Dictionary<string, string>();
-        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
-        {
-            string id, userValue, defaultValue, group;
-            UserInterfaceItemType type;
-            engine.GetUserInterfaceInfo(i, out name, out id, out type, out userValue, out defaultValue, out group);
-            settings[name] = userValue;
-        }
+        var settings = ExportRun.Settings(engine);
         // The App's own settings, its login left empty, beside the engine's.
-        Assert.Equal("Daglig", settings["Cashbook bookkeeping name"]);
-        Assert.Equal("", settings["Password"]);
-        Assert.Equal(@"C:\Hotel\Period", settings["Export path period"]);
+        Assert.Equal("Daglig", settings["Cashbook bookkeeping name"][1]);
+        Assert.Equal("", settings["Password"][1]);
+        Assert.Equal(@"C:\Hotel\Period", settings["Export path period"][1]);
 
         Assert.Equal("Fortnox Mixed App", engine.GetTemplateNameIfDepricated("Fortnox Mixed App with integration to Fortnox api"));
     }

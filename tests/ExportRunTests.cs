@@ -200,6 +200,20 @@ static class ExportRun
         }
     }
 
+    /// <summary>The settings the host adapter lists for its loaded template, by name: each one's ID and user value.</summary>
+    public static Dictionary<string, string[]> Settings(IUserInterfaceClass70 engine)
+    {
+        var settings = new Dictionary<string, string[]>();
+        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
+        {
+            string name, id, userValue, defaultValue, group;
+            UserInterfaceItemType type;
+            Assert.True(engine.GetUserInterfaceInfo(i, out name, out id, out type, out userValue, out defaultValue, out group));
+            settings[name] = new[] { id, userValue };
+        }
+        return settings;
+    }
+
     /// <summary>A setting's value as stored in the template (a template without stored settings uses the defaults).</summary>
     public static void Setting(EconomyExportBase eeb, string id, string value)
     {
@@ -295,14 +309,11 @@ public abstract class ExportRunTestBase : IDisposable
         templates.Add(template);
         IUserInterfaceClass70 engine = new CUserInterfaceClass70();
         engine.LoadTemplateObject(template, "1");
-        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
+        foreach (var listed in ExportRun.Settings(engine))
         {
-            string name, id, userValue, defaultValue, group;
-            UserInterfaceItemType type;
-            engine.GetUserInterfaceInfo(i, out name, out id, out type, out userValue, out defaultValue, out group);
-            string setting = settings.FirstOrDefault(s => s.StartsWith(name + "="));
+            string setting = settings.FirstOrDefault(s => s.StartsWith(listed.Key + "="));
             if (setting != null)
-                engine.SetUserInterfaceInfo(name, setting.Substring(name.Length + 1), id);
+                engine.SetUserInterfaceInfo(listed.Key, setting.Substring(listed.Key.Length + 1), listed.Value[0]);
         }
         engine.SaveTemplateObject();
     }
@@ -650,20 +661,10 @@ public class ExportRunTests : ExportRunTestBase
 
         IUserInterfaceClass70 engine = new CUserInterfaceClass70();
         engine.LoadTemplateObject(name, "2");
-        var settings = new Dictionary<string, string>();
-        string periodId = null;
-        for (int i = 0; i < engine.GetUserInterfaceCount(); i++)
-        {
-            string itemName, id, userValue, defaultValue, group;
-            UserInterfaceItemType type;
-            Assert.True(engine.GetUserInterfaceInfo(i, out itemName, out id, out type, out userValue, out defaultValue, out group));
-            settings[itemName] = userValue;
-            if (itemName == "Export path period")
-                periodId = id;
-        }
-        Assert.Equal(Path.Combine(folder, "period"), settings["Export path period"]);
-        Assert.Equal("False", settings["Split domino export files"]);
-        engine.SetUserInterfaceInfo("Export path period", chosen, periodId);
+        var settings = ExportRun.Settings(engine);
+        Assert.Equal(Path.Combine(folder, "period"), settings["Export path period"][1]);
+        Assert.Equal("False", settings["Split domino export files"][1]);
+        engine.SetUserInterfaceInfo("Export path period", chosen, settings["Export path period"][0]);
         engine.SaveTemplateObject();
 
         // A new load finds the setting the front end saved, and the run writes there.
