@@ -26,10 +26,16 @@ public class CommonLibraryLookupTests
             var byNumber = RoomTypeFX.GetRoomTypeToDictinary(conn);
             int single = byNumber.Single(r => r.Value.Type == "SGL").Key;
             Assert.Equal("SGL", RoomTypeFX.GetRoomTypeToDictinaryAsType(conn)[single]);
-            // DBL has no sort number: it is left out instead of failing the whole dictionary.
-            var bySort = RoomTypeFX.GetRoomTypeToDictinaryBySortNumber(conn);
-            Assert.Equal("SUI", bySort[2].Type);
-            Assert.DoesNotContain(bySort.Values, r => r.Type == "DBL");
+            // DBL has no sort number: it is left out instead of failing the whole dictionary. TWN shares SUI's
+            // sort number: the first room type of that number is kept.
+            SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "INSERT INTO ROOMTYPES (Type, Text, SortNumber) VALUES ('TWN', 'Twin', 2)");
+            try
+            {
+                var bySort = RoomTypeFX.GetRoomTypeToDictinaryBySortNumber(conn);
+                Assert.Equal("SUI", bySort[2].Type);
+                Assert.DoesNotContain(bySort.Values, r => r.Type == "DBL");
+            }
+            finally { SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "DELETE FROM ROOMTYPES WHERE Type = 'TWN'"); }
         }
     }
 

@@ -36,12 +36,12 @@ namespace CommonLibrary.Database.FX
 
             var r = from re in rResult
                     where re.SortNumber != null
-                    orderby re.SortNumber
+                    orderby re.SortNumber, re.RoomTypeNumber
                     select re;
 
             // SortNumber is nullable and a dictionary key cannot be null, so room types without a
-            // sort number are left out. Two room types with the same SortNumber throw.
-            return r.ToDictionary(cr => cr.SortNumber);
+            // sort number are left out. Of room types sharing a SortNumber the first one is kept.
+            return r.AsEnumerable().GroupBy(cr => cr.SortNumber).ToDictionary(g => g.Key, g => g.First());
         }
 
         public static Dictionary<int, string> GetRoomTypeToDictinaryAsType(IDbConnection conn)
