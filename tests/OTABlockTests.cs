@@ -44,7 +44,8 @@ public class OTABlockTests
         readonly string db, folder, oldFolder;
         readonly ServiceHost host;
 
-        public Hotels()
+        /// <param name="firstAddress">The first hotel's address instead of the stand-in's.</param>
+        public Hotels(string firstAddress = null)
         {
             db = "OtaTest" + Guid.NewGuid().ToString("N").Substring(0, 12);
             H1 = db + "A";
@@ -57,7 +58,7 @@ public class OTABlockTests
             int id = Math.Abs(Guid.NewGuid().GetHashCode() % 1000000000);
             const string insert = "INSERT INTO RoutingInfo (RoutingInfoID, HotelCode, MeldevioDBName, DBServer, MeldevioIPAddress, NumberOfRunningThreads, HotelIsActive, Resent) " +
                                   "VALUES (@p0, @p1, @p2, '127.0.0.1', @p3, 0, 1, 0)";
-            SqlServerStandIn.Execute(SqlServerStandIn.Central, insert, id, H1, db, address);
+            SqlServerStandIn.Execute(SqlServerStandIn.Central, insert, id, H1, db, firstAddress ?? address);
             SqlServerStandIn.Execute(SqlServerStandIn.Central, insert, id + 1, H2, db, address);
             folder = Path.Combine(Path.GetTempPath(), db);
             Directory.CreateDirectory(folder);
@@ -96,6 +97,22 @@ public class OTABlockTests
         {
             Assert.Equal("Hotel " + hotels.H2 + " blocked (WebUpdate)", Reply("Block"));
             Assert.True(hotels.Service.IsBlocked(hotels.H1));
+            Assert.True(hotels.Service.IsBlocked(hotels.H2));
+        }
+    }
+
+    [Fact]
+    public void AnUnreachableHotelIsReportedAndTheOthersAreStillBlocked()
+    {
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        string nobody = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/MeldevioDirect";
+        closed.Stop();
+        using (var hotels = new Hotels(nobody))
+        {
+            string output = RunConsole("block");
+            Assert.Contains(hotels.H1 + ": ", output);
+            Assert.False(hotels.Service.IsBlocked(hotels.H1));
             Assert.True(hotels.Service.IsBlocked(hotels.H2));
         }
     }

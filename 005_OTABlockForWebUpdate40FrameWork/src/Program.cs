@@ -170,25 +170,32 @@ namespace OTABlockForWebUpdate40FrameWork
             if ((Routings != null) && (Routings.Count > 0))
             {
                 // Hotels are handled one at a time in table order. A service fault or unreachable
-                // address throws out of Main, and the hotels after it are not processed.
+                // address is printed with the hotel's code, and the hotels after it are still processed.
                 foreach (RoutingInfo ri in Routings)
                 {
-                    // ***************************************************
-                    // Block all hotels
-                    // ***************************************************
-                    if (args[0].ToLower() == "block")
+                    try
                     {
-                        result = BlockHotel(ri);
-                    }
-                    // ***************************************************
+                        // ***************************************************
+                        // Block all hotels
+                        // ***************************************************
+                        if (args[0].ToLower() == "block")
+                        {
+                            result = BlockHotel(ri);
+                        }
+                        // ***************************************************
 
-                    
-                    // ***************************************************
-                    // Unblock all hotels
-                    // ***************************************************
-                    else if (args[0].ToLower() == "unblock")
+
+                        // ***************************************************
+                        // Unblock all hotels
+                        // ***************************************************
+                        else if (args[0].ToLower() == "unblock")
+                        {
+                            result = UnBlockHotel(ri);
+                        }
+                    }
+                    catch (Exception ex)
                     {
-                        result = UnBlockHotel(ri);
+                        Console.WriteLine(ri.HotelCode + ": " + ex.Message);
                     }
                 }
             }
@@ -216,7 +223,8 @@ namespace OTABlockForWebUpdate40FrameWork
             basicHttpBinic.Security.Mode = BasicHttpSecurityMode.None;
             EndpointAddress remoteAddress = new EndpointAddress(ri.MeldevioIPAddress);
             MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinic, remoteAddress);
-            return client.OTA_BlockHotel(ri.HotelCode, "087101098", "WebUpdate");
+            try { return client.OTA_BlockHotel(ri.HotelCode, "087101098", "WebUpdate"); }
+            finally { client.Abort(); }
         }
         /// <summary>
         /// Lifts the block on the hotel's service. It uses the same uniqueID value passed by
@@ -228,7 +236,8 @@ namespace OTABlockForWebUpdate40FrameWork
             basicHttpBinic.Security.Mode = BasicHttpSecurityMode.None;
             EndpointAddress remoteAddress = new EndpointAddress(ri.MeldevioIPAddress);
             MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinic, remoteAddress);
-            return client.OTA_RemoveBlockOnHotel(ri.HotelCode, "087101098");
+            try { return client.OTA_RemoveBlockOnHotel(ri.HotelCode, "087101098"); }
+            finally { client.Abort(); }
         }
     }
 
