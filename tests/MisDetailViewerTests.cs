@@ -2,13 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.BandedGrid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using MisDetailViewer;
 using Xunit;
 
@@ -102,6 +105,26 @@ public class MisDetailViewerTests
             Assert.Equal(340m, byTag(first, "ActualAccountSpec"));
             Assert.Equal(75m, byTag(second, "BookedPrice"));
             Assert.Equal(60m, byTag(second, "BookedBudgetSpec"));
+        }
+    }
+
+    [Fact]
+    public void RightClickOnADataRowOffersItsFolioAndReservationAndOnAGroupRowNothing()
+    {
+        using (FormMain form = new FormMain())
+        {
+            BandedGridView view = ShowRows(form, Rows());
+            ContextMenuStrip menu = Field<ContextMenuStrip>(form, "contextMenuStripOpen");
+            Func<Func<GridHitInfo, bool>, int> rightClick = hit =>
+            {
+                int y = Enumerable.Range(0, 400).First(i => hit(view.CalcHitInfo(new Point(5, i))));
+                Call(form, "bandedGridViewMisDetail_MouseUp", view, new MouseEventArgs(MouseButtons.Right, 1, 5, y, 0));
+                menu.Close();
+                return menu.Items.Count;
+            };
+            Assert.Equal(2, rightClick(hit => hit.InDataRow));
+            Field<GridColumn>(form, "colValueType").GroupIndex = 0;
+            Assert.Equal(0, rightClick(hit => hit.InGroupRow));
         }
     }
 

@@ -17,6 +17,7 @@ namespace MisDetailViewer
             {
                 components.Dispose();
             }
+            if (disposing && footerBoldFont != null) footerBoldFont.Dispose();
             base.Dispose(disposing);
         }
 

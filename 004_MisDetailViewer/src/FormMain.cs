@@ -38,6 +38,8 @@ namespace MisDetailViewer
         private bool correctionDeleted;
 
         private IDbConnection mConnection;
+        // The bold font of the Spec columns' footers, made on their first paint.
+        private Font footerBoldFont;
         // The rows of the last refresh: the grid's data source.
         private IEnumerable<MisDetail> mMisDetail = new List<MisDetail>();
 
@@ -410,7 +412,7 @@ namespace MisDetailViewer
             e.Appearance.ForeColor = e.Column.AppearanceCell.ForeColor;
             if ((e.Column == colActualAccountSpec) ||
                     (e.Column == colBookedBudgetSpec))
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+                e.Appearance.Font = footerBoldFont ?? (footerBoldFont = new Font(e.Appearance.Font, FontStyle.Bold));
 
             e.Handled = false;
 
@@ -421,7 +423,7 @@ namespace MisDetailViewer
             e.Appearance.ForeColor = e.Column.AppearanceCell.ForeColor;
             if ((e.Column == colActualAccountSpec) ||
                     (e.Column == colBookedBudgetSpec))
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+                e.Appearance.Font = footerBoldFont ?? (footerBoldFont = new Font(e.Appearance.Font, FontStyle.Bold));
 
             e.Handled = false;
         }
@@ -760,7 +762,7 @@ namespace MisDetailViewer
 
             DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo gridHitInfo = gridView.CalcHitInfo(e.Location);
 
-            if (gridHitInfo.InRow)
+            if (gridHitInfo.InDataRow)
             {
                 // Set focus on selected row (select row)
                 gridView.FocusedRowHandle = gridHitInfo.RowHandle;

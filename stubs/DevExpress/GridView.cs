@@ -422,9 +422,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (index < Display.Count && !Display[index].Footer)
                 {
                     hit.RowHandle = Display[index].Handle;
+                    // InRow holds for a group row too, InDataRow and InRowCell for data rows only.
                     hit.InGroupRow = hit.RowHandle < 0;
-                    hit.InRow = hit.RowHandle >= 0;
-                    hit.InRowCell = hit.InRow && hit.Column != null;
+                    hit.InDataRow = hit.RowHandle >= 0;
+                    hit.InRow = true;
+                    hit.InRowCell = hit.InDataRow && hit.Column != null;
                 }
             }
             if (!hit.InRowCell && !hit.InColumn) hit.Column = null;
@@ -519,6 +521,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public Point HitPoint { get; internal set; }
         public bool InRow { get; internal set; }
+        public bool InDataRow { get; internal set; }
         public bool InRowCell { get; internal set; }
         public bool InColumn { get; internal set; }
         public bool InGroupRow { get; internal set; }
