@@ -97,11 +97,17 @@ public class WizardTests : IDisposable
             editor.comboBox1.SelectedItem = pageFinish;
             editor.Close();
         };
+        // The change is announced while the tree still holds the old nodes, as an undo takes them from there.
+        string[] nodesWhenChanging = null;
+        var changes = (IComponentChangeService)host.GetService(typeof(IComponentChangeService));
+        ComponentChangingEventHandler changing = (sender, e) => nodesWhenChanging = Tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        changes.ComponentChanging += changing;
         Application.Idle += onIdle;
         try { InvokeVerb("Edit Wizard Nodes..."); }
-        finally { Application.Idle -= onIdle; }
+        finally { Application.Idle -= onIdle; changes.ComponentChanging -= changing; }
 
         Assert.True(editorSeen);
+        Assert.Equal(new[] { "Start" }, nodesWhenChanging);
         Assert.Equal(0, nodesLeftInTree);
         Assert.Equal(new[] { start }, nodesInEditor);
         Assert.Equal(new[] { pageFinish.ToString(), pageWelcome.ToString() }, pagesOffered);

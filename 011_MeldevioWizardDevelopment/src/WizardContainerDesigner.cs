@@ -72,6 +72,8 @@ namespace Meldevio.Wizard.Development {
             if (propDescr != null) {
                 TreeNodeCollection tnc = (TreeNodeCollection)propDescr.GetValue(Component);
                 GetUserControls(fwne.comboBox1);
+                // Announced before the nodes leave the collection, so an undo keeps the old nodes.
+                this.RaiseComponentChanging(propDescr);
 
                 // The nodes are taken out of their own collection before they go into the dialog
                 // tree, and are put back in the same way afterwards.
@@ -83,10 +85,10 @@ namespace Meldevio.Wizard.Development {
                 TreeNode[] atn = new TreeNode[fwne.treeView1.Nodes.Count];
                 fwne.treeView1.Nodes.CopyTo(atn, 0);
                 fwne.treeView1.Nodes.Clear();
+                fwne.Dispose();
                 tnc.AddRange(atn);
 
 
-                this.RaiseComponentChanging(propDescr);
                 propDescr.SetValue(Control, tnc);
                 this.RaiseComponentChanged(propDescr, null, tnc);
                 TypeDescriptor.Refresh(Control);

@@ -264,6 +264,8 @@ namespace Meldevio.Wizard.Development {
             if (propDescr != null) {
                 TreeNodeCollection tnc = (TreeNodeCollection)propDescr.GetValue(Component);
                 GetUserControls(fwne.comboBox1);
+                // Announced before the nodes leave the collection, so an undo keeps the old nodes.
+                this.RaiseComponentChanging(propDescr);
 
                 // The nodes are moved into a copy array and the original collection is cleared
                 // before they go into the dialog. A TreeNode can belong to only one tree at a
@@ -278,11 +280,11 @@ namespace Meldevio.Wizard.Development {
                 TreeNode[] atn = new TreeNode[fwne.treeView1.Nodes.Count];
                 fwne.treeView1.Nodes.CopyTo(atn, 0);
                 fwne.treeView1.Nodes.Clear();
+                fwne.Dispose();
                 tnc.AddRange(atn);
 
 
                 // This report makes the designer serialize the new node collection.
-                this.RaiseComponentChanging(propDescr);
                 propDescr.SetValue(Control, tnc);
                 this.RaiseComponentChanged(propDescr, null, tnc);
                 TypeDescriptor.Refresh(Control);
