@@ -241,7 +241,7 @@ namespace Meldevio.Economy.Apps.E_conomic
 
             List<ICashBookEntryData> td = new List<ICashBookEntryData>();
             IEnumerable<XElement> b;
-            int vn;
+            int vn = 0;
             ICashBookEntryData cd;
             XAttribute pr;
             int dNo = 0;
@@ -255,8 +255,11 @@ namespace Meldevio.Economy.Apps.E_conomic
                     if (b.Count() > 0)
                     {
                         // Every line of one file shares this single voucher number, so all lines
-                        // of a file are posted as one voucher. Each file fetches its own number.
-                        vn = GetBookkeepingVoucherNumber(session, cbb);
+                        // of a file are posted as one voucher. Each file fetches its own number;
+                        // the throwaway entry's number is free again once it is deleted, and the
+                        // lines are posted only at the end, so a later file takes at least the
+                        // number after the previous file's.
+                        vn = Math.Max(GetBookkeepingVoucherNumber(session, cbb), vn + 1);
                         foreach (XElement ht in b)
                         {
                             cd = session.CashBookEntryData.Create(
@@ -272,7 +275,7 @@ namespace Meldevio.Economy.Apps.E_conomic
                                     {
                                         // Dates in bookkeeping and invoice elements must be
                                         // exactly yyyyMMdd, for example 20240131; any other form
-                                        // throws and drops the rest of the file.
+                                        // throws and fails the run before any line is posted.
                                         case "date": cd.Date = DateTime.ParseExact(el.Value.Trim(), "yyyyMMdd", null); break;
                                         case "account": cd.Account = FindAccount(session, Convert.ToInt32(el.Value.Trim())); break;
                                         case "contraaccount": cd.ContraAccount = FindAccount(session, Convert.ToInt32(el.Value.Trim())); break;
@@ -282,8 +285,7 @@ namespace Meldevio.Economy.Apps.E_conomic
                                         case "vatcode": cd.VatAccount = FindVatAccount(session, el.Value.Trim()); break;
                                         // A department value that is not a number falls back to
                                         // department 1. If department 1 does not exist,
-                                        // FindDepartment throws and the rest of the file is
-                                        // dropped.
+                                        // FindDepartment throws and the run fails.
                                         case "department": try { dNo = Convert.ToInt32(el.Value.Trim()); } catch (Exception exes) { ex = exes; dNo = 1; }
                                             cd.Department = FindDepartment(session, dNo); break;
 
@@ -297,8 +299,9 @@ namespace Meldevio.Economy.Apps.E_conomic
                     }//if
                 }
                 catch
-                {//Problem with file, maybe doesn't contain <Bookkeeping>-data.
-                }//If the file doesn't contain bookkeeping data.
+                {//A file or line that cannot be read (unknown account, bad date or amount) fails the run: no line is posted.
+                    throw;
+                }
             }//for each file
 
             return td;
@@ -324,7 +327,7 @@ namespace Meldevio.Economy.Apps.E_conomic
                         // default instead of the previous invoice's value.
                         DateTime date = System.DateTime.Today;
                         int? debtorInvoiceNumber = 0;
-                        int? debtorNumber = 0;
+                        int? debtorNumber = null;
                         int contraAccountNumber = 0;
                         decimal amount = 0.0M;
                         string currency = "";
@@ -384,8 +387,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                                 }//switch
                             }
                         }//for el  
-                        // A blank debtor element gives null, which Convert.ToInt32 turns into 0,
-                        // so debtor number "0" is looked up and created if it does not exist.
+                        // An invoice without a debtor (blank or missing element) cannot be booked.
+                        if (debtorNumber == null) throw new Exception(string.Format("Invoice {0} has no debtor.", debtorInvoiceNumber));
                         IDebtor deb = FindCustomer(session, Convert.ToInt32(debtorNumber), b);
                         IAccount cont = null;
                         // A contra account of 0 or less means no contra account. An account that
@@ -404,13 +407,12 @@ namespace Meldevio.Economy.Apps.E_conomic
                             }
                         }
                         // The cashbook is looked up again for every invoice. If it is missing, the
-                        // whole method returns, so no further invoices in this or any later file
-                        // are created.
+                        // run fails, so no further invoices in this or any later file are created.
                         var cs = session.CashBook.FindByName(cashbbo);
                         if (cs == null)
                         {
                             EventLog.WriteEntry("E-conomicLog", "could not create Cashbook from name: " + cashbbo, EventLogEntryType.Error);
-                            return;
+                            throw new Exception("could not create Cashbook from name: " + cashbbo);
                         }
                         // Each invoice is created on the service at once, and the fields below are
                         // then set on that created entry.
@@ -428,7 +430,10 @@ namespace Meldevio.Economy.Apps.E_conomic
 
                     }//for-each loop elements
                 }      //try
-                catch { }
+                catch
+                {//An invoice that cannot be created fails the run; the invoices before it stay created.
+                    throw;
+                }
             }//for-each loop
 
         }
@@ -448,7 +453,7 @@ namespace Meldevio.Economy.Apps.E_conomic
             if (cb == null) throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", txtInter.Name, cashbbo));
 
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
-            if (top == null) { top = session.TermOfPayment.Create("DueDate)", TermOfPaymentType.CurrentMonth, 30); }
+            if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, 30); }
 
             // One voucher number is fetched for the whole run and then increased by one per
             // invoice. For example, if the service returns 120, the invoices get 120, 121, 122 and
@@ -552,14 +557,14 @@ namespace Meldevio.Economy.Apps.E_conomic
                 try
                 {
                     // All bookkeeping lines go to the service in a single array call; a failure
-                    // here is only logged, so Execute still returns normally and the session is
-                    // closed.
+                    // here is logged and fails the run, and the session is closed.
                     session.CashBookEntry.CreateFromDataArray(td.ToArray());
                 }
                 catch (Exception exes)
                 {
                     ex = exes;
                     EventLog.WriteEntry("E-conomicLog", "Creating bookeping data frma array. Errormessage: " + ex.Message.ToString(), EventLogEntryType.Error);
+                    throw;
                 }
             }
             finally

@@ -170,6 +170,8 @@ namespace Economic.Api
         /// <summary>The fourth argument stands for a second party besides the debtor; the store keeps none.</summary>
         public CashBookEntryRecord Create(CashBookEntryType type, ICashBook cashBook, IDebtor debtor, object party, IAccount account, IAccount contraAccount)
         {
+            Postable(account);
+            Postable(contraAccount);
             var entry = CashBookEntryRecord.New(Store, type, cashBook, debtor, account, contraAccount);
             entry.VoucherNumber = ++Store.LastVoucherNumber;
             Store.Add(Store.CashBookEntries, entry);
@@ -181,15 +183,28 @@ namespace Economic.Api
             return Create(CashBookEntryType.Invoice, cashBook, debtor, null, null, contraAccount);
         }
 
-        /// <summary>Stores rows made by CashBookEntryData.Create; a row without a voucher number takes the next one.</summary>
+        /// <summary>
+        /// Stores rows made by CashBookEntryData.Create, all or none; a row without a voucher number takes the next one.
+        /// </summary>
         public void CreateFromDataArray(ICashBookEntryData[] data)
         {
+            foreach (var entry in data)
+            {
+                Postable(entry.Account);
+                Postable(entry.ContraAccount);
+            }
             foreach (CashBookEntryRecord entry in data)
             {
                 if (entry.VoucherNumber == 0) entry.VoucherNumber = Store.LastVoucherNumber + 1;
                 Store.LastVoucherNumber = Math.Max(Store.LastVoucherNumber, entry.VoucherNumber);
                 Store.Add(Store.CashBookEntries, entry);
             }
+        }
+
+        /// <summary>Lines go only on accounts that can be posted to (Enterable), not on headings.</summary>
+        static void Postable(IAccount account)
+        {
+            if (account != null && account.Type != AccountType.Enterable) throw new Exception(string.Format("Account {0} cannot be posted to.", account.Number));
         }
     }
 

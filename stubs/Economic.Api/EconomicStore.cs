@@ -254,10 +254,11 @@ namespace Economic.Api.Data
             set { DebtorNumber = value == null ? null : value.Number; }
         }
 
-        /// <summary>Removes the stored entry.</summary>
+        /// <summary>Removes the stored entry; its voucher number, when it was the last given out and no other entry has it, is free again.</summary>
         public void Delete()
         {
             Store.CashBookEntries.Remove(this);
+            if (VoucherNumber == Store.LastVoucherNumber && !Store.CashBookEntries.Exists(e => e.VoucherNumber == VoucherNumber)) Store.LastVoucherNumber--;
             Store.Save();
         }
     }
