@@ -172,9 +172,6 @@ namespace PdfInvoiceFromExport
             
             
             
-            // The library is loaded before the output folder is checked. A missing folder then
-            // throws outside the try below, and the library handle is not freed on that path.
-            LoadPdfFunctionFromStdDll(dllToLoad);
             UserInterfaceItemClass InvoicePdfPath = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("InvoicePdfPath");
             if (InvoicePdfPath == null)
             {
@@ -193,8 +190,11 @@ namespace PdfInvoiceFromExport
             }
 
        
-            // The finally block releases the library on every path that gets this far, including
-            // an exception from any row.
+            // The library is loaded once the output folder is checked, and the finally block
+            // releases it on every path that gets this far, including an exception from any row.
+            LoadPdfFunctionFromStdDll(dllToLoad);
+            // Invoices the printer could not write; the others are still printed, then the run fails.
+            List<string> failed = new List<string>();
             try
                {
                
@@ -207,10 +207,10 @@ namespace PdfInvoiceFromExport
                         {
                             column[r] = column[r].Replace("\"", "");
                         }
-                        // Takes the first field containing ".pdf" as the output file name. If a
-                        // row has no such field, FirstOrDefault returns null and the call on it
-                        // throws, which ends the whole run, not just this row.
-                        var Filename = column.Where(x => x.Contains(".pdf")).FirstOrDefault().Replace("\"", "");
+                        // Takes the first field containing ".pdf" as the output file name. A row
+                        // without one, such as a header line, names no invoice and is skipped.
+                        var Filename = column.Where(x => x.Contains(".pdf")).FirstOrDefault()?.Replace("\"", "");
+                        if (Filename == null) continue;
                         // The name is joined to the folder with a backslash as given, so a field
                         // that already holds a path or leading separators is placed under rootPath
                         // unchanged.
@@ -226,12 +226,11 @@ namespace PdfInvoiceFromExport
                             int HotelNumber = int.Parse(column[HotelNumberColoumnNumber]);
                             try
                             {
-                                // Failures from the native call are swallowed so one bad invoice
-                                // does not stop the rest. The return value and status code are not
-                                // checked, so a failed invoice leaves no trace.
+                                // A failed invoice is counted so it does not stop the rest; the
+                                // run fails after the last row.
                                 CallInvoice2DeviceOld(BillNumber, HotelNumber, 7, Filename);
                             }
-                            catch { }
+                            catch (Exception ex) { failed.Add(Filename + ": " + ex.Message); }
                         }
                         else if (usepkInvoice.DefaultValue.ToLower() == "true")
                         {
@@ -240,13 +239,17 @@ namespace PdfInvoiceFromExport
                             {
                                 CallInvoice2Device(pkInvoice, 7, Filename);
                             }
-                            catch { }
+                            catch (Exception ex) { failed.Add(Filename + ": " + ex.Message); }
                         }
                         else
                         {
                             throw new Exception("Neither UsePkInvoice or UseBillNumber is true. Pdf processing is stop.");
                         }
                     }
+                }
+                if (failed.Count > 0)
+                {
+                    throw new Exception(string.Format("{0} invoice PDF(s) not written: {1}", failed.Count, string.Join("; ", failed)));
                 }
             }
             catch (Exception ex)
@@ -318,6 +321,7 @@ namespace PdfInvoiceFromExport
 
 
                 int ret = invoice2Device(out AStatusCode, APkInvoice, AFileType, APath);
+                if (AStatusCode != 0) throw new Exception(string.Format("Invoice2Device failed with status {0}", AStatusCode));
                 return ret;
             }
             catch (Exception ex)
@@ -344,6 +348,7 @@ namespace PdfInvoiceFromExport
 
 
                 int ret = invoice2Device(out AStatusCode, ABillNumber, AHotelNumber, AFileType, APath);
+                if (AStatusCode != 0) throw new Exception(string.Format("Invoice2DeviceOld failed with status {0}", AStatusCode));
                 return ret;
             }
             catch (Exception ex)
