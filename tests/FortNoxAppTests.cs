@@ -68,7 +68,29 @@ public class FortNoxAppTests : ExportRunTestBase
         var voucherRows = voucher.Element("VoucherRows").Elements().ToList();
         Assert.Equal(new[] { "92010", "92010", "92020", "92020", "92099" }, voucherRows.Select(r => (string)r.Element("Account")));
         Assert.Equal(new[] { "2250.00", "300.00", "0", "0", "0" }, voucherRows.Select(r => (string)r.Element("Debit")));
-        Assert.Equal(new[] { "0", "0", "-990.00", "-300.00", "-1260.00" }, voucherRows.Select(r => (string)r.Element("Credit")));
+        Assert.Equal(new[] { "0", "0", "990.00", "300.00", "1260.00" }, voucherRows.Select(r => (string)r.Element("Credit")));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    // With an API key the App fetches an access token first (the AccessToken setting's is then used).
+    [InlineData(true)]
+    public void InvoiceRowIsStoredWithItsUnitWithOrWithoutAnApiKey(bool apiKey)
+    {
+        var eeb = ExportRun.Template<InvoiceClass>(folder, ExportFormats.XML);
+        AppSettings(eeb);
+        if (apiKey)
+            ExportRun.NamedSettings(eeb, "APIkey=code-1");
+        ExportRun.Setting(eeb, ExportRun.PathPeriod, folder);
+        eeb.LoadApp();
+        string file = Path.Combine(folder, "DB20240201.xml");
+        File.WriteAllText(file, @"<Export><Invoice><DocumentNumber>5001</DocumentNumber><CustomerNumber>C42</CustomerNumber><CustomerName>Guest Ltd</CustomerName>
+  <InvoiceDate>2024-01-31</InvoiceDate><Rows><Row><AccountNumber>3010</AccountNumber><ArticleNumber>ROOM</ArticleNumber><Price>900</Price><Quantity>2</Quantity><Unit>night</Unit><VatProcent>12</VatProcent></Row></Rows></Invoice></Export>");
+
+        eeb.App.Execute(eeb, new List<string> { file });
+
+        var row = XElement.Load(store).Element("Invoices").Elements().Single().Element("InvoiceRows").Elements().Single();
+        Assert.Equal("night", (string)row.Element("Unit"));
     }
 
     [Fact]

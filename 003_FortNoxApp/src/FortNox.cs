@@ -324,9 +324,9 @@ namespace FortNoxApp
         }
 
         /// <summary>
-        /// Each XML node is one invoice, handled in its own try block, so a failure is added to
-        /// importErrorList and logged and the loop moves on to the next node. The Get for the
-        /// existing invoice runs outside that try, so an exception from it ends the whole method.
+        /// Each XML node is one invoice, handled in its own try block, so a failure (the Get for the
+        /// existing invoice included) is added to importErrorList and logged and the loop moves on
+        /// to the next node.
         /// </summary>
         public void CreateInvoice(XmlNodeList xmlNodeList, List<string> importErrorList)
         {
@@ -338,14 +338,14 @@ namespace FortNoxApp
             {
                 meldevioInvoice = XmlHelper.Xml_Serializer.FromXElement<MeldevioInvoice>(XmlHelper.ConvertToXElement((XmlNode)xmlNode));
 
-                // Old invoice
-                Invoice oldInvoice = invoiceConnector.Get(meldevioInvoice.DocumentNumber);
-
                 // New invoice
                 Invoice invoice = new Invoice();
 
                 try
                 {
+                    // Old invoice
+                    Invoice oldInvoice = invoiceConnector.Get(meldevioInvoice.DocumentNumber);
+
                     // A blank customer number is rejected before any customer or cost centre is
                     // created, so no master data is written for an invoice that cannot be
                     // imported.
@@ -615,7 +615,7 @@ namespace FortNoxApp
                             invoiceRow.HouseWork = row.HouseWork;
                             invoiceRow.Price = row.Price;
                             invoiceRow.Project = row.Project;
-                            row.Unit = row.Unit;
+                            invoiceRow.Unit = row.Unit;
                             // The VAT percent is written with at most two decimals and trailing
                             // zeros dropped. For example "25.000" becomes "25" and "12.5" stays
                             // "12.5". Parsing uses the current culture, and an empty or missing
@@ -858,14 +858,14 @@ namespace FortNoxApp
                         EventLog.WriteEntry("FortNoxLog", errorMessage, EventLogEntryType.Error);
                     }
                     
-                    // The sign decides the side. A negative amount goes to Credit with its minus
-                    // sign kept, for example "-500,00" becomes Credit "-500.00" with Debit "0". A
+                    // The sign decides the side. A negative amount goes to Credit without its minus
+                    // sign, for example "-500,00" becomes Credit "500.00" with Debit "0". A
                     // positive amount goes to Debit with Credit "0".
                     if (testPrice < 0)
                     {
                         try
                         {
-                            voucherRow.Credit = meldevioBookeeping.PriceOverWrite.Replace(',', '.');
+                            voucherRow.Credit = (-testPrice).ToString(provider);
                         }
                         catch (Exception ex)
                         {

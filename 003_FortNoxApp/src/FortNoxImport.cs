@@ -162,7 +162,6 @@ namespace FortNoxApp
                     AuthorizationConnector authorConnector = new AuthorizationConnector();
 
                     accessToken = authorConnector.GetAccessToken(APIkey, clientSecret);
-                    throw new Exception("AccessToken = " + accessToken);
                 }
                 catch (Exception ex)
                 {

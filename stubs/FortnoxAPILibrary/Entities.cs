@@ -93,6 +93,7 @@ namespace FortnoxAPILibrary
         public string HouseWork { get; set; }
         public string Price { get; set; }
         public string Project { get; set; }
+        public string Unit { get; set; }
         public string VAT { get; set; }
     }
 
