@@ -33,4 +33,19 @@ public class SplitXmlAppTests : ExportRunTestBase
             Assert.Equal(accounts[i], (string)line.Element("AccountText"));
         }
     }
+
+    [Fact]
+    public void AFileTheAppCannotLoadFailsTheRunAndStaysAsWritten()
+    {
+        // The template writes CSV, which the App cannot load as XML.
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.AppPath = "SplitXMLFile.dll";
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string template = Save(eeb);
+
+        var boxes = ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(template, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+
+        Assert.Contains("Executing App 'SplitXMLFile.dll' failed with following error message: ", boxes.Last());
+        Assert.Equal(new[] { "BR20190212.csv" }, ExportRun.Files(Path.Combine(folder, "period")).Keys);
+    }
 }

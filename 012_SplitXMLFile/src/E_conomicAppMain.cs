@@ -172,8 +172,8 @@ namespace SplitXMLFile
                     }
 
                     // The original is deleted only after every split file is saved. An exception
-                    // in loading or saving skips the delete, but it also ends the whole loop, so
-                    // the files that follow are not processed.
+                    // in loading or saving skips the delete and fails the run, so the files that
+                    // follow are not processed.
                     if (deleteOriginalFile.ToLower() == "true")
                     {
                         // A failed delete is ignored, so the original can remain next to its split
@@ -190,6 +190,7 @@ namespace SplitXMLFile
             }
             catch
             {
+                throw;
             }
         }
     }
