@@ -41,6 +41,10 @@ public class ServiceTests : IDisposable
 
         public void Stop() => main?.StopPolling();
 
+        public void StartPolling() => main.StartPolling();
+
+        public bool Polling => ((System.Timers.Timer)typeof(MainClass).GetField("ScheduleTimer", Private).GetValue(main)).Enabled;
+
         public string EngineLog => File.ReadAllText(Meldevio.Economy.ExportDLL.LogClass.CurrentLogFile);
 
         /// <summary>A user bookkeeping template with its defaults, writing day files to the folder.</summary>
@@ -280,5 +284,41 @@ public class ServiceTests : IDisposable
         service.Poll(1440);
         Assert.False(File.Exists(old));
         Assert.Contains("log files older than 2 days deleted", ServiceLog);
+    }
+
+    [Fact]
+    public void PollingStartsAgainAfterStartAndAfterStop()
+    {
+        ServiceProbe service = Start();
+        service.StartPolling();
+        service.Stop();
+        Assert.False(service.Polling);
+        service.StartPolling();
+        Assert.True(service.Polling);
+
+        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
+        service.RefreshDB();
+        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
+        Assert.Equal(1, service.Pending);
+    }
+
+    [Fact]
+    public void AReloadThatFailsIsLoggedAndPollingAndRefreshGoOn()
+    {
+        Setup("CustomerImportProfileID", "5");
+        ServiceProbe service = Start();
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "UPDATE dbo.HOTELSETUP SET KeyValue = '5x' WHERE SEARCHKEY = 'CustomerImportProfileID'");
+
+        service.Poll(60);
+        Assert.True(service.Polling);
+        Assert.Contains("MainClass.OnElapsedTime(), Input string was not in a correct format", ServiceLog);
+        service.RefreshDB();
+        for (int i = 0; i < 100 && !ServiceLog.Contains("MainClass.ThreadProc(), Input string"); i++) Thread.Sleep(100);
+
+        SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "UPDATE dbo.HOTELSETUP SET KeyValue = '5' WHERE SEARCHKEY = 'CustomerImportProfileID'");
+        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
+        service.RefreshDB();
+        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
+        Assert.Equal(1, service.Pending);
     }
 }

@@ -107,7 +107,7 @@ namespace MeldevioService
         private void CreateUniqueEvent()
         {
             // Under a debugger an empty service name is replaced so the event can still be
-            // created. Without a debugger an empty name leaves database_RefreshEvent null.
+            // created. Without a debugger an empty name aborts the start.
             if (Debugger.IsAttached)
                 if (ConnectionPool.ConnectionPool.connectionData.mServiceName == "")
                     ConnectionPool.ConnectionPool.connectionData.mServiceName = "ServiceNameIsDebug";
@@ -115,7 +115,7 @@ namespace MeldevioService
             if (ConnectionPool.ConnectionPool.connectionData.mServiceName == "")
             {
                 LogMeldevioService.Write("MeldevioService.CreateUniqueEvent(), Unable to create unique event. Probably because [MeldevioService] section is not defined in UserId.Sys. MeldevioService application aborted.", false);
-                return; 
+                throw new ApplicationException("MeldevioService.CreateUniqueEvent(), no ServiceName in the [MeldevioService] section of UserId.Sys.");
             }
 
             string eventNameNoServiceName = "Global\\PS_db_event";
@@ -156,8 +156,16 @@ namespace MeldevioService
         public void StartPolling()
         {
             ScheduleTimer.Enabled = true;
+            // A worker released by StopPolling is waited for and replaced by a new one; a running
+            // worker (started by the constructor) is kept.
+            if (!mThreadEnabled)
+                eventThread.Join();
             mThreadEnabled = true;
-            eventThread.Start();
+            if (!eventThread.IsAlive)
+            {
+                eventThread = new Thread(new ThreadStart(ThreadProc));
+                eventThread.Start();
+            }
         }
 
         public void StopPolling()
@@ -265,10 +273,18 @@ namespace MeldevioService
         private void OnElapsedTime(object source, ElapsedEventArgs e)
         {
             // The timer is disabled during the run so a slow pass cannot overlap the next tick;
-            // the next 30 seconds count from the end of the run.
+            // the next 30 seconds count from the end of the run. A failed run is logged and
+            // polling goes on; after StopPolling the timer stays off until StartPolling.
             ScheduleTimer.Enabled = false;
-            ScheduleProc(false);
-            ScheduleTimer.Enabled = true;
+            try
+            {
+                ScheduleProc(false);
+            }
+            catch (Exception ex)
+            {
+                LogMeldevioService.Write("MeldevioService.MainClass.OnElapsedTime(), " + ex.Message, false);
+            }
+            ScheduleTimer.Enabled = mThreadEnabled;
 
         }
 
@@ -285,7 +301,14 @@ namespace MeldevioService
                 // this thread.
                 if (mThreadEnabled)
                 {
-                    ScheduleProc(true);
+                    try
+                    {
+                        ScheduleProc(true);
+                    }
+                    catch (Exception e)
+                    {
+                        LogMeldevioService.Write("MeldevioService.MainClass.ThreadProc(), " + e.Message, false);
+                    }
                 }
             }
         }
