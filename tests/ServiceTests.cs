@@ -45,6 +45,12 @@ public class ServiceTests : IDisposable
 
         public bool Polling => ((System.Timers.Timer)typeof(MainClass).GetField("ScheduleTimer", Private).GetValue(main)).Enabled;
 
+        public void ExecuteSelroTorTemplate(string folder, string name)
+        {
+            SelroTorDLLClass.Initialize(folder);
+            SelroTorDLLClass.ExecuteTemplate(name, 2, DateTime.Now);
+        }
+
         public string EngineLog => File.ReadAllText(Meldevio.Economy.ExportDLL.LogClass.CurrentLogFile);
 
         /// <summary>A user bookkeeping template with its defaults, writing day files to the folder.</summary>
@@ -320,5 +326,13 @@ public class ServiceTests : IDisposable
         service.RefreshDB();
         for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
         Assert.Equal(1, service.Pending);
+    }
+
+    [Fact]
+    public void ASelroTorTemplateRunThatFailsIsLoggedAndReported()
+    {
+        ServiceProbe service = Start();
+        Assert.ThrowsAny<Exception>(() => service.ExecuteSelroTorTemplate(AppDomain.CurrentDomain.BaseDirectory, Template));
+        Assert.Contains("MeldevioService.SelroTorDLLClass.ExecuteTemplate(), ", ServiceLog);
     }
 }

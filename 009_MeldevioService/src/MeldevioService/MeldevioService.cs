@@ -109,7 +109,7 @@ namespace MeldevioService
         public static void Initialize(string path)
         {
             System.Security.Permissions.FileIOPermission f = new System.Security.Permissions.FileIOPermission(System.Security.Permissions.PermissionState.Unrestricted);
-            string[] s = f.GetPathList(System.Security.Permissions.FileIOPermissionAccess.AllAccess);
+            string[] s = f.GetPathList(System.Security.Permissions.FileIOPermissionAccess.Read);
             f.AllFiles = System.Security.Permissions.FileIOPermissionAccess.AllAccess;
             try
             {
@@ -129,8 +129,8 @@ namespace MeldevioService
 
         /// <summary>
         /// Uses late binding by type name and method name, so SelroTor.dll must expose a static
-        /// TemplateExecuterClass.ExecuteTemplate(string, int, DateTime). Every exception is
-        /// swallowed here.
+        /// TemplateExecuterClass.ExecuteTemplate(string, int, DateTime). A failure is logged and
+        /// thrown on to the caller.
         /// </summary>
         public static void ExecuteTemplate(string templateName, int templateExportNumber, DateTime timeToExecute)
         {
@@ -144,8 +144,10 @@ namespace MeldevioService
                                                 null,
                                                 new Object[] { templateName, templateExportNumber, timeToExecute });
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MainClass.LogMeldevioService.Write("MeldevioService.SelroTorDLLClass.ExecuteTemplate(), " + e.Message, false);
+                throw;
             }
         }
     }
