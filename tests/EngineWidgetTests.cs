@@ -80,21 +80,36 @@ public class EngineWidgetTests
         Assert.Equal("User", item.SubItems[6].Text);
     }
 
+    const string SplitDomino = "5E800E9C-9C81-4695-8482-2D2DCFCA009E";
+
+    // The rule editor's controls for an export rule on the UI setting; each condition container already holds
+    // the given number of other controls.
+    static ControlFieldByHSClass RuleEditor(FieldClass field, string setting, string value, int otherControls = 0)
+    {
+        var rule = new ControlFieldByHSClass(field) { ControlFieldType_Value = ControlFieldType.UserInterface, Argument1_Value = setting, Argument2_Value = 1, Compare_Value = 1, Value_Value = value, Condition1_Value = 0, Condition2_Value = 1 };
+        rule.ValueControlContainer = new Panel();
+        rule.ConditionControlContainer1 = new Panel();
+        rule.ConditionControlContainer2 = new Panel();
+        for (int i = 0; i < otherControls; i++)
+        {
+            rule.ConditionControlContainer1.Controls.Add(new Label());
+            rule.ConditionControlContainer2.Controls.Add(new Label());
+        }
+        rule.Argument1 = new ComboBox() { BindingContext = new BindingContext() };
+        rule.Argument2 = new ComboBox();
+        rule.Compare = new ComboBox();
+        rule.StepNextCondition1 = new CheckBox();
+        rule.StepNextCondition2 = new CheckBox();
+        return rule;
+    }
+
     [Fact]
     public void ControlByRuleEditorShowsAndStoresTheRule()
     {
         var eeb = new BookkeepingClass();
         eeb.InitializeToDefault();
         FieldClass field = eeb.FieldCollections[0].List[2];
-        var rule = new ControlFieldByHSClass(field) { ControlFieldType_Value = ControlFieldType.UserInterface, Argument1_Value = "5E800E9C-9C81-4695-8482-2D2DCFCA009E", Argument2_Value = 1, Compare_Value = 1, Value_Value = "True", Condition1_Value = 0, Condition2_Value = 1 };
-        rule.ValueControlContainer = new Panel();
-        rule.ConditionControlContainer1 = new Panel();
-        rule.ConditionControlContainer2 = new Panel();
-        rule.Argument1 = new ComboBox() { BindingContext = new BindingContext() };
-        rule.Argument2 = new ComboBox();
-        rule.Compare = new ComboBox();
-        rule.StepNextCondition1 = new CheckBox();
-        rule.StepNextCondition2 = new CheckBox();
+        var rule = RuleEditor(field, SplitDomino, "True");
 
         rule.ReadInternalValuesToControls();
         Assert.Equal("Split domino export files", ((UserInterfaceItemClass)((ComboBox)rule.Argument1).SelectedItem).Name);
@@ -112,5 +127,50 @@ public class EngineWidgetTests
         Assert.Equal("False", rule.Value_Value);
         Assert.True(rule.StepNextCondition_Value2);
         Assert.False(rule.ConditionControlContainer2.Controls[0].Enabled);
+    }
+
+    [Fact]
+    public void ControlByRuleEditorShowsARuleOfAGoneSettingAndOnlyItsConditionsInTheirContainers()
+    {
+        var eeb = new BookkeepingClass();
+        eeb.InitializeToDefault();
+        FieldClass field = eeb.FieldCollections[0].List[2];
+
+        // The setting the stored rule names is no longer in the template: no setting is selected.
+        var gone = RuleEditor(field, Guid.NewGuid().ToString().ToUpper(), "True");
+        Assert.True(gone.ReadInternalValuesToControls());
+        Assert.Null(((ComboBox)gone.Argument1).SelectedItem);
+
+        // Containers holding other controls keep only the rule's condition editors.
+        var rule = RuleEditor(field, SplitDomino, "True", 3);
+        rule.ReadInternalValuesToControls();
+        Assert.Same(rule.Argument2Collection[1].ControlCondition1Holder, Assert.Single(rule.ConditionControlContainer1.Controls.Cast<Control>()));
+        Assert.Same(rule.Argument2Collection[1].ControlCondition2Holder, Assert.Single(rule.ConditionControlContainer2.Controls.Cast<Control>()));
+    }
+
+    [Fact]
+    public void RuleEditorsOfTwoLoadedTemplatesEditTheSettingsValueApart()
+    {
+        var saved = new BookkeepingClass();
+        saved.InitializeToDefault();
+        string file = System.IO.Path.GetTempFileName();
+        saved.SaveXMLDocToFile(file, DateTime.Now);
+        var first = new BookkeepingClass();
+        first.LoadXMLDocFromFile(file);
+        var second = new BookkeepingClass();
+        second.LoadXMLDocFromFile(file);
+        System.IO.File.Delete(file);
+
+        // Each template's editor shows a rule on the same setting, each with its own value.
+        var one = RuleEditor(first.FieldCollections[0].List[2], SplitDomino, "True");
+        one.ReadInternalValuesToControls();
+        var two = RuleEditor(second.FieldCollections[0].List[2], SplitDomino, "False");
+        two.ReadInternalValuesToControls();
+
+        Assert.Single(one.ValueControlContainer.Controls);
+        one.StoreInternalValuesFromControls();
+        two.StoreInternalValuesFromControls();
+        Assert.Equal("True", one.Value_Value);
+        Assert.Equal("False", two.Value_Value);
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Meldevio.Economy.ExportDLL
@@ -64,8 +65,9 @@ namespace Meldevio.Economy.ExportDLL
         {
             ConditionControlContainer.SuspendLayout();
 
-            // Setting Parent to null removes the child from the collection being enumerated.
-            foreach (Control c in ConditionControlContainer.Controls)
+            // Setting Parent to null removes the child from the collection, so a copy of it is
+            // enumerated.
+            foreach (Control c in ConditionControlContainer.Controls.Cast<Control>().ToArray())
             {
                 c.Parent = null;
             }
@@ -81,7 +83,7 @@ namespace Meldevio.Economy.ExportDLL
         {
             ConditionControlContainer.SuspendLayout();
 
-            foreach (Control c in ConditionControlContainer.Controls)
+            foreach (Control c in ConditionControlContainer.Controls.Cast<Control>().ToArray())
             {
                 c.Parent = null;
             }

@@ -199,9 +199,12 @@ namespace Meldevio.Economy.ExportDLL
 
         public bool ReadInternalValuesToControls()
         {
-            // The result is ignored, so out-of-range values can still reach SelectedIndex below
-            // and throw.
-            ValidateInternalValues();
+            // Out-of-range values are reported and not shown, since SelectedIndex below would
+            // throw on them.
+            if (!ValidateInternalValues())
+            {
+                return false;
+            }
 
             //ArgumentKeyIndex
             if (ControlFieldType_Value == ControlFieldType.HotelSetup)
@@ -224,7 +227,8 @@ namespace Meldevio.Economy.ExportDLL
             }
             else
             {
-                ((Argument1 as ComboBox).SelectedItem as UserInterfaceItemClass).SetValueToControl(UserInterfaceValueItem.ControlByValue, (String)Value_Value);
+                // A UI item no longer registered leaves no item selected and no value shown.
+                ((Argument1 as ComboBox).SelectedItem as UserInterfaceItemClass)?.SetValueToControl(UserInterfaceValueItem.ControlByValue, (String)Value_Value);
             }
             //Condition1
             ((Argument2 as ComboBox).SelectedItem as BaseControlByControlClass).Control_Condition1 = Condition1_Value;

@@ -161,9 +161,11 @@ namespace Meldevio.Economy.ExportDLL
         /// <returns></returns>
         public UserInterfaceItemClass Clone()
         {
-            // Shallow copy: the strings and the cached control table are shared with the source,
-            // so a clone reuses the same edit controls as the item it came from.
-            return (UserInterfaceItemClass)this.MemberwiseClone();
+            // Shallow copy of the strings; the clone gets its own cached control table, so it
+            // edits its value in controls of its own, not in those of the item it came from.
+            UserInterfaceItemClass clone = (UserInterfaceItemClass)this.MemberwiseClone();
+            clone.ControlValueHolders = new Control[ControlValueHolders.GetLength(0), ControlValueHolders.GetLength(1)];
+            return clone;
         }
 
         /// <summary> read from XML doc 
