@@ -59,4 +59,23 @@ public class SQLComposerTests
         Assert.Contains("\r\nHAVING (SUM(Transactions.PriceOverwrite) <> 0)\r\n", sql);
         Assert.EndsWith("\r\nORDER BY ABS(SUM(Transactions.PriceOverwrite)), [Invoice no] DESC, Invoice.PkInvoice DESC", sql);
     }
+
+    [Fact]
+    public void AMovedSortFieldTakesThePlaceItIsGivenAmongTheSortedFields()
+    {
+        var eeb = new InvoiceClass();
+        var group = eeb.FieldCollections[0];
+        Field(group, "Not sorted", "Invoice.Note", FieldFunction.GroupBy);
+        FieldClass[] sorted = { Field(group, "A", "Invoice.A", FieldFunction.GroupBy), Field(group, "B", "Invoice.B", FieldFunction.GroupBy), Field(group, "C", "Invoice.C", FieldFunction.GroupBy) };
+        for (int i = 0; i < sorted.Length; i++)
+            sorted[i].SortNumber = i;
+
+        // A down to the second place, then C up to the first.
+        sorted[0].SortNumber = 1;
+        SortOrderClass.InsertSortItem(sorted[0], group.List);
+        Assert.EndsWith("\r\nORDER BY [B], [A], [C]", SQLComposerClass.ComposeSQL(group, SQLComposerClass.ComposeType.Normal));
+        sorted[2].SortNumber = 0;
+        SortOrderClass.InsertSortItem(sorted[2], group.List);
+        Assert.EndsWith("\r\nORDER BY [C], [B], [A]", SQLComposerClass.ComposeSQL(group, SQLComposerClass.ComposeType.Normal));
+    }
 }

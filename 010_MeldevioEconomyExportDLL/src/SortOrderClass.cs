@@ -76,12 +76,14 @@ namespace Meldevio.Economy.ExportDLL
           break;
         }
       }
-      // Clamps to the end so Insert cannot go out of range; a negative SortNumber would still
-      // throw in Insert.
-      if (SortItem.SortNumber > InputFieldCol.Count)
-        SortItem.SortNumber = InputFieldCol.Count;
+      // SortNumber is a place among the sorted fields: the item goes into the list just before
+      // the sorted field now at that place, so it wins their tie, or last; clamped to the end.
+      // A negative SortNumber still throws.
+      List<FieldClass> SortColList = RecalculateSortOrderItems(InputFieldCol);
+      if (SortItem.SortNumber > SortColList.Count)
+        SortItem.SortNumber = SortColList.Count;
       
-      InputFieldCol.Insert(SortItem.SortNumber, SortItem); 
+      InputFieldCol.Insert(SortItem.SortNumber < SortColList.Count ? InputFieldCol.IndexOf(SortColList[SortItem.SortNumber]) : InputFieldCol.Count, SortItem); 
       return RecalculateSortOrderItems(InputFieldCol);
     }
 
