@@ -504,6 +504,28 @@ public class ExportRunTests : ExportRunTestBase
     }
 
     [Fact]
+    public void SettingValueAndDateFunctionsInAHeaderGiveTheirValuesAsDocumented()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        ((TreeNodeDataClass)eeb.TemplateOut.TreeView.Nodes[0].Nodes[0].Tag).Header = new[] {
+            "H;{GetUserInterfaceItemValue(UI = Split domino export files, IF = False, THEN = one, ELSE = two)};{CurrentDateTime(DateTimeFormat = yyyy)};" +
+            "{DateLastMonth};{DateLastMonth(DateFormat = yyyyMM, Add = -2)};{CurrentDateTime}" };
+        string name = Save(eeb);
+
+        DateTime before = DateTime.Now;
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+        DateTime after = DateTime.Now;
+
+        // The values without the spaces after '='; last month as yyyyMM unless told otherwise; the time of
+        // day in 24-hour form (12-hour form reads an afternoon stamp 12 hours early).
+        string[] header = ExportRun.Files(folder)["period/BR20190212.csv"].Split(new[] { Environment.NewLine }, StringSplitOptions.None)[0].Split(';');
+        Assert.Equal(new[] { "H", "one", before.ToString("yyyy"), DateTime.Today.AddMonths(-1).ToString("yyyyMM"), DateTime.Today.AddMonths(-2).ToString("yyyyMM") }, header.Take(5));
+        DateTime stamp = DateTime.ParseExact(header[5], "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+        Assert.InRange(stamp, before.AddSeconds(-1), after);
+    }
+
+    [Fact]
     public void NewInvoiceTemplateRunsFromItsDefaults()
     {
         ExportRun.SeedInvoice(1, "Guest AS", null, 1234567, 5501, 1250);

@@ -35,8 +35,8 @@ namespace Meldevio.Economy.ExportDLL
         public override object Execute(string parameters)
         {
             DateTime value = DateTime.Today;
-            int AddMonth = 0;
-            string DateFormat = "yyyyMMdd";
+            int AddMonth = -1;
+            string DateFormat = "yyyyMM";
 
             ParameterArray = CreateParameterArray(parameters);
 
@@ -53,7 +53,7 @@ namespace Meldevio.Economy.ExportDLL
                     {
                         DateFormat = pc.Value;
                     }
-                    else if (pc.Identifier.ToLower() == "addmonth")
+                    else if (pc.Identifier.ToLower() == "add" || pc.Identifier.ToLower() == "addmonth")
                     {
                         try
                         {
@@ -61,7 +61,7 @@ namespace Meldevio.Economy.ExportDLL
                         }
                         catch
                         {
-                            AddMonth = 0;
+                            AddMonth = -1;
                         }
                     }
                 }

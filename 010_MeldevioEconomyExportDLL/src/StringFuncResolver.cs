@@ -854,12 +854,13 @@ namespace Meldevio.Economy.ExportDLL
             for (int i = 0; i < ParameterArray.Length; ++i)
             {
                 // A missing vital parameter fails the whole resolve; a missing optional one gets
-                // an empty value from 0 to 0.
+                // an empty value from 0 to 0. Values are trimmed, as CreateParameterArray does, so
+                // the spaces around '=' and ',' stay out of them.
                 if (!ParameterArray[i].IsIdentifierResolved && ParameterArray[i].Vital)
                     return false;
 
                 int length = ParameterArray[i].ValEnd - ParameterArray[i].ValStart;
-                ParameterArray[i].Value = parameters.Substring(ParameterArray[i].ValStart, length);
+                ParameterArray[i].Value = parameters.Substring(ParameterArray[i].ValStart, length).Trim();
             }
             return true;
         }
@@ -1158,12 +1159,12 @@ namespace Meldevio.Economy.ExportDLL
 
         public override string Name
         {
-            get { return "CurrentDateTime(DateTimeFormat = yyyyMMddhhmmss)"; }
+            get { return "CurrentDateTime(DateTimeFormat = yyyyMMddHHmmss)"; }
         }
 
         public override string Description
         {
-            get { return "Returns the computers current time (yyyyMMddhhmmss as default)."; }
+            get { return "Returns the computers current time (yyyyMMddHHmmss as default)."; }
         }
 
         public override object Execute(string parameters)
@@ -1174,7 +1175,7 @@ namespace Meldevio.Economy.ExportDLL
             if (ResolveParameterArrayNew(parameters))
                 return string.Format("{0:" + ParameterArray[0].Value + "}", now);
             else
-                return string.Format("{0:yyyyMMddhhmmss}", now); // Do it as default.
+                return string.Format("{0:yyyyMMddHHmmss}", now); // Do it as default.
         }
     }
     
