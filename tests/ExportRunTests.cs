@@ -567,6 +567,29 @@ public class ExportRunTests : ExportRunTestBase
     }
 
     [Fact]
+    public void TheAppIsFoundAmongOtherTypesOfItsAssembly()
+    {
+        // An App whose assembly holds a static and an abstract class before the App class.
+        string app = Path.Combine(folder, "ListingApp.dll");
+        var compiled = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+            new System.CodeDom.Compiler.CompilerParameters(new[] { typeof(AppsBaseClass).Assembly.Location, "System.dll" }, app),
+            "using System.Collections.Generic; using System.IO; using Meldevio.Economy.ExportDLL;\n" +
+            "public static class Names { public const string List = \"app.txt\"; }\n" +
+            "public abstract class ListingBase : AppsBaseClass { public override List<UserInterfaceItemClass> UserInterfaceItems { get { return null; } } }\n" +
+            "public class ListingApp : ListingBase { public override void Execute(EconomyExportBase eeb, List<string> fileList) {\n" +
+            "    File.WriteAllLines(Path.Combine(Path.GetDirectoryName(fileList[0]), Names.List), fileList.ToArray()); } }\n");
+        Assert.Empty(compiled.Errors);
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        eeb.AppPath = app;
+        string name = Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+
+        Assert.EndsWith("BR20190212.csv", File.ReadAllText(Path.Combine(folder, "period", "app.txt")).Trim());
+    }
+
+    [Fact]
     public void DeepTestTriesEverySettingCombinationAndReportsTheOneThatFails()
     {
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);

@@ -26,10 +26,12 @@ namespace Meldevio.Economy.ExportDLL
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
 
                 Assembly tLoaded1 = Assembly.LoadFrom(eeb.AppPath);
-                // Every type in the assembly is instantiated in order, so each one needs a public
-                // parameterless constructor or loading fails.
+                // The first type in the assembly that is an App class (one that can be created)
+                // is instantiated; the assembly's other types are passed over.
                 foreach (Type item in tLoaded1.GetTypes())
                 {
+                    if (item.IsAbstract || !typeof(AppsBaseClass).IsAssignableFrom(item))
+                        continue;
                     object tLoaded2 = Activator.CreateInstance((Type)item);
                     if (tLoaded2 is AppsBaseClass)
                         return (AppsBaseClass)tLoaded2;  // But have it generic for later
