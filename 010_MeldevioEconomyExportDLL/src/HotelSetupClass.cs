@@ -133,6 +133,10 @@ namespace Meldevio.Economy.ExportDLL
             {
                 throw new Exception(string.Format("Error saving Hotelsetup setting: '{0}'.\n{1}",item .SEARCHKEY,ex.Message ));
             } 
+            finally
+            {
+                dc.Dispose();
+            }
         }
         
         /// <summary>

@@ -266,11 +266,15 @@ namespace Meldevio.Economy.ExportDLL
             {
                 throw new Exception(string.Format("Error saving template: '{0}'.\n{1}", name, exc.Message));
             }
+            finally
+            {
+                dc.Dispose();
+            }
         }
 
         /// <summary>
-        /// Returns null both when no row matches and when the query fails, so the caller cannot
-        /// tell the two cases apart.
+        /// Returns null when no row matches; a failing query throws, so it is not taken for a
+        /// template without a stored user interface.
         /// </summary>
         public static Template GetUserInterface(TemplateListClass tlc)
         {
@@ -278,9 +282,9 @@ namespace Meldevio.Economy.ExportDLL
             {
                 return GetAllTemplatesDataFromDB().Where(te => te.TemplateGroup == ExportTemplateGroup && te.Name == tlc.Name && te.UserCreated == (short)tlc.CreatedBy && te.TemplateType == (short)TemplateType.UserInterface).FirstOrDefault();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-                return null;
+                throw new Exception(string.Format("Error loading user interface: '{0}'.\n{1}", tlc.Name, exc.Message));
             }
         }
 
@@ -323,6 +327,10 @@ namespace Meldevio.Economy.ExportDLL
             {
                 throw new Exception(string.Format("Error saving template: '{0}'.\n{1}", eeb.TemplateListInfo.Name, exc.Message));
             }
+            finally
+            {
+                dc.Dispose();
+            }
         }
 
         /// <summary>
@@ -346,6 +354,10 @@ namespace Meldevio.Economy.ExportDLL
             catch (Exception exc)
             {
                 throw new Exception(string.Format("Error changing name for userinterface template: '{0}'.\n{1}", fromName, exc.Message));
+            }
+            finally
+            {
+                dc.Dispose();
             }
         }
 
@@ -371,6 +383,10 @@ namespace Meldevio.Economy.ExportDLL
             {
                 throw new Exception(string.Format("Error deleting template: '{0}'.\n{1}", name, exc.Message));    
             }
+            finally
+            {
+                dc.Dispose();
+            }
         }
 
         /// <summary>
@@ -393,6 +409,10 @@ namespace Meldevio.Economy.ExportDLL
             catch (Exception exc)
             {
                 throw new Exception(string.Format("Error deleting system templates.\n{0}", exc.Message));
+            }
+            finally
+            {
+                dc.Dispose();
             }
         }
 
