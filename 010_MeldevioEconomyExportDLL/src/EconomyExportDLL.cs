@@ -703,23 +703,24 @@ namespace Meldevio.Economy.ExportDLL
 
         public override DialogReturnClass ExecDialog(FieldCollectionClass fcc)
         {
-            FormCurrentFieldValue dlg = new FormCurrentFieldValue();
-
-            DialogReturnClass retClass = new DialogReturnClass();
-            dlg.EconomyExport = this.mEconomyExport;
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (FormCurrentFieldValue dlg = new FormCurrentFieldValue())
             {
+                DialogReturnClass retClass = new DialogReturnClass();
+                dlg.EconomyExport = this.mEconomyExport;
+                // The sum takes no resolve mode, so its box is disabled while the dialog is shown.
                 dlg.comboBox3.Enabled = false;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    retClass.DialogResult = DialogResult.OK;
+                    // Both combo box values are cast to string, so the dialog's SelectedValue must be
+                    // a string or null when OK is returned.
+                    retClass.Result = string.Format("SumOfSpecificField(Group = {0}, FieldOutput = {1})", (string)dlg.comboBox1.SelectedValue, (string)dlg.comboBox2.SelectedValue);
+                    return retClass;
+                }
 
-                retClass.DialogResult = DialogResult.OK;
-                // Both combo box values are cast to string, so the dialog's SelectedValue must be
-                // a string or null when OK is returned.
-                retClass.Result = string.Format("SumOfSpecificField(Group = {0}, FieldOutput = {1})", (string)dlg.comboBox1.SelectedValue, (string)dlg.comboBox2.SelectedValue);
+                retClass.DialogResult = DialogResult.Cancel;
                 return retClass;
             }
-
-            retClass.DialogResult = DialogResult.Cancel;
-            return retClass;
         }
     }
 
@@ -846,18 +847,20 @@ namespace Meldevio.Economy.ExportDLL
 
         public override DialogReturnClass ExecDialog(FieldCollectionClass fcc)
         {
-            DialogFieldValue dlg = new DialogFieldValue();
-            dlg.Group = fcc;
-            DialogReturnClass retClass = new DialogReturnClass();
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (DialogFieldValue dlg = new DialogFieldValue())
             {
-                retClass.DialogResult = DialogResult.OK;
-                retClass.Result = string.Format("FieldValue(FieldOutputName = {0})", (string)dlg.comboBoxFieldOutputName.SelectedValue);
+                dlg.Group = fcc;
+                DialogReturnClass retClass = new DialogReturnClass();
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    retClass.DialogResult = DialogResult.OK;
+                    retClass.Result = string.Format("FieldValue(FieldOutputName = {0})", (string)dlg.comboBoxFieldOutputName.SelectedValue);
+                    return retClass;
+                }
+
+                retClass.DialogResult = DialogResult.Cancel;
                 return retClass;
             }
-
-            retClass.DialogResult = DialogResult.Cancel;
-            return retClass;
         }
     }
 
@@ -988,19 +991,20 @@ namespace Meldevio.Economy.ExportDLL
 
         public override DialogReturnClass ExecDialog(FieldCollectionClass fcc)
         {
-            DialogKIDOCRValue dlg = new DialogKIDOCRValue();
-
-            DialogReturnClass retClass = new DialogReturnClass();
-            dlg.EconomyExport = this.mEconomyExport;
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (DialogKIDOCRValue dlg = new DialogKIDOCRValue())
             {
-                retClass.DialogResult = DialogResult.OK;
-                retClass.Result = string.Format("Kid_OCR(InvoicePaymentIdentification = {0})", dlg.comboBoxInvoicePaymentIdentification.SelectedValue.ToString());
+                DialogReturnClass retClass = new DialogReturnClass();
+                dlg.EconomyExport = this.mEconomyExport;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    retClass.DialogResult = DialogResult.OK;
+                    retClass.Result = string.Format("Kid_OCR(InvoicePaymentIdentification = {0})", dlg.comboBoxInvoicePaymentIdentification.SelectedValue.ToString());
+                    return retClass;
+                }
+
+                retClass.DialogResult = DialogResult.Cancel;
                 return retClass;
             }
-
-            retClass.DialogResult = DialogResult.Cancel;
-            return retClass;
         }
 
         public override void Populate(System.Windows.Forms.ListView lv, BaseParamFunc function, EconomyExportBase eeb)

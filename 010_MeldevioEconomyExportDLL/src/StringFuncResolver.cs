@@ -1004,25 +1004,27 @@ namespace Meldevio.Economy.ExportDLL
 
         public override DialogReturnClass ExecDialog(FieldCollectionClass fcc)
         {
-            FormCurrentFieldValue form = new FormCurrentFieldValue();
-            DialogReturnClass drc = new DialogReturnClass();
-
-            form.EconomyExport = this.mEconomyExport;
-
-            if (form.ShowDialog() == DialogResult.OK)
+            using (FormCurrentFieldValue form = new FormCurrentFieldValue())
             {
-                drc.DialogResult = DialogResult.OK;
-                // Builds text in the same name = value form that Execute parses.
-                drc.Result = string.Format("GetCurrentFieldValue(Group = {0}, FieldOutput = {1},  ResolveMode = {2})",
-                    (string)(form.comboBox1.SelectedValue),
-                    (string)form.comboBox2.SelectedValue,
-                    (string)form.comboBox3.SelectedItem);
-                return drc;
-            }
-            else
-            {
-                drc.DialogResult = DialogResult.Cancel;
-                return drc;
+                DialogReturnClass drc = new DialogReturnClass();
+
+                form.EconomyExport = this.mEconomyExport;
+
+                if (form.ShowDialog() == DialogResult.OK)
+                {
+                    drc.DialogResult = DialogResult.OK;
+                    // Builds text in the same name = value form that Execute parses.
+                    drc.Result = string.Format("GetCurrentFieldValue(Group = {0}, FieldOutput = {1},  ResolveMode = {2})",
+                        (string)(form.comboBox1.SelectedValue),
+                        (string)form.comboBox2.SelectedValue,
+                        (string)form.comboBox3.SelectedItem);
+                    return drc;
+                }
+                else
+                {
+                    drc.DialogResult = DialogResult.Cancel;
+                    return drc;
+                }
             }
         }
     }
@@ -1092,21 +1094,23 @@ namespace Meldevio.Economy.ExportDLL
 
         public override DialogReturnClass ExecDialog(FieldCollectionClass fcc)
         {
-            FormUIValue form = new FormUIValue();
-            DialogReturnClass drc = new DialogReturnClass();
-
-            form.EconomyExport = this.mEconomyExport;
-
-            if (form.ShowDialog() == DialogResult.OK)
+            using (FormUIValue form = new FormUIValue())
             {
-                drc.DialogResult = DialogResult.OK;
-                drc.Result = string.Format("GetUserInterfaceItemValue(UI = {0})", (string)(form.comboBox1.SelectedValue));
-                return drc;
-            }
-            else
-            {
-                drc.DialogResult = DialogResult.Cancel;
-                return drc;
+                DialogReturnClass drc = new DialogReturnClass();
+
+                form.EconomyExport = this.mEconomyExport;
+
+                if (form.ShowDialog() == DialogResult.OK)
+                {
+                    drc.DialogResult = DialogResult.OK;
+                    drc.Result = string.Format("GetUserInterfaceItemValue(UI = {0})", (string)(form.comboBox1.SelectedValue));
+                    return drc;
+                }
+                else
+                {
+                    drc.DialogResult = DialogResult.Cancel;
+                    return drc;
+                }
             }
         }
     }
