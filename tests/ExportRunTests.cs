@@ -504,6 +504,28 @@ public class ExportRunTests : ExportRunTestBase
     }
 
     [Fact]
+    public void SettingValueAndDateFunctionsInAHeaderGiveTheirValuesAsDocumented()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        ((TreeNodeDataClass)eeb.TemplateOut.TreeView.Nodes[0].Nodes[0].Tag).Header = new[] {
+            "H;{GetUserInterfaceItemValue(UI = Split domino export files, IF = False, THEN = one, ELSE = two)};{CurrentDateTime(DateTimeFormat = yyyy)};" +
+            "{DateLastMonth};{DateLastMonth(DateFormat = yyyyMM, Add = -2)};{CurrentDateTime}" };
+        string name = Save(eeb);
+
+        DateTime before = DateTime.Now;
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+        DateTime after = DateTime.Now;
+
+        // The values without the spaces after '='; last month as yyyyMM unless told otherwise; the time of
+        // day in 24-hour form (12-hour form reads an afternoon stamp 12 hours early).
+        string[] header = ExportRun.Files(folder)["period/BR20190212.csv"].Split(new[] { Environment.NewLine }, StringSplitOptions.None)[0].Split(';');
+        Assert.Equal(new[] { "H", "one", before.ToString("yyyy"), DateTime.Today.AddMonths(-1).ToString("yyyyMM"), DateTime.Today.AddMonths(-2).ToString("yyyyMM") }, header.Take(5));
+        DateTime stamp = DateTime.ParseExact(header[5], "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+        Assert.InRange(stamp, before.AddSeconds(-1), after);
+    }
+
+    [Fact]
     public void NewInvoiceTemplateRunsFromItsDefaults()
     {
         ExportRun.SeedInvoice(1, "Guest AS", null, 1234567, 5501, 1250);
@@ -542,6 +564,29 @@ public class ExportRunTests : ExportRunTestBase
         ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day11, ExportRun.Day11));
 
         Assert.Equal(Lines("\"11.02.2019\";\"5501\";\"1250.00\";\"12345674\""), ExportRun.Files(folder)["period/DB20190211.csv"]);
+    }
+
+    [Fact]
+    public void TheAppIsFoundAmongOtherTypesOfItsAssembly()
+    {
+        // An App whose assembly holds a static and an abstract class before the App class.
+        string app = Path.Combine(folder, "ListingApp.dll");
+        var compiled = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+            new System.CodeDom.Compiler.CompilerParameters(new[] { typeof(AppsBaseClass).Assembly.Location, "System.dll" }, app),
+            "using System.Collections.Generic; using System.IO; using Meldevio.Economy.ExportDLL;\n" +
+            "public static class Names { public const string List = \"app.txt\"; }\n" +
+            "public abstract class ListingBase : AppsBaseClass { public override List<UserInterfaceItemClass> UserInterfaceItems { get { return null; } } }\n" +
+            "public class ListingApp : ListingBase { public override void Execute(EconomyExportBase eeb, List<string> fileList) {\n" +
+            "    File.WriteAllLines(Path.Combine(Path.GetDirectoryName(fileList[0]), Names.List), fileList.ToArray()); } }\n");
+        Assert.Empty(compiled.Errors);
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        eeb.AppPath = app;
+        string name = Save(eeb);
+
+        ExportRun.AnsweringBoxes(() => TemplateExecuterClass.ExecuteTemplatePeriod(name, TemplateDB.UserCreated.User, 1, ExportRun.Day12, ExportRun.Day12));
+
+        Assert.EndsWith("BR20190212.csv", File.ReadAllText(Path.Combine(folder, "period", "app.txt")).Trim());
     }
 
     [Fact]
