@@ -53,6 +53,44 @@ public class ExportWriterTests : ExportRunTestBase
         Assert.Equal(new[] { "\"92010\"", "\"92020\"" }, day12.Elements("Line").Select(l => (string)l.Element("AccountNumber")).ToArray());
     }
 
+    /// <summary>
+    /// Links the template to a second one (saved first) and runs it for 11 Feb: each writes its lines, the second's
+    /// after the first's, into the one file.
+    /// </summary>
+    System.Collections.Generic.SortedDictionary<string, string> RunLinked(EconomyExportBase owner, EconomyExportBase linked)
+    {
+        owner.TemplateLinkInfo.Name = Save(linked);
+        owner.TemplateLinkInfo.CreatedBy = TemplateDB.UserCreated.User;
+        return Run(owner, ExportRun.Day11, ExportRun.Day11);
+    }
+
+    [Fact]
+    public void LinkedTemplateWithoutTheOwnersSkipDiffSettingWritesItsLinesAndDiffLine()
+    {
+        foreach (ExportFormats format in new[] { ExportFormats.CSV, ExportFormats.XML })
+        {
+            EconomyExportBase owner = ExportRun.Bookkeeping(folder, format), linked = ExportRun.Bookkeeping(folder, format);
+            string file = "BR20190211." + format.ToString().ToLower();
+            owner.OutputFileName = "BR{DateEnum}." + format.ToString().ToLower();
+            // Only the owner has the setting (no diff line on its groups named Invoice).
+            ExportRun.NamedSettings(owner, "SkipDiffOnNodeType=Invoice");
+            if (format == ExportFormats.XML)
+            {
+                XmlNames(owner);
+                XmlNames(linked);
+            }
+
+            var files = RunLinked(owner, linked);
+
+            string[] accounts = { "\"92010\"", "\"92010\"", "\"92020\"", "\"92020\"", "\"92099\"" };
+            if (format == ExportFormats.XML)
+                Assert.Equal(accounts.Concat(accounts), XElement.Parse(files[file]).Elements("Line").Select(l => (string)l.Element("AccountNumber")));
+            else
+                Assert.Equal(accounts.Concat(accounts), files[file].Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(';')[1]));
+            Directory.Delete(Path.Combine(folder, "period"), true);
+        }
+    }
+
     [Fact]
     public void TextFormatWritesTheTreeLikeXml()
     {

@@ -1146,7 +1146,7 @@ namespace Meldevio.Economy.ExportDLL
                                         if (EconomyExportWriter.mDiffAccountExists == true && d.TempDiffHandling == true)
                                         {
                                             string SkipDiffOnNodeTypeValue = "sdklfjghksdfjlgh";
-                                            if (mOwner.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
+                                            if (eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
                                                 SkipDiffOnNodeTypeValue = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType").DefaultValue.ToLower().Trim();
 
                                             // HandleGroupNodeXML runs again here, so
@@ -1474,10 +1474,11 @@ namespace Meldevio.Economy.ExportDLL
                                     if (EconomyExportWriter.mDiffAccountExists == true)
                                     {
 
-                                        // This fallback value is used when the setting is missing,
-                                        // so that no ordinary node text is expected to match it.
+                                        // This fallback value is used when the template walked (the
+                                        // owner or a linked one) lacks the setting, so that no
+                                        // ordinary node text is expected to match it.
                                         string SkipDiffOnNodeTypeValue = "sdklfjghksdfjlgh";
-                                        if (mOwner.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
+                                        if (eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
                                             SkipDiffOnNodeTypeValue = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType").DefaultValue.ToLower().Trim();
 
                                         // A Contains test is used, so a node whose lowercase text
