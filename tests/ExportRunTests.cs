@@ -381,6 +381,24 @@ public class ExportRunTests : ExportRunTestBase
     }
 
     [Fact]
+    public void WeeklyScheduledRunExportsTheWeeksSinceTheLastExport()
+    {
+        var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        eeb.JumpExportDayType = TypeLibLocal.JumpExportDayEnum.Week;
+        eeb.OutputFileName = "BR{DateEnum}.csv";
+        string name = Save(eeb);
+        ExportRun.SetSystemDate(new DateTime(2019, 2, 13));
+        ExportRun.SetHotelSetup("LastExportDateOfTemplate2", "20190110");
+
+        TemplateExecuterClass.ExecuteTemplate(name, TemplateDB.UserCreated.User, 2, DateTime.Now, false);
+
+        // 33 days but five weeks not yet exported: a file for each, from the day after the last export.
+        Assert.Equal(new[] { "day/BR20190111.csv", "day/BR20190118.csv", "day/BR20190125.csv", "day/BR20190201.csv", "day/BR20190208.csv" },
+            ExportRun.Files(folder).Keys);
+        Assert.Equal("20190212", SqlServerStandIn.Scalar(SqlServerStandIn.Hotel, "SELECT KeyValue FROM dbo.HOTELSETUP WHERE SEARCHKEY = 'LastExportDateOfTemplate2'"));
+    }
+
+    [Fact]
     public void ManualRunExportsTheDaysNotYetExportedAfterTheUserSaysYes()
     {
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.CSV);

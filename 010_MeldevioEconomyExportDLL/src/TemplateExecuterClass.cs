@@ -144,21 +144,22 @@ namespace Meldevio.Economy.ExportDLL
             }
         }
         /// <summary>
-        /// Day mode counts both end days, so 1 to 3 March gives 3. Every other mode returns only
-        /// the day difference.
+        /// One file per day, week, month or year from the first day on, both ends counted, so 1 to
+        /// 3 March gives 3 by day and 1 by week.
         /// </summary>
         private static int GetNumberOfExportFilesToMake(EconomyExportBase eeb, DateTime fromDate, DateTime toDate)
         {
+            int months = (toDate.Year - fromDate.Year) * 12 + toDate.Month - fromDate.Month;
             switch (eeb.JumpExportDayType)
             {
                 case JumpExportDayEnum.Day:
                     return (toDate - fromDate).Days + 1;
                 case JumpExportDayEnum.Week:
-                    return (toDate - fromDate).Days;
+                    return (toDate - fromDate).Days / 7 + 1;
                 case JumpExportDayEnum.Month:
-                    return (toDate - fromDate).Days;
+                    return fromDate.AddMonths(months) <= toDate ? months + 1 : months;
                 case JumpExportDayEnum.Year:
-                    return (toDate - fromDate).Days;
+                    return fromDate.AddYears(toDate.Year - fromDate.Year) <= toDate ? toDate.Year - fromDate.Year + 1 : toDate.Year - fromDate.Year;
                 default:
                     return (toDate - fromDate).Days;
             }
