@@ -92,6 +92,21 @@ public class ExportWriterTests : ExportRunTestBase
     }
 
     [Fact]
+    public void DistinctOutputLeavesOutTheLinkedTemplatesLinesTheOwnerWrote()
+    {
+        EconomyExportBase owner = ExportRun.Bookkeeping(folder, ExportFormats.CSV), linked = ExportRun.Bookkeeping(folder, ExportFormats.CSV);
+        owner.OutputFileName = "BR{DateEnum}.csv";
+        // Both groups distinct; the linked template writes the same lines as the owner.
+        foreach (EconomyExportBase eeb in new[] { owner, linked })
+            ((TreeNodeDataClass)eeb.TemplateOut.TreeView.Nodes[0].Nodes[0].Tag).DistinctOutputForGroup = true;
+
+        string file = RunLinked(owner, linked)["BR20190211.csv"];
+
+        Assert.Equal(new[] { "\"92010\";\"1000.00\"", "\"92010\";\"300.00\"", "\"92020\";\"-990.00\"", "\"92020\";\"-300.00\"", "\"92099\";\"-10.00\"" },
+            file.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(';')[1] + ";" + l.Split(';')[3]));
+    }
+
+    [Fact]
     public void TextFormatWritesTheTreeLikeXml()
     {
         var eeb = ExportRun.Bookkeeping(folder, ExportFormats.Text);

@@ -469,14 +469,10 @@ namespace Meldevio.Economy.ExportDLL
                 result = result.Replace(mSTARTMARKER, "").Replace(mENDMARKER, "");
 
                 // This turns lastEnd into the length of the span from the first start through the
-                // last end. Subtracting 2 in Remove makes the removed span stop 2 characters
-                // short, so those trailing characters remain after the reinserted blocks. For
-                // example, with firstStart 10 and lastEnd 30, the span is 22 and 20 characters are
-                // removed.
-                lastEnd = lastEnd - firstStart + 2;
-                if (lastEnd > text.Length)
-                    lastEnd = text.Length;
-                text = text.Remove(firstStart, lastEnd - 2);
+                // last end, which the blocks replace. For example, with firstStart 10 and lastEnd
+                // 30, the 20 characters from 10 on are removed.
+                lastEnd = lastEnd - firstStart;
+                text = text.Remove(firstStart, lastEnd);
                 result = text.Insert(firstStart, result);
                 // Markers are removed again here because the text left around the inserted blocks
                 // can still hold markers.
@@ -1550,10 +1546,10 @@ namespace Meldevio.Economy.ExportDLL
                 EconomyExportWriter.CurrentEconomyExport = eeb;
                 PopulateCSVOutputBuildersToGroups(eeb, generalPath);
 
-                // This is computed only once per instance, because it is skipped while the list
-                // holds entries. The last-node table therefore reflects this TreeView at its first
-                // run, even when linked templates follow.
-                ResolveLastNodesOfGroupsData();
+                // The last-node table is built again for each template walked, from its own tree
+                // as it is now.
+                mLastNodesOfGroupsData = null;
+                ResolveLastNodesOfGroupsData(eeb);
 
                 // When merging days, each enabled day runs a full walk of the tree. Nodes data is
                 // cleared before each walk, so per-group header and footer flags apply per day,
@@ -1824,28 +1820,28 @@ namespace Meldevio.Economy.ExportDLL
             public TreeNode LastNode { get; set; }
         }
         //--------------------------------------------------------------------------
-        private TreeNode GetLastNodeOfFileGroupCSV(TreeNode groupNode)
+        private TreeNode GetLastNodeOfFileGroupCSV(EconomyExportBase eeb, TreeNode groupNode)
         {
             List<TreeNode> nodes = GetTreeNodesList(groupNode);
-            string fileName = GetFileOutputNameCSV(mOwner, groupNode);
+            string fileName = GetFileOutputNameCSV(eeb, groupNode);
             for (int t = nodes.Count - 1; t >= 0; t--)
             {
                 // The last node in depth-first order that resolves to the same file name as the
                 // group ends that group's file section.
-                if (fileName == GetFileOutputNameCSV(mOwner, nodes[t]))
+                if (fileName == GetFileOutputNameCSV(eeb, nodes[t]))
                     return nodes[t];
             }
             return null;
         }
         //--------------------------------------------------------------------------
-        private void ResolveLastNodesOfGroupsData()
+        private void ResolveLastNodesOfGroupsData(EconomyExportBase eeb)
         {
             if ((mLastNodesOfGroupsData == null || (mLastNodesOfGroupsData != null && mLastNodesOfGroupsData.Count < 1)))
             {
                 mLastNodesOfGroupsData = new List<PreviewFootersCSVClass>();
-                foreach (TreeNode n in GetTreeNodesList_GroupNodes(TreeView.Nodes[0]))
+                foreach (TreeNode n in GetTreeNodesList_GroupNodes(eeb.TemplateOut.TreeView.Nodes[0]))
                 {
-                    TreeNode ln = GetLastNodeOfFileGroupCSV(n);
+                    TreeNode ln = GetLastNodeOfFileGroupCSV(eeb, n);
                     mLastNodesOfGroupsData.Add(new PreviewFootersCSVClass() { FirstNode = n, LastNode = ln });
                 }
             }
