@@ -225,12 +225,13 @@ namespace Meldevio.Economy.ExportDLL
                 default:
                     throw new Exception("TemplateExportNumber out of range.");
             }
-            // When no setup row exists yet, one is created that marks the day before yesterday as
-            // the last export. On a first run this makes yesterday the only day to export.
+            // When no setup row exists yet, one is created that marks the day before yesterday (of
+            // the system date) as the last export. On a first run this makes yesterday the only day
+            // to export.
             if (item.SEARCHKEY == null)
             {
                 item.SEARCHKEY = setupKey;
-                item.KeyValue = DateTime.Today.AddDays(-2).ToString("yyyyMMdd");
+                item.KeyValue = sDate.AddDays(-2).ToString("yyyyMMdd");
                 HotelSetupClass.SaveItem(item);
             }
             dsc.Item = item;
