@@ -352,9 +352,9 @@ namespace Meldevio.Economy.ExportDLL
                 
                 DateSpanClass dateSpan = GetDateSpan(eeb, templateName, templateExportNumber, false);
                 string msgText = "Executing template:";
-                // The delay note is written only for scheduled runs whose planned time is after
+                // The delay note is written only for scheduled runs whose planned time is before
                 // the current time truncated to the minute.
-                if (timeToExecute > callTime && !afterNightAudit) msgText = string.Format("Delayed execution. Template was scheduled to run at: {0}. Executing template:", timeToExecute);
+                if (timeToExecute < callTime && !afterNightAudit) msgText = string.Format("Delayed execution. Template was scheduled to run at: {0}. Executing template:", timeToExecute);
                 LogClass.Write(msgText, false);
                 LogClass.Write(string.Format("\t\t\t{0}:\t{1}", "Template name", templateName), true);
                 LogClass.Write(string.Format("\t\t\t{0}:\t{1}", "Author", eeb.Author), true);
