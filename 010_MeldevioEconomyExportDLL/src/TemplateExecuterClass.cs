@@ -104,6 +104,9 @@ namespace Meldevio.Economy.ExportDLL
             // The log is closed first so its file can be attached.
             LogClass.CloseLog();
 
+            Attachment messageAttachment = null;
+            MailMessage mailMsg = null;
+            SmtpClient smtp = null;
             try
             {
                 UserInterfaceItemClass mailTo = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("2FEC014E-7E66-4935-A72E-6A31806625B3");
@@ -114,8 +117,8 @@ namespace Meldevio.Economy.ExportDLL
                 if (mailTo == null || mailServer == null) return;
                 if (mailTo.Enabled == false || mailServer.Enabled == false) return;
                 if (mailTo.UserValue == "" || mailServer.UserValue == "") return;
-                Attachment messageAttachment = new Attachment(LogClass.CurrentLogFile);
-                MailMessage mailMsg = new MailMessage();
+                messageAttachment = new Attachment(LogClass.CurrentLogFile);
+                mailMsg = new MailMessage();
 
                 mailMsg.To.Add(mailTo.UserValue);
                 mailMsg.Subject = "Meldevio Economy Export System error.";
@@ -126,7 +129,7 @@ namespace Meldevio.Economy.ExportDLL
                     "This message was returned by the system: \r\n\r\n" +
                     errMsg;
 
-                SmtpClient smtp = new SmtpClient(mailServer.UserValue);
+                smtp = new SmtpClient(mailServer.UserValue);
                 // Credentials are set only when both the user and the password are filled in.
                 if (mailUser.UserValue != "" && mailPassword.UserValue != "")
                 {
@@ -141,6 +144,13 @@ namespace Meldevio.Economy.ExportDLL
                 LogClass.Write("Send mail error: " + ex.Message, false);
                 if (showMessages) MessageBox.Show(string.Format("Email send error. {0}", ex.Message), "Warning",
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                // The attachment holds the log file open until it is disposed.
+                if (messageAttachment != null) messageAttachment.Dispose();
+                if (mailMsg != null) mailMsg.Dispose();
+                if (smtp != null) smtp.Dispose();
             }
         }
         /// <summary>
