@@ -386,10 +386,17 @@ namespace Meldevio.Economy.ExportDLL
             else
             {
                 xmlTextWriter = new XmlTextWriterOutput(generalPath, mGeneralXMLData.Encoding);
-                SetXMLFormating(xmlTextWriter);
-                TraverseTreeviewMainXML(xmlTextWriter);
-                xmlTextWriter.Flush();
-                xmlTextWriter.Close();
+                try
+                {
+                    SetXMLFormating(xmlTextWriter);
+                    TraverseTreeviewMainXML(xmlTextWriter);
+                    xmlTextWriter.Flush();
+                }
+                finally
+                {
+                    // Closed on an error too, so the file is not left open.
+                    xmlTextWriter.Close();
+                }
             }
         }
         //--------------------------------------------------------------------------
