@@ -456,10 +456,10 @@ namespace Meldevio.Economy.ExportDLL
                         if (firstStart < 0)
                             firstStart = i;
                     }
-                    if (MarkerReached(text, i, endMarker) == true)
+                    // An end marker before any start marker (text of the file's own) takes no block.
+                    if (MarkerReached(text, i, endMarker) == true && currentStart >= 0)
                     {
-                        // The end index includes the two marker characters. If an end marker comes
-                        // before any start marker, currentStart is still -1 and Substring throws.
+                        // The end index includes the two marker characters.
                         currentEnd = i + 2;
                         lastEnd = currentEnd;
                         parts.Add(text.Substring(currentStart, currentEnd - currentStart));
@@ -1528,7 +1528,7 @@ namespace Meldevio.Economy.ExportDLL
 
                 // The end marker and preview footer are checked after every child, because either
                 // one may be the recorded last node of a file group.
-                WriteDistinctMarkEnd(nodes[n]);
+                WriteDistinctMarkEnd(eeb, nodes[n]);
                 WriteFooterPreviewCSV(nodes[n]);
             }
         }
@@ -1871,7 +1871,7 @@ namespace Meldevio.Economy.ExportDLL
             }
         }
         //--------------------------------------------------------------------------
-        private void WriteDistinctMarkEnd(TreeNode node)
+        private void WriteDistinctMarkEnd(EconomyExportBase eeb, TreeNode node)
         {
             if (mInPreviewMode == true)
                 return;
@@ -1881,7 +1881,8 @@ namespace Meldevio.Economy.ExportDLL
             {
                 if (((TreeNodeDataClass)mLastNodesOfGroupsData[t].FirstNode.Tag).DistinctOutputForGroup == true)
                 {
-                    if (mLastNodesOfGroupsData[t].LastNode == node)
+                    // Only a group that wrote a start marker (one beginning a file) ends its block.
+                    if (mLastNodesOfGroupsData[t].LastNode == node && IsStartOfFileNode(eeb, mLastNodesOfGroupsData[t].FirstNode) == true)
                     {
                         TrimEndStringBuilder(CurrentStringBuilder, mENDMARKER);
                         CurrentStringBuilder.Append(mENDMARKER);
