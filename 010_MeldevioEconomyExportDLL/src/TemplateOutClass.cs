@@ -1806,17 +1806,15 @@ namespace Meldevio.Economy.ExportDLL
             foreach (TreeNodeDataClass.OutputCSVBuilderClass obc in mOutputCSVBuilderList)
             {
                 // If the export skips empty files, only builders that received a result set are
-                // written. The IgnoreExportFileIfEmpty setting is read from the export being
-                // processed at the time of saving.
-                if (EconomyExportWriter.CurrentEconomyExport.IgnoreExportFileIfEmpty == false || obc.ResultSet == true)
+                // written. The IgnoreExportFileIfEmpty setting is the owner's, for every file.
+                if (mOwner.IgnoreExportFileIfEmpty == false || obc.ResultSet == true)
                 {
                     string directory = Path.GetDirectoryName(obc.FileOutputPath);
                     if (string.IsNullOrEmpty(directory) == false && Directory.Exists(directory) == false)
                         Directory.CreateDirectory(directory);
                     // The file is overwritten, using the system default ANSI encoding.
-                    obc.StreamWriter = new StreamWriter(obc.FileOutputPath, false, Encoding.Default);
-                    obc.StreamWriter.Write(GetOutputCSVBuilderClassResult(obc));
-                    obc.StreamWriter.Dispose();
+                    using (obc.StreamWriter = new StreamWriter(obc.FileOutputPath, false, Encoding.Default))
+                        obc.StreamWriter.Write(GetOutputCSVBuilderClassResult(obc));
                 }
             }
         }
