@@ -2320,8 +2320,7 @@ namespace Meldevio.Economy.ExportDLL
                 ((TreeNodeDataClass)tn_8_1.Tag).FieldID = "BFDE5227-6E50-478D-BDC1-3042F31D1565";
 
                 TreeNode tn_8_2 = tn_8.Nodes.Add("Department Number 2");
-                // This tag is built with tn_8_1 as its owner node.
-                tn_8_2.Tag = new TreeNodeDataClass(tn_8_1);
+                tn_8_2.Tag = new TreeNodeDataClass(tn_8_2);
                 ((TreeNodeDataClass)tn_8_2.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
                 ((TreeNodeDataClass)tn_8_2.Tag).FieldID = "EA1CF3AC-DD6A-4A71-B8E6-977EA8FBEF92";
 
