@@ -104,6 +104,9 @@ namespace Meldevio.Economy.ExportDLL
             // The log is closed first so its file can be attached.
             LogClass.CloseLog();
 
+            Attachment messageAttachment = null;
+            MailMessage mailMsg = null;
+            SmtpClient smtp = null;
             try
             {
                 UserInterfaceItemClass mailTo = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("2FEC014E-7E66-4935-A72E-6A31806625B3");
@@ -114,8 +117,8 @@ namespace Meldevio.Economy.ExportDLL
                 if (mailTo == null || mailServer == null) return;
                 if (mailTo.Enabled == false || mailServer.Enabled == false) return;
                 if (mailTo.UserValue == "" || mailServer.UserValue == "") return;
-                Attachment messageAttachment = new Attachment(LogClass.CurrentLogFile);
-                MailMessage mailMsg = new MailMessage();
+                messageAttachment = new Attachment(LogClass.CurrentLogFile);
+                mailMsg = new MailMessage();
 
                 mailMsg.To.Add(mailTo.UserValue);
                 mailMsg.Subject = "Meldevio Economy Export System error.";
@@ -126,7 +129,7 @@ namespace Meldevio.Economy.ExportDLL
                     "This message was returned by the system: \r\n\r\n" +
                     errMsg;
 
-                SmtpClient smtp = new SmtpClient(mailServer.UserValue);
+                smtp = new SmtpClient(mailServer.UserValue);
                 // Credentials are set only when both the user and the password are filled in.
                 if (mailUser.UserValue != "" && mailPassword.UserValue != "")
                 {
@@ -142,23 +145,31 @@ namespace Meldevio.Economy.ExportDLL
                 if (showMessages) MessageBox.Show(string.Format("Email send error. {0}", ex.Message), "Warning",
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+            finally
+            {
+                // The attachment holds the log file open until it is disposed.
+                if (messageAttachment != null) messageAttachment.Dispose();
+                if (mailMsg != null) mailMsg.Dispose();
+                if (smtp != null) smtp.Dispose();
+            }
         }
         /// <summary>
-        /// Day mode counts both end days, so 1 to 3 March gives 3. Every other mode returns only
-        /// the day difference.
+        /// One file per day, week, month or year from the first day on, both ends counted, so 1 to
+        /// 3 March gives 3 by day and 1 by week.
         /// </summary>
         private static int GetNumberOfExportFilesToMake(EconomyExportBase eeb, DateTime fromDate, DateTime toDate)
         {
+            int months = (toDate.Year - fromDate.Year) * 12 + toDate.Month - fromDate.Month;
             switch (eeb.JumpExportDayType)
             {
                 case JumpExportDayEnum.Day:
                     return (toDate - fromDate).Days + 1;
                 case JumpExportDayEnum.Week:
-                    return (toDate - fromDate).Days;
+                    return (toDate - fromDate).Days / 7 + 1;
                 case JumpExportDayEnum.Month:
-                    return (toDate - fromDate).Days;
+                    return fromDate.AddMonths(months) <= toDate ? months + 1 : months;
                 case JumpExportDayEnum.Year:
-                    return (toDate - fromDate).Days;
+                    return fromDate.AddYears(toDate.Year - fromDate.Year) <= toDate ? toDate.Year - fromDate.Year + 1 : toDate.Year - fromDate.Year;
                 default:
                     return (toDate - fromDate).Days;
             }
@@ -224,12 +235,13 @@ namespace Meldevio.Economy.ExportDLL
                 default:
                     throw new Exception("TemplateExportNumber out of range.");
             }
-            // When no setup row exists yet, one is created that marks the day before yesterday as
-            // the last export. On a first run this makes yesterday the only day to export.
+            // When no setup row exists yet, one is created that marks the day before yesterday (of
+            // the system date) as the last export. On a first run this makes yesterday the only day
+            // to export.
             if (item.SEARCHKEY == null)
             {
                 item.SEARCHKEY = setupKey;
-                item.KeyValue = DateTime.Today.AddDays(-2).ToString("yyyyMMdd");
+                item.KeyValue = sDate.AddDays(-2).ToString("yyyyMMdd");
                 HotelSetupClass.SaveItem(item);
             }
             dsc.Item = item;
@@ -350,9 +362,9 @@ namespace Meldevio.Economy.ExportDLL
                 
                 DateSpanClass dateSpan = GetDateSpan(eeb, templateName, templateExportNumber, false);
                 string msgText = "Executing template:";
-                // The delay note is written only for scheduled runs whose planned time is after
+                // The delay note is written only for scheduled runs whose planned time is before
                 // the current time truncated to the minute.
-                if (timeToExecute > callTime && !afterNightAudit) msgText = string.Format("Delayed execution. Template was scheduled to run at: {0}. Executing template:", timeToExecute);
+                if (timeToExecute < callTime && !afterNightAudit) msgText = string.Format("Delayed execution. Template was scheduled to run at: {0}. Executing template:", timeToExecute);
                 LogClass.Write(msgText, false);
                 LogClass.Write(string.Format("\t\t\t{0}:\t{1}", "Template name", templateName), true);
                 LogClass.Write(string.Format("\t\t\t{0}:\t{1}", "Author", eeb.Author), true);

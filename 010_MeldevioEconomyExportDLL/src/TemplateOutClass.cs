@@ -386,10 +386,17 @@ namespace Meldevio.Economy.ExportDLL
             else
             {
                 xmlTextWriter = new XmlTextWriterOutput(generalPath, mGeneralXMLData.Encoding);
-                SetXMLFormating(xmlTextWriter);
-                TraverseTreeviewMainXML(xmlTextWriter);
-                xmlTextWriter.Flush();
-                xmlTextWriter.Close();
+                try
+                {
+                    SetXMLFormating(xmlTextWriter);
+                    TraverseTreeviewMainXML(xmlTextWriter);
+                    xmlTextWriter.Flush();
+                }
+                finally
+                {
+                    // Closed on an error too, so the file is not left open.
+                    xmlTextWriter.Close();
+                }
             }
         }
         //--------------------------------------------------------------------------
@@ -449,10 +456,10 @@ namespace Meldevio.Economy.ExportDLL
                         if (firstStart < 0)
                             firstStart = i;
                     }
-                    if (MarkerReached(text, i, endMarker) == true)
+                    // An end marker before any start marker (text of the file's own) takes no block.
+                    if (MarkerReached(text, i, endMarker) == true && currentStart >= 0)
                     {
-                        // The end index includes the two marker characters. If an end marker comes
-                        // before any start marker, currentStart is still -1 and Substring throws.
+                        // The end index includes the two marker characters.
                         currentEnd = i + 2;
                         lastEnd = currentEnd;
                         parts.Add(text.Substring(currentStart, currentEnd - currentStart));
@@ -469,14 +476,10 @@ namespace Meldevio.Economy.ExportDLL
                 result = result.Replace(mSTARTMARKER, "").Replace(mENDMARKER, "");
 
                 // This turns lastEnd into the length of the span from the first start through the
-                // last end. Subtracting 2 in Remove makes the removed span stop 2 characters
-                // short, so those trailing characters remain after the reinserted blocks. For
-                // example, with firstStart 10 and lastEnd 30, the span is 22 and 20 characters are
-                // removed.
-                lastEnd = lastEnd - firstStart + 2;
-                if (lastEnd > text.Length)
-                    lastEnd = text.Length;
-                text = text.Remove(firstStart, lastEnd - 2);
+                // last end, which the blocks replace. For example, with firstStart 10 and lastEnd
+                // 30, the 20 characters from 10 on are removed.
+                lastEnd = lastEnd - firstStart;
+                text = text.Remove(firstStart, lastEnd);
                 result = text.Insert(firstStart, result);
                 // Markers are removed again here because the text left around the inserted blocks
                 // can still hold markers.
@@ -1146,7 +1149,7 @@ namespace Meldevio.Economy.ExportDLL
                                         if (EconomyExportWriter.mDiffAccountExists == true && d.TempDiffHandling == true)
                                         {
                                             string SkipDiffOnNodeTypeValue = "sdklfjghksdfjlgh";
-                                            if (mOwner.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
+                                            if (eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
                                                 SkipDiffOnNodeTypeValue = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType").DefaultValue.ToLower().Trim();
 
                                             // HandleGroupNodeXML runs again here, so
@@ -1474,10 +1477,11 @@ namespace Meldevio.Economy.ExportDLL
                                     if (EconomyExportWriter.mDiffAccountExists == true)
                                     {
 
-                                        // This fallback value is used when the setting is missing,
-                                        // so that no ordinary node text is expected to match it.
+                                        // This fallback value is used when the template walked (the
+                                        // owner or a linked one) lacks the setting, so that no
+                                        // ordinary node text is expected to match it.
                                         string SkipDiffOnNodeTypeValue = "sdklfjghksdfjlgh";
-                                        if (mOwner.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
+                                        if (eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType") != null)
                                             SkipDiffOnNodeTypeValue = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SkipDiffOnNodeType").DefaultValue.ToLower().Trim();
 
                                         // A Contains test is used, so a node whose lowercase text
@@ -1524,7 +1528,7 @@ namespace Meldevio.Economy.ExportDLL
 
                 // The end marker and preview footer are checked after every child, because either
                 // one may be the recorded last node of a file group.
-                WriteDistinctMarkEnd(nodes[n]);
+                WriteDistinctMarkEnd(eeb, nodes[n]);
                 WriteFooterPreviewCSV(nodes[n]);
             }
         }
@@ -1549,10 +1553,10 @@ namespace Meldevio.Economy.ExportDLL
                 EconomyExportWriter.CurrentEconomyExport = eeb;
                 PopulateCSVOutputBuildersToGroups(eeb, generalPath);
 
-                // This is computed only once per instance, because it is skipped while the list
-                // holds entries. The last-node table therefore reflects this TreeView at its first
-                // run, even when linked templates follow.
-                ResolveLastNodesOfGroupsData();
+                // The last-node table is built again for each template walked, from its own tree
+                // as it is now.
+                mLastNodesOfGroupsData = null;
+                ResolveLastNodesOfGroupsData(eeb);
 
                 // When merging days, each enabled day runs a full walk of the tree. Nodes data is
                 // cleared before each walk, so per-group header and footer flags apply per day,
@@ -1802,17 +1806,15 @@ namespace Meldevio.Economy.ExportDLL
             foreach (TreeNodeDataClass.OutputCSVBuilderClass obc in mOutputCSVBuilderList)
             {
                 // If the export skips empty files, only builders that received a result set are
-                // written. The IgnoreExportFileIfEmpty setting is read from the export being
-                // processed at the time of saving.
-                if (EconomyExportWriter.CurrentEconomyExport.IgnoreExportFileIfEmpty == false || obc.ResultSet == true)
+                // written. The IgnoreExportFileIfEmpty setting is the owner's, for every file.
+                if (mOwner.IgnoreExportFileIfEmpty == false || obc.ResultSet == true)
                 {
                     string directory = Path.GetDirectoryName(obc.FileOutputPath);
                     if (string.IsNullOrEmpty(directory) == false && Directory.Exists(directory) == false)
                         Directory.CreateDirectory(directory);
                     // The file is overwritten, using the system default ANSI encoding.
-                    obc.StreamWriter = new StreamWriter(obc.FileOutputPath, false, Encoding.Default);
-                    obc.StreamWriter.Write(GetOutputCSVBuilderClassResult(obc));
-                    obc.StreamWriter.Dispose();
+                    using (obc.StreamWriter = new StreamWriter(obc.FileOutputPath, false, Encoding.Default))
+                        obc.StreamWriter.Write(GetOutputCSVBuilderClassResult(obc));
                 }
             }
         }
@@ -1823,28 +1825,28 @@ namespace Meldevio.Economy.ExportDLL
             public TreeNode LastNode { get; set; }
         }
         //--------------------------------------------------------------------------
-        private TreeNode GetLastNodeOfFileGroupCSV(TreeNode groupNode)
+        private TreeNode GetLastNodeOfFileGroupCSV(EconomyExportBase eeb, TreeNode groupNode)
         {
             List<TreeNode> nodes = GetTreeNodesList(groupNode);
-            string fileName = GetFileOutputNameCSV(mOwner, groupNode);
+            string fileName = GetFileOutputNameCSV(eeb, groupNode);
             for (int t = nodes.Count - 1; t >= 0; t--)
             {
                 // The last node in depth-first order that resolves to the same file name as the
                 // group ends that group's file section.
-                if (fileName == GetFileOutputNameCSV(mOwner, nodes[t]))
+                if (fileName == GetFileOutputNameCSV(eeb, nodes[t]))
                     return nodes[t];
             }
             return null;
         }
         //--------------------------------------------------------------------------
-        private void ResolveLastNodesOfGroupsData()
+        private void ResolveLastNodesOfGroupsData(EconomyExportBase eeb)
         {
             if ((mLastNodesOfGroupsData == null || (mLastNodesOfGroupsData != null && mLastNodesOfGroupsData.Count < 1)))
             {
                 mLastNodesOfGroupsData = new List<PreviewFootersCSVClass>();
-                foreach (TreeNode n in GetTreeNodesList_GroupNodes(TreeView.Nodes[0]))
+                foreach (TreeNode n in GetTreeNodesList_GroupNodes(eeb.TemplateOut.TreeView.Nodes[0]))
                 {
-                    TreeNode ln = GetLastNodeOfFileGroupCSV(n);
+                    TreeNode ln = GetLastNodeOfFileGroupCSV(eeb, n);
                     mLastNodesOfGroupsData.Add(new PreviewFootersCSVClass() { FirstNode = n, LastNode = ln });
                 }
             }
@@ -1867,7 +1869,7 @@ namespace Meldevio.Economy.ExportDLL
             }
         }
         //--------------------------------------------------------------------------
-        private void WriteDistinctMarkEnd(TreeNode node)
+        private void WriteDistinctMarkEnd(EconomyExportBase eeb, TreeNode node)
         {
             if (mInPreviewMode == true)
                 return;
@@ -1877,7 +1879,8 @@ namespace Meldevio.Economy.ExportDLL
             {
                 if (((TreeNodeDataClass)mLastNodesOfGroupsData[t].FirstNode.Tag).DistinctOutputForGroup == true)
                 {
-                    if (mLastNodesOfGroupsData[t].LastNode == node)
+                    // Only a group that wrote a start marker (one beginning a file) ends its block.
+                    if (mLastNodesOfGroupsData[t].LastNode == node && IsStartOfFileNode(eeb, mLastNodesOfGroupsData[t].FirstNode) == true)
                     {
                         TrimEndStringBuilder(CurrentStringBuilder, mENDMARKER);
                         CurrentStringBuilder.Append(mENDMARKER);
@@ -2317,8 +2320,7 @@ namespace Meldevio.Economy.ExportDLL
                 ((TreeNodeDataClass)tn_8_1.Tag).FieldID = "BFDE5227-6E50-478D-BDC1-3042F31D1565";
 
                 TreeNode tn_8_2 = tn_8.Nodes.Add("Department Number 2");
-                // This tag is built with tn_8_1 as its owner node.
-                tn_8_2.Tag = new TreeNodeDataClass(tn_8_1);
+                tn_8_2.Tag = new TreeNodeDataClass(tn_8_2);
                 ((TreeNodeDataClass)tn_8_2.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
                 ((TreeNodeDataClass)tn_8_2.Tag).FieldID = "EA1CF3AC-DD6A-4A71-B8E6-977EA8FBEF92";
 
