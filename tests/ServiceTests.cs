@@ -234,16 +234,22 @@ public class ServiceTests : IDisposable
         Assert.Equal(1, service.Pending);
     }
 
+    /// <summary>Schedules export 1 in an hour; RefreshDB makes the worker thread load it.</summary>
+    void RefreshLoadsANewSchedule(ServiceProbe service)
+    {
+        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
+        service.RefreshDB();
+        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
+        Assert.Equal(1, service.Pending);
+    }
+
     [Fact]
     public void DataIsReloadedOnRefreshDBAndEverySixtyPolls()
     {
         ServiceProbe service = Start();
         Assert.Equal(0, service.Pending);
 
-        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
-        service.RefreshDB();
-        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
-        Assert.Equal(1, service.Pending);
+        RefreshLoadsANewSchedule(service);
 
         Schedule(Enum_Schedule.scITXExport2, ThisMinute.AddHours(2));
         service.Poll(59);
@@ -302,10 +308,7 @@ public class ServiceTests : IDisposable
         service.StartPolling();
         Assert.True(service.Polling);
 
-        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
-        service.RefreshDB();
-        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
-        Assert.Equal(1, service.Pending);
+        RefreshLoadsANewSchedule(service);
     }
 
     [Fact]
@@ -322,10 +325,7 @@ public class ServiceTests : IDisposable
         for (int i = 0; i < 100 && !ServiceLog.Contains("MainClass.ThreadProc(), Input string"); i++) Thread.Sleep(100);
 
         SqlServerStandIn.Execute(SqlServerStandIn.Hotel, "UPDATE dbo.HOTELSETUP SET KeyValue = '5' WHERE SEARCHKEY = 'CustomerImportProfileID'");
-        Schedule(Enum_Schedule.scITXExport1, ThisMinute.AddHours(1));
-        service.RefreshDB();
-        for (int i = 0; i < 100 && service.Pending == 0; i++) Thread.Sleep(100);
-        Assert.Equal(1, service.Pending);
+        RefreshLoadsANewSchedule(service);
     }
 
     [Fact]
