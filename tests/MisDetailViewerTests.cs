@@ -163,7 +163,7 @@ public class MisDetailViewerTests
 }
 
 /// <summary>
-/// The viewer's jobs on the stand-in database, seeded with the README's rows (004_MisDetailViewer/seed-mis.sql).
+/// The viewer's jobs on the stand-in database, seeded with the README's rows (MisDetailViewer/seed-mis.sql).
 /// </summary>
 [Collection(SqlServerStandIn.Shared)]
 public class MisDetailViewerDatabaseTests
@@ -181,7 +181,7 @@ public class MisDetailViewerDatabaseTests
     /// <summary>Seeds the rows, then opens the form as it is shown: connection and hotel list.</summary>
     static FormMain Open()
     {
-        string seed = File.ReadAllText(Path.Combine(SqlServerStandIn.RepositoryRoot, "004_MisDetailViewer", "seed-mis.sql"));
+        string seed = File.ReadAllText(Path.Combine(SqlServerStandIn.RepositoryRoot, "MisDetailViewer", "seed-mis.sql"));
         SqlServerStandIn.Execute(SqlServerStandIn.Hotel, seed);
         FormMain form = new FormMain();
         Click(form, "FormMain_Shown");
