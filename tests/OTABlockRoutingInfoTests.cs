@@ -13,7 +13,7 @@ public class OTABlockRoutingInfoTests
 {
     static string RunBlock(string folder)
     {
-        string exe = Path.Combine(SqlServerStandIn.RepositoryRoot, "005_OTABlockForWebUpdate40FrameWork", "bin", "Debug", "OTABlockForWebUpdate40FrameWork.exe");
+        string exe = Path.Combine(SqlServerStandIn.RepositoryRoot, "OTABlockForWebUpdate40FrameWork", "bin", "Debug", "OTABlockForWebUpdate40FrameWork.exe");
         var start = new ProcessStartInfo("mono", "\"" + exe + "\" block")
         {
             WorkingDirectory = folder,
