@@ -1,6 +1,6 @@
 -- database: Meldevio
 -- The hotel database (SQL Server database Meldevio), in its plainest form: the tables and columns that
--- 007's LINQ to SQL entities (007_CommonLibrary/src/Database) map and the code queries, in T-SQL types.
+-- 007's LINQ to SQL entities (CommonLibrary/src/Database) map and the code queries, in T-SQL types.
 -- The first line names the database this file goes to; stubs/SqlServer/start.sh applies every db/*.sql in
 -- name order through the stand-in's T-SQL rewrite. CREATE TABLE creates a table only where it is missing,
 -- so applying again keeps the rows; a later change adds a new db/NN-topic.sql (ALTER TABLE ... ADD ...).
