@@ -1,5 +1,5 @@
 -- database: Meldevio
--- The service's schedule tables in the hotel database (009_MeldevioService/src/MeldevioService/Recurring*.cs).
+-- The service's schedule tables in the hotel database (MeldevioService/src/MeldevioService/Recurring*.cs).
 -- The first line names the database (see db/01-hotel.sql for how db/ files are applied).
 
 -- RecurringPattern has no entity in the code; the other tables refer to it by Id only.
