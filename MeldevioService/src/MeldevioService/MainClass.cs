@@ -203,7 +203,7 @@ namespace MeldevioService
                 // has been reached.
                 currentServerTime = new DateTime(currentServerTime.Year, currentServerTime.Month, currentServerTime.Day, currentServerTime.Hour, currentServerTime.Minute, 0, 0);
 
-                foreach (ReOcurrenceClass1 reOcurrence in mMeldevioDBClass.reOcurrence.SchedulesList)
+                foreach (ReOcurrence reOcurrence in mMeldevioDBClass.reOcurrence.SchedulesList)
                 {
                     if (reOcurrence.StartDateTime <= currentServerTime)
                     {

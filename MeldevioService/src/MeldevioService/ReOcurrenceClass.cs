@@ -17,19 +17,19 @@ namespace MeldevioService
         /// Runs from the current minute (or the oldest run still pending) up to one day ahead, in
         /// time order.
         /// </summary>
-        public List<ReOcurrenceClass1> SchedulesList = new List<ReOcurrenceClass1>();
+        public List<ReOcurrence> SchedulesList = new List<ReOcurrence>();
 
         /// <summary>
         /// Every run listed so far; those no longer in SchedulesList have been run.
         /// </summary>
-        private List<ReOcurrenceClass1> mListed = new List<ReOcurrenceClass1>();
+        private List<ReOcurrence> mListed = new List<ReOcurrence>();
 
         private static readonly int[] ServiceRuleTypes = { Enum_Schedule.scCustomerImports, Enum_Schedule.scITXExport1, Enum_Schedule.scITXExport2 };
 
         public void GetSchedules(DataClassMeldevioDataContext db, DateTime currentTime)
         {
             DateTime fromTime = new DateTime(currentTime.Year, currentTime.Month, currentTime.Day, currentTime.Hour, currentTime.Minute, 0, 0);
-            foreach (ReOcurrenceClass1 pending in SchedulesList)
+            foreach (ReOcurrence pending in SchedulesList)
             {
                 if (pending.StartDateTime < fromTime)
                     fromTime = pending.StartDateTime;
@@ -37,9 +37,9 @@ namespace MeldevioService
             DateTime untilTime = currentTime.AddDays(1);
 
             // A run listed before and since removed from the list has been run; it is not listed again.
-            List<ReOcurrenceClass1> done = mListed.FindAll(l => l.StartDateTime >= fromTime && !SchedulesList.Exists(s => SameRun(s, l)));
+            List<ReOcurrence> done = mListed.FindAll(l => l.StartDateTime >= fromTime && !SchedulesList.Exists(s => SameRun(s, l)));
 
-            List<ReOcurrenceClass1> list = new List<ReOcurrenceClass1>();
+            List<ReOcurrence> list = new List<ReOcurrence>();
             foreach (RecurringPattern pattern in db.RecurringPatterns)
             {
                 foreach (RecurringRule rule in pattern.RecurringRules)
@@ -57,7 +57,7 @@ namespace MeldevioService
                             timeOfDay = start.TimeOfDay;
                         for (DateTime day = (start > fromTime ? start : fromTime).Date; day <= end.Date && day <= untilTime.Date; day = day.AddDays(1))
                         {
-                            ReOcurrenceClass1 run = new ReOcurrenceClass1() { RuleType = rule.RuleType, StartDateTime = day + timeOfDay };
+                            ReOcurrence run = new ReOcurrence() { RuleType = rule.RuleType, StartDateTime = day + timeOfDay };
                             if (run.StartDateTime < start || run.StartDateTime > end || run.StartDateTime < fromTime || run.StartDateTime > untilTime)
                                 continue;
                             if (done.Exists(d => SameRun(d, run)) || list.Exists(l => SameRun(l, run)))
@@ -69,11 +69,11 @@ namespace MeldevioService
             }
             list.Sort((a, b) => a.StartDateTime.CompareTo(b.StartDateTime));
             SchedulesList = list;
-            mListed = new List<ReOcurrenceClass1>(list);
+            mListed = new List<ReOcurrence>(list);
             mListed.AddRange(done);
         }
 
-        private static bool SameRun(ReOcurrenceClass1 a, ReOcurrenceClass1 b)
+        private static bool SameRun(ReOcurrence a, ReOcurrence b)
         {
             return a.RuleType == b.RuleType && a.StartDateTime == b.StartDateTime;
         }

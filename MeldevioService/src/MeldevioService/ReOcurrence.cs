@@ -6,7 +6,7 @@ using System;
 namespace MeldevioService
 {
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="")]
-	public partial class ReOcurrenceClass1
+	public partial class ReOcurrence
 	{
 		
 		/// <summary>
@@ -33,7 +33,7 @@ namespace MeldevioService
 		partial void OnDeletedChanged();
 		#endregion
 		
-		public ReOcurrenceClass1()
+		public ReOcurrence()
 		{
 			OnCreated();
 		}
