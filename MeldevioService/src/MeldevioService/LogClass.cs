@@ -27,7 +27,7 @@ namespace MeldevioService
                     Directory.CreateDirectory(mLogPath);
                 string filePath = Path.Combine(mLogPath, string.Format("{0:yyyyMMdd}.{1}.log", DateTime.Now, mBaseName));
                 if (ignoreTimeStamp)
-                    File.AppendAllText(filePath, string.Format("{0}", s) + Environment.NewLine);
+                    File.AppendAllText(filePath, s + Environment.NewLine);
                 else
                     File.AppendAllText(filePath, string.Format("{0}: {1}", DateTime.Now, s) + Environment.NewLine);
             }

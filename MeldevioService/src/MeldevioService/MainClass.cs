@@ -126,7 +126,7 @@ namespace MeldevioService
 
             // The "Global\\" prefix plus the service name lets other processes signal this one
             // instance to reload its schedule.
-            database_RefreshEvent = new Named_Event((eventNameNoServiceName + ConnectionPool.ConnectionPool.connectionData.mServiceName).ToString(), false);
+            database_RefreshEvent = new Named_Event(eventNameNoServiceName + ConnectionPool.ConnectionPool.connectionData.mServiceName, false);
             LogMeldevioService.Write("MeldevioService.CreateUniqueEvent(), Unique event created from name: " + eventName + ". Handle: " + database_RefreshEvent._Handle, false);
         }
 
