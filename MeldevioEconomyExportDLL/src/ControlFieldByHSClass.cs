@@ -286,7 +286,7 @@ namespace Meldevio.Economy.ExportDLL
 
         public String GetCompareAsString()
         {
-            return Argument2Function.GetCompareAsString((Int32)(Compare as ComboBox).SelectedIndex);
+            return Argument2Function.GetCompareAsString((Compare as ComboBox).SelectedIndex);
         }
 
         public String GetCondition1AsString()

@@ -362,44 +362,44 @@ namespace Meldevio.Economy.ExportDLL
             {
                 case UserInterfaceItemType.Radio:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         // The selected index is turned into a boolean, so index 0 reads as False
                         // and any other index, including -1 for no selection, reads as True.
                         return Convert.ToString(Convert.ToBoolean((cont as ComboBox).SelectedIndex));
                     }
                 case UserInterfaceItemType.Check:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return Convert.ToString(Convert.ToBoolean((cont as ComboBox).SelectedIndex));
                     }
                 case UserInterfaceItemType.String:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as TextBox).Text;
                     }
                 case UserInterfaceItemType.Password:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as TextBox).Text;
                     }
                 case UserInterfaceItemType.Path:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as TextBox).Text;
                     }
                 case UserInterfaceItemType.Int:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as NumericUpDown).Value.ToString();
                     }
                 case UserInterfaceItemType.Numeric:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as NumericUpDown).Value.ToString();
                     }
                 case UserInterfaceItemType.Char:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         return (cont as TextBox).Text;
                     }
             }
@@ -417,50 +417,50 @@ namespace Meldevio.Economy.ExportDLL
             {
                 case UserInterfaceItemType.Radio:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as ComboBox).SelectedItem = (ComparesDef.TruthTypes)Convert.ToInt32(Convert.ToBoolean(value));
                         break;
                     }
                 case UserInterfaceItemType.Check:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as ComboBox).SelectedItem = (ComparesDef.TruthTypes)Convert.ToInt32(Convert.ToBoolean(value));
                         break;
                     }
                 case UserInterfaceItemType.String:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as TextBox).Text = value;
                         break;
                     }
                 case UserInterfaceItemType.Path:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as TextBox).Text = value;
                         break;
                     }
                 case UserInterfaceItemType.Password:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as TextBox).Text = value;
                         (cont as TextBox).PasswordChar = '*';
                         break;
                     }
                 case UserInterfaceItemType.Int:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as NumericUpDown).Value = Convert.ToInt32(value);
                         break;
                     }
                 case UserInterfaceItemType.Numeric:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as NumericUpDown).Value = Convert.ToDecimal(value);
                         break;
                     }
                 case UserInterfaceItemType.Char:
                     {
-                        Control cont = ValueControlHolder(valueItem) as Control;
+                        Control cont = ValueControlHolder(valueItem);
                         (cont as TextBox).Text = value;
                         break;
                     }
