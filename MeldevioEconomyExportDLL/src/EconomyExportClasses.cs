@@ -123,7 +123,7 @@ namespace Meldevio.Economy.ExportDLL
                 return null;
             
             //User interface must be an Economy export user interface
-            if ((t.TemplateGroup == null || t.TemplateGroup.Value != 8))
+            if ((t.TemplateGroup == null || t.TemplateGroup.Value != (short)TemplateTL.TemplateGroup.tgEconomyExport))
             {
                 throw new Exception(String.Format("Specified userinterface: '{0}' cannot be loaded by Economy Export System.", t.Name));
             }

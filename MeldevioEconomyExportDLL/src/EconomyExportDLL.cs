@@ -946,7 +946,7 @@ namespace Meldevio.Economy.ExportDLL
                             PaymentIdentificationType paymentTypeId = paymentType;
 
                             string paymentTypeValue = "0";
-                            if (paymentType == 0)
+                            if (paymentType == PaymentIdentificationType.Auto)
                             {
                                 paymentTypeValue = "Auto";
                                 paymentTypeId = mAutoPaymentIdentificationType;

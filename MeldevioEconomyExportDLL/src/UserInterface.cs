@@ -181,10 +181,9 @@ namespace Meldevio.Economy.ExportDLL
             {
                 Name = xic.ReadValue("//Properties//UserInterface[" + index + "]", "Name", "");
                 ID = xic.ReadValue("//Properties//UserInterface[" + index + "]", "ID", "");
-                // A missing Type falls back to 2, which is String in the current enum order;
-                // reordering UserInterfaceItemType changes both this default and the meaning of
-                // every stored Type.
-                Type = (UserInterfaceItemType)xic.ReadValue("//Properties//UserInterface[" + index + "]", "Type", 2);
+                // A missing Type falls back to String; Type is stored as its number, so
+                // reordering UserInterfaceItemType changes the meaning of every stored Type.
+                Type = (UserInterfaceItemType)xic.ReadValue("//Properties//UserInterface[" + index + "]", "Type", (int)UserInterfaceItemType.String);
                 UserValue = xic.ReadValue("//Properties//UserInterface[" + index + "]", "UserValue", "");
                 DefaultValue = xic.ReadValue("//Properties//UserInterface[" + index + "]", "DefaultValue", "");
                 Group = xic.ReadValue("//Properties//UserInterface[" + index + "]", "Group", "");
