@@ -810,8 +810,8 @@ namespace Meldevio.Economy.ExportDLL
                 {
                     if (obj is GetUserInterfaceItemValue)
                     {
-                        String Name1 = (obj as GetUserInterfaceItemValue).GetUserInterfaceNameUsed();
-                        if (Name == Name1)
+                        String usedName = (obj as GetUserInterfaceItemValue).GetUserInterfaceNameUsed();
+                        if (Name == usedName)
                         {
                             list += String.Format("Group '{0}' in sql result\n", fcc.FieldCollectionName);
                             found = true;

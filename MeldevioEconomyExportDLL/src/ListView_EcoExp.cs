@@ -29,7 +29,7 @@ namespace Meldevio.Economy.ExportDLL
             set
             {
                 this.Items.Clear();
-                for (int var = 0; var < value; var++)
+                for (int i = 0; i < value; i++)
                     this.Items.Add(new ListViewItem_ext());
             }
 

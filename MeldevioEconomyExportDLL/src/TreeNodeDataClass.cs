@@ -210,34 +210,34 @@ namespace Meldevio.Economy.ExportDLL
       {
         TreeNodeDataClass.StoreUserNodeControlValues(node);
 
-        List<FieldCollectionClass> fcList = new List<FieldCollectionClass>();
-        FieldCollectionClass fc = TreeNodeDataClass.GetGroup(node);
-        if (fc != null)
+        List<FieldCollectionClass> linkedGroups = new List<FieldCollectionClass>();
+        FieldCollectionClass group = TreeNodeDataClass.GetGroup(node);
+        if (group != null)
         {
           // UnionLinkNumber 0 means the group stands alone; otherwise every collection sharing the
           // number is updated too.
-          if (fc.UnionLinkNumber == 0)
-            fcList.Add(fc);
+          if (group.UnionLinkNumber == 0)
+            linkedGroups.Add(group);
           else
           {
-            foreach (FieldCollectionClass fc2 in fc.EconomyExportBaseOwner.FieldCollections)
-              if (fc2.UnionLinkNumber == fc.UnionLinkNumber)
-                fcList.Add(fc2);
+            foreach (FieldCollectionClass fcc in group.EconomyExportBaseOwner.FieldCollections)
+              if (fcc.UnionLinkNumber == group.UnionLinkNumber)
+                linkedGroups.Add(fcc);
           }
-          // The field position is found in fc and reused for the linked collections, so they must
-          // list fields in the same order and be at least as long.
+          // The field position is found in the node's group and reused for the linked collections,
+          // so they must list fields in the same order and be at least as long.
           int index = -1;
-          for (int f = 0; f < fc.List.Count; f++)
+          for (int f = 0; f < group.List.Count; f++)
           {
-            if (((TreeNodeDataClass)node.Tag).FieldID == fc.List[f].FieldID)
+            if (((TreeNodeDataClass)node.Tag).FieldID == group.List[f].FieldID)
             {
               index = f;
               break;
             }
           }
           if (index >= 0)
-            foreach (FieldCollectionClass fc2 in fcList)
-              fc2.List[index].TempIgnoredByUser = !TemplateOutClass.IsNodeUserEnabled(node);
+            foreach (FieldCollectionClass linkedGroup in linkedGroups)
+              linkedGroup.List[index].TempIgnoredByUser = !TemplateOutClass.IsNodeUserEnabled(node);
         }
       }
     }
