@@ -21,15 +21,15 @@ namespace CommonLibrary.Database.FX
         }
         public static Dictionary<short, CampaignCode> GetCampaignCodeToDictinary(IDbConnection conn)
         {
-            IQueryable<CampaignCode> pointInpointRes = GetCampaignCodeTable(conn);
+            IQueryable<CampaignCode> campaignCodeResults = GetCampaignCodeTable(conn);
 
-            var pointOfSalesTable = from re in pointInpointRes
+            var campaignCodeTable = from re in campaignCodeResults
                                     orderby re.PK_CampaignCode
                                     select re;
 
             // ToDictionary throws if two rows share a PK_CampaignCode. The orderby does not affect
             // lookups in the dictionary.
-            return pointOfSalesTable.ToDictionary(se => se.PK_CampaignCode);
+            return campaignCodeTable.ToDictionary(se => se.PK_CampaignCode);
         }
     }
 }

@@ -15,15 +15,15 @@ namespace CommonLibrary.Database.FX
             var DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var rResult = from re in DB.CONFERENCEROOMTYPEs
+            var conferenceRoomTypeTable = from re in DB.CONFERENCEROOMTYPEs
                                select re;
-            return rResult;
+            return conferenceRoomTypeTable;
         }
         public static Dictionary<int, CONFERENCEROOMTYPE> GetConferenceRoomTypeToDictinary(IDbConnection conn)
         {
-            IQueryable<CONFERENCEROOMTYPE> rResult = GetConferenceRoomTypeTable(conn);
+            IQueryable<CONFERENCEROOMTYPE> conferenceRoomTypeResults = GetConferenceRoomTypeTable(conn);
 
-            var r = from re in rResult
+            var r = from re in conferenceRoomTypeResults
                                     orderby re.ConferenceRoomTypeNumber
                                     select re;
 
@@ -33,9 +33,9 @@ namespace CommonLibrary.Database.FX
         }
         public static Dictionary<int, string> GetConferenceRoomTypeToDictinaryAsType(IDbConnection conn)
         {
-            IQueryable<CONFERENCEROOMTYPE> rResult = GetConferenceRoomTypeTable(conn);
+            IQueryable<CONFERENCEROOMTYPE> conferenceRoomTypeResults = GetConferenceRoomTypeTable(conn);
             // Keys map to the Type text only, so the rows are not ordered first.
-            return rResult.ToDictionary(row => row.ConferenceRoomTypeNumber, row => row.Type);
+            return conferenceRoomTypeResults.ToDictionary(row => row.ConferenceRoomTypeNumber, row => row.Type);
         }
     }
 }

@@ -14,9 +14,9 @@ namespace CommonLibrary.Database.FX
             var DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var templateTable = from re in DB.Customers
+            var customerTable = from re in DB.Customers
                                select re;
-            return templateTable;
+            return customerTable;
         }
         public static Dictionary<int, Customer> GetCustomersToDictinary(IDbConnection conn, short customerTypeNumber)
         {

@@ -20,14 +20,14 @@ namespace CommonLibrary.Database.FX
         }
         public static Dictionary<int, PERSONEL> GetPersonelToDictinary(IDbConnection conn)
         {
-            IQueryable<PERSONEL> pointInpointRes = GetPersonelTable(conn);
+            IQueryable<PERSONEL> personelResults = GetPersonelTable(conn);
 
-            var pointOfSalesTable = from re in pointInpointRes
+            var personelTable = from re in personelResults
                                     orderby re.UserIDNumber
                                     select re;
 
             // ToDictionary throws if two staff rows share a UserIDNumber.
-            return pointOfSalesTable.ToDictionary(pe => pe.UserIDNumber);
+            return personelTable.ToDictionary(pe => pe.UserIDNumber);
         }
     }
 }

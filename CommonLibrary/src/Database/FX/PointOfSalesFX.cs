@@ -14,16 +14,16 @@ namespace CommonLibrary.Database.FX
             var DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var pointInpointRes = from re in DB.POINTOFSALEs
+            var pointOfSaleTable = from re in DB.POINTOFSALEs
                                   select re;
 
-            return pointInpointRes;
+            return pointOfSaleTable;
         }
         public static Dictionary<short, POINTOFSALE> GetPointOfSalesToDictinary(IDbConnection conn)
         {
-            IQueryable<POINTOFSALE> pointInpointRes = GetPointOfSaleTable(conn);
+            IQueryable<POINTOFSALE> pointOfSalesResults = GetPointOfSaleTable(conn);
 
-            var pointOfSalesTable = from re in pointInpointRes
+            var pointOfSalesTable = from re in pointOfSalesResults
                                     orderby re.NUMBER
                                     select re;
 

@@ -21,14 +21,14 @@ namespace CommonLibrary.Database.FX
         }
         public static Dictionary<short, ProjectCode> GetProjectCodeToDictinary(IDbConnection conn)
         {
-            IQueryable<ProjectCode> pointInpointRes = GetProjectCodeTable(conn);
+            IQueryable<ProjectCode> projectCodeResults = GetProjectCodeTable(conn);
 
-            var pointOfSalesTable = from re in pointInpointRes
+            var projectCodeTable = from re in projectCodeResults
                                     orderby re.PK_ProjectCode
                                     select re;
 
             // Throws on a duplicate PK_ProjectCode.
-            return pointOfSalesTable.ToDictionary(se => se.PK_ProjectCode);
+            return projectCodeTable.ToDictionary(se => se.PK_ProjectCode);
         }
     }
 }

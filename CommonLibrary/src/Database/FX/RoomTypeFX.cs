@@ -15,15 +15,15 @@ namespace CommonLibrary.Database.FX
             var DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var rResult = from re in DB.ROOMTYPEs
+            var roomTypeTable = from re in DB.ROOMTYPEs
                                select re;
-            return rResult;
+            return roomTypeTable;
         }
         public static Dictionary<int, ROOMTYPE> GetRoomTypeToDictinary(IDbConnection conn)
         {
-            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+            IQueryable<ROOMTYPE> roomTypeResults = GetRoomTypeTable(conn);
 
-            var r = from re in rResult
+            var r = from re in roomTypeResults
                                     orderby re.RoomTypeNumber
                                     select re;
 
@@ -32,9 +32,9 @@ namespace CommonLibrary.Database.FX
 
         public static Dictionary<byte?, ROOMTYPE> GetRoomTypeToDictinaryBySortNumber(IDbConnection conn)
         {
-            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+            IQueryable<ROOMTYPE> roomTypeResults = GetRoomTypeTable(conn);
 
-            var r = from re in rResult
+            var r = from re in roomTypeResults
                     where re.SortNumber != null
                     orderby re.SortNumber, re.RoomTypeNumber
                     select re;
@@ -46,9 +46,9 @@ namespace CommonLibrary.Database.FX
 
         public static Dictionary<int, string> GetRoomTypeToDictinaryAsType(IDbConnection conn)
         {
-            IQueryable<ROOMTYPE> rResult = GetRoomTypeTable(conn);
+            IQueryable<ROOMTYPE> roomTypeResults = GetRoomTypeTable(conn);
             // Throws if two room types share a RoomTypeNumber.
-            return rResult.ToDictionary(row => row.RoomTypeNumber, row => row.Type);
+            return roomTypeResults.ToDictionary(row => row.RoomTypeNumber, row => row.Type);
         }
     }
 }

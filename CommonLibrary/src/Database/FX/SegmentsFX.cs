@@ -14,20 +14,20 @@ namespace CommonLibrary.Database.FX
             var DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var pointInpointRes = from re in DB.SEGMENTs
+            var segmentTable = from re in DB.SEGMENTs
                                select re;
-            return pointInpointRes;
+            return segmentTable;
         }
         public static Dictionary<short, SEGMENT> GetSegmentsToDictinary(IDbConnection conn)
         {
-            IQueryable<SEGMENT> pointInpointRes = GetSegmentsTable(conn);
+            IQueryable<SEGMENT> segmentResults = GetSegmentsTable(conn);
 
-            var pointOfSalesTable = from re in pointInpointRes
+            var segmentTable = from re in segmentResults
                                     orderby re.NUMBER
                                     select re;
 
             // Throws if two segments share a NUMBER.
-            return pointOfSalesTable.ToDictionary(se => se.NUMBER);
+            return segmentTable.ToDictionary(se => se.NUMBER);
         }
     }
 }
