@@ -62,14 +62,14 @@ namespace CommonLibrary.Database.FX
             DataClassesMeldevioDataContext DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var firstTemplate = from templates in DB.Templates
-                                where templates.Name == name
-                                select templates;
+            var namedTemplates = from te in DB.Templates
+                                where te.Name == name
+                                select te;
 
             // Every template with this name is deleted, because names are not treated as unique
             // here. A null name makes the query match no rows.
-            foreach (var templates in firstTemplate)
-                DB.Templates.DeleteOnSubmit(templates);
+            foreach (var template in namedTemplates)
+                DB.Templates.DeleteOnSubmit(template);
 
             DB.SubmitChanges();
         }
@@ -83,9 +83,9 @@ namespace CommonLibrary.Database.FX
             DataClassesMeldevioDataContext DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var firstTemplate = DoGetTemplateTable(DB);
+            var templateTable = DoGetTemplateTable(DB);
 
-            var r = (from te in firstTemplate
+            var r = (from te in templateTable
                      where te.TemplateNumber == templateNumber
                      select te).FirstOrDefault();
 
@@ -98,9 +98,9 @@ namespace CommonLibrary.Database.FX
             DataClassesMeldevioDataContext DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var firstTemplate = DoGetTemplateTable(DB);
+            var templateTable = DoGetTemplateTable(DB);
 
-            var r = (from te in firstTemplate
+            var r = (from te in templateTable
                      where te.TemplateNumber == template.TemplateNumber
                      select te).FirstOrDefault();
             // Inserts the template when its number is new; otherwise only Name and Blob are copied

@@ -20,16 +20,16 @@ namespace CommonLibrary.Database.Logic
         }
         public static System.Data.Linq.Binary StreamToBlob(MemoryStream stream)
         {
-            byte[] myStream = new byte[stream.Length];
+            byte[] buffer = new byte[stream.Length];
             // The stream is rewound first, so the whole stream is copied no matter where the
             // caller left its position.
             stream.Position = 0;
             // A single Read call is trusted to fill the buffer, which holds for a MemoryStream.
-            stream.Read(myStream, 0, myStream.Length);
+            stream.Read(buffer, 0, buffer.Length);
 
-            Binary tstAttachment = (Binary)myStream;
+            Binary blob = (Binary)buffer;
 
-            return tstAttachment;
+            return blob;
         }
 
         public static void DeleteTemplateByTemplateNumber(IDbConnection conn, int templateNumber)
@@ -37,21 +37,21 @@ namespace CommonLibrary.Database.Logic
             DataClassesMeldevioDataContext DB = new DataClassesMeldevioDataContext(conn);
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
-            var anaLyticMISBudgets = from a in DB.AnalyticMISBudgets
+            var analyticMISBudgets = from a in DB.AnalyticMISBudgets
                                      where a.TemplateNumber == templateNumber
                                      select a;
 
-            foreach (var a in anaLyticMISBudgets)
+            foreach (var a in analyticMISBudgets)
                 DB.AnalyticMISBudgets.DeleteOnSubmit(a);
 
             // SingleOrDefault throws if two templates share this number. If none matches, only the
             // budget rows are deleted.
-            var templates = (from te in DB.Templates
+            var template = (from te in DB.Templates
                              where te.TemplateNumber == templateNumber
                              select te).SingleOrDefault();
 
-            if (templates != null)
-                DB.Templates.DeleteOnSubmit(templates);
+            if (template != null)
+                DB.Templates.DeleteOnSubmit(template);
 
             // Budget rows and the template are queued on the same context, so a single submit
             // removes both.
