@@ -32,8 +32,6 @@ namespace CommonLibrary.Database.Logic
                 DataContext DB = new DataContext(connection);
                 Table<SystemTable> myTable = DB.GetTable<SystemTable>();
 
-                List<SystemTable> temp = new List<SystemTable>();
-
                 var query = from hs in myTable
                             select new { SystemDate = hs.SystemDate };
                 try
