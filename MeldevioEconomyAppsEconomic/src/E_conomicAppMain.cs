@@ -185,16 +185,16 @@ namespace Meldevio.Economy.Apps.E_conomic
                 customer = s.Debtor.Create(customerNumber.ToString(), dg, "dummy", VatZone.Abroad);
                 customer.IsAccessible = true;
 
-                XAttribute arrt;
+                XAttribute map;
                 // Only elements with a Map attribute are read, matched without regard to case, and
                 // unknown maps are ignored. This is only done for a newly created customer, so an
                 // existing debtor keeps its stored details.
                 foreach (XElement el in es)
                 {
-                    arrt = el.Attribute("Map");
-                    if (arrt != null)
+                    map = el.Attribute("Map");
+                    if (map != null)
                     {
-                        switch (arrt.Value.ToLower())
+                        switch (map.Value.ToLower())
                         {
                             case "name": customer.Name = el.Value.Trim(); break;
                             case "address": customer.Address = el.Value.Trim(); break;
@@ -217,8 +217,8 @@ namespace Meldevio.Economy.Apps.E_conomic
 
         private List<ICashBookEntryData> ExtractBookkeepingData(EconomyExportBase eeb, List<string> fileList, EconomicSession session)
         {
-            var cashbookStr = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BF664E73-B1C9-4B63-9762-255221846AB4");
-            string name = cashbookStr.UserValue;
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BF664E73-B1C9-4B63-9762-255221846AB4");
+            string name = cashbookItem.UserValue;
 
             ICashBook cbb = null;
             Exception ex;
@@ -231,11 +231,11 @@ namespace Meldevio.Economy.Apps.E_conomic
             catch (Exception exes)
             {
                 ex = exes;
-                EventLog.WriteEntry("E-conomicLog", string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookStr.Name, name), EventLogEntryType.Error);
+                EventLog.WriteEntry("E-conomicLog", string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, name), EventLogEntryType.Error);
             }
             if (cbb == null)
             {
-                throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookStr.Name, name));
+                throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, name));
             }
 
 
@@ -243,7 +243,7 @@ namespace Meldevio.Economy.Apps.E_conomic
             IEnumerable<XElement> b;
             int vn = 0;
             ICashBookEntryData cd;
-            XAttribute pr;
+            XAttribute map;
             int dNo = 0;
             foreach (String file in fileList)
             {
@@ -268,10 +268,10 @@ namespace Meldevio.Economy.Apps.E_conomic
 
                             foreach (XElement el in ht.Elements())
                             {
-                                pr = el.Attribute("Map");
-                                if (pr != null)
+                                map = el.Attribute("Map");
+                                if (map != null)
                                 {
-                                    switch (pr.Value.ToLower())
+                                    switch (map.Value.ToLower())
                                     {
                                         // Dates in bookkeeping and invoice elements must be
                                         // exactly yyyyMMdd, for example 20240131; any other form
@@ -313,8 +313,8 @@ namespace Meldevio.Economy.Apps.E_conomic
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
             if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, null); }
 
-            var txtInter = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
-            var cashbbo = txtInter.UserValue;
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
+            var cashbookName = cashbookItem.UserValue;
             IEnumerable<XElement> b = null;
             foreach (var file in fileList)
             {
@@ -335,10 +335,10 @@ namespace Meldevio.Economy.Apps.E_conomic
                         DateTime dDate = DateTime.MinValue;
                         foreach (var el in ht.Elements())
                         {
-                            XAttribute pr = el.Attribute("Map");
-                            if (pr != null)
+                            XAttribute map = el.Attribute("Map");
+                            if (map != null)
                             {
-                                switch (pr.Value.ToLower())
+                                switch (map.Value.ToLower())
                                 {
                                     case "date":
                                         date = DateTime.ParseExact(el.Value.Trim(), "yyyyMMdd", null);
@@ -408,11 +408,11 @@ namespace Meldevio.Economy.Apps.E_conomic
                         }
                         // The cashbook is looked up again for every invoice. If it is missing, the
                         // run fails, so no further invoices in this or any later file are created.
-                        var cs = session.CashBook.FindByName(cashbbo);
+                        var cs = session.CashBook.FindByName(cashbookName);
                         if (cs == null)
                         {
-                            EventLog.WriteEntry("E-conomicLog", "could not create Cashbook from name: " + cashbbo, EventLogEntryType.Error);
-                            throw new Exception("could not create Cashbook from name: " + cashbbo);
+                            EventLog.WriteEntry("E-conomicLog", "could not create Cashbook from name: " + cashbookName, EventLogEntryType.Error);
+                            throw new Exception("could not create Cashbook from name: " + cashbookName);
                         }
                         // Each invoice is created on the service at once, and the fields below are
                         // then set on that created entry.
@@ -443,14 +443,14 @@ namespace Meldevio.Economy.Apps.E_conomic
 
         private List<ICashBookEntryData> ExtractInvoiceData(EconomyExportBase eeb, List<string> fileList, EconomicSession session)
         {
-            var txtInter = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
             // The configured value is overwritten here, so this method always uses the cashbook
             // named "Daglig", whatever the user entered.
-            txtInter.UserValue = "Daglig";
-            var cashbbo = txtInter.UserValue;
+            cashbookItem.UserValue = "Daglig";
+            var cashbookName = cashbookItem.UserValue;
 
-            ICashBook cb = session.CashBook.FindByName(cashbbo);
-            if (cb == null) throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", txtInter.Name, cashbbo));
+            ICashBook cb = session.CashBook.FindByName(cashbookName);
+            if (cb == null) throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, cashbookName));
 
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
             if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, 30); }
@@ -472,10 +472,10 @@ namespace Meldevio.Economy.Apps.E_conomic
                     vn++;
                     foreach (XElement el in ht.Elements())
                     {
-                        XAttribute pr = el.Attribute("Map");
-                        if (pr != null)
+                        XAttribute map = el.Attribute("Map");
+                        if (map != null)
                         {
-                            switch (pr.Value.ToLower())
+                            switch (map.Value.ToLower())
                             {
                                 case "date": cd.Date = DateTime.ParseExact(el.Value.Trim(), "yyyyMMdd", null); break;
                                 case "debtorinvoicenumber": cd.DebtorInvoiceNumber = el.Value.Trim() == "" ? (int?)null : Convert.ToInt32(el.Value.Trim()); break;
