@@ -221,16 +221,14 @@ namespace Meldevio.Economy.Apps.E_conomic
             string name = cashbookItem.UserValue;
 
             ICashBook cbb = null;
-            Exception ex;
             try
             {
                 // A lookup exception is only logged here; the null check below then turns it into
                 // the exception the caller sees.
                 cbb = session.CashBook.FindByName(name);
             }
-            catch (Exception exes)
+            catch (Exception)
             {
-                ex = exes;
                 EventLog.WriteEntry("E-conomicLog", string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, name), EventLogEntryType.Error);
             }
             if (cbb == null)
@@ -286,7 +284,7 @@ namespace Meldevio.Economy.Apps.E_conomic
                                         // A department value that is not a number falls back to
                                         // department 1. If department 1 does not exist,
                                         // FindDepartment throws and the run fails.
-                                        case "department": try { dNo = Convert.ToInt32(el.Value.Trim()); } catch (Exception exes) { ex = exes; dNo = 1; }
+                                        case "department": try { dNo = Convert.ToInt32(el.Value.Trim()); } catch (Exception) { dNo = 1; }
                                             cd.Department = FindDepartment(session, dNo); break;
 
                                         default:
@@ -372,10 +370,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                                             if (el.Value.Trim() != String.Empty)
                                                 dDate = DateTime.ParseExact(el.Value.Trim(), "dd-MM-yyyy", null);
                                         }
-                                        catch (Exception exes)
+                                        catch (Exception ex)
                                         {
-                                            Exception ex;
-                                            ex = exes;
                                             dDate = DateTime.MinValue;
                                             EventLog.WriteEntry("E-conomicLog", "DueDate Error on debtorInvoiceNumber: " + debtorInvoiceNumber.ToString() + ex.Message.ToString(), EventLogEntryType.Error);
 
@@ -399,10 +395,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                             {
                                 cont = FindAccount(session, contraAccountNumber);
                             }
-                            catch (Exception exes)
+                            catch (Exception ex)
                             {
-                                Exception ex;
-                                ex = exes;
                                 EventLog.WriteEntry("E-conomicLog", ex.Message.ToString(), EventLogEntryType.Error);
                             }
                         }
@@ -530,7 +524,6 @@ namespace Meldevio.Economy.Apps.E_conomic
             string password = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("336E5464-2624-4323-ACD8-0592D5941FFC").UserValue;
 
             string con;
-            Exception ex;
             try
             {
                 // A failed connect is logged and rethrown with only the message text, and the code
@@ -539,9 +532,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                 EventLog.WriteEntry("E-conomicLog", "Connected OK", EventLogEntryType.Information);
 
             }
-            catch (Exception exes)
+            catch (Exception ex)
             {
-                ex = exes;
                 EventLog.WriteEntry("E-conomicLog", string.Format("Connecting to E-conomic failed with following error: {0}", ex.Message), EventLogEntryType.Error);
                 throw new Exception(string.Format("Connecting to E-conomic failed with following error: {0}", ex.Message));
             }
@@ -560,9 +552,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                     // here is logged and fails the run, and the session is closed.
                     session.CashBookEntry.CreateFromDataArray(td.ToArray());
                 }
-                catch (Exception exes)
+                catch (Exception ex)
                 {
-                    ex = exes;
                     EventLog.WriteEntry("E-conomicLog", "Creating bookeping data frma array. Errormessage: " + ex.Message.ToString(), EventLogEntryType.Error);
                     throw;
                 }
