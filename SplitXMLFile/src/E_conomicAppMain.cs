@@ -149,18 +149,18 @@ namespace SplitXMLFile
                     // same name, so each later save overwrites the one before.
                     // A named tuple, not an anonymous type: the compiler puts an anonymous type
                     // (an open generic the loader cannot create) ahead of this class.
-                    var urer = myData.Select((e, i) =>
+                    var splitFiles = myData.Select((e, i) =>
                     (
                         File: path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
                         Element: e
                     )).ToList();
 
 
-                    // The children are already captured in urer, so the root can be emptied. Each
+                    // The children are already captured in splitFiles, so the root can be emptied. Each
                     // saved file then holds the root's name and attributes with exactly one child.
                     XMLdata.RemoveNodes();
 
-                    foreach (var e in urer)
+                    foreach (var e in splitFiles)
                     {
                         // The same root is reused for every output. Clearing it before adding
                         // keeps one element per file, because Add attaches the element under the
