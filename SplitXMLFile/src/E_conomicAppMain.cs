@@ -165,10 +165,9 @@ namespace SplitXMLFile
                         // The same root is reused for every output. Clearing it before adding
                         // keeps one element per file, because Add attaches the element under the
                         // root.
-                        var root = XMLdata;
-                        root.RemoveNodes();
-                        root.Add(e.Element);
-                        root.Save(e.File);
+                        XMLdata.RemoveNodes();
+                        XMLdata.Add(e.Element);
+                        XMLdata.Save(e.File);
                     }
 
                     // The original is deleted only after every split file is saved. An exception
