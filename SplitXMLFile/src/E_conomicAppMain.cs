@@ -147,13 +147,11 @@ namespace SplitXMLFile
                     // defaults, start 1 and "0000", the third child of "C:\x\in.xml" goes to
                     // "C:\x\in_0003.xml". A format without digit placeholders gives every file the
                     // same name, so each later save overwrites the one before.
-                    // A named tuple, not an anonymous type: the compiler puts an anonymous type
-                    // (an open generic the loader cannot create) ahead of this class.
-                    var splitFiles = myData.Select((e, i) =>
-                    (
-                        File: path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
-                        Element: e
-                    )).ToList();
+                    var splitFiles = myData.Select((e, i) => new
+                    {
+                        File = path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
+                        Element = e
+                    }).ToList();
 
 
                     // The children are already captured in splitFiles, so the root can be emptied. Each
