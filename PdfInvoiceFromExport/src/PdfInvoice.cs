@@ -53,7 +53,7 @@ namespace PdfInvoiceFromExport
         static extern bool FreeLibrary(int hModule);
 
         [DllImport("kernel32.dll", EntryPoint = "FreeLibraryAndExitThread")]
-        static extern bool FreeLibraryAndExitThready(int hModule, int dwExitCode);
+        static extern bool FreeLibraryAndExitThread(int hModule, int dwExitCode);
 
         /// <summary>
         /// These settings are the App's own items shown in the user interface. Execute never reads
