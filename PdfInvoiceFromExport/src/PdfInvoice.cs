@@ -344,10 +344,10 @@ namespace PdfInvoiceFromExport
           
                 IntPtr method = GetProcAddress(LibHandle, "Invoice2DeviceOld");
                 if (method == IntPtr.Zero) throw new Exception(string.Format("Can't find function \"{0}\"", "Invoice2DeviceOld"));
-                Invoice2DeviceOld invoice2Device = (Invoice2DeviceOld)Marshal.GetDelegateForFunctionPointer(method, typeof(Invoice2DeviceOld));
+                Invoice2DeviceOld invoice2DeviceOld = (Invoice2DeviceOld)Marshal.GetDelegateForFunctionPointer(method, typeof(Invoice2DeviceOld));
 
 
-                int ret = invoice2Device(out AStatusCode, ABillNumber, AHotelNumber, AFileType, APath);
+                int ret = invoice2DeviceOld(out AStatusCode, ABillNumber, AHotelNumber, AFileType, APath);
                 if (AStatusCode != 0) throw new Exception(string.Format("Invoice2DeviceOld failed with status {0}", AStatusCode));
                 return ret;
             }
