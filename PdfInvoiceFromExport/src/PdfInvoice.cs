@@ -331,7 +331,7 @@ namespace PdfInvoiceFromExport
         }
         /// <summary>
         /// This attribute lets an access violation from native code surface as a catchable
-        /// exception here and in the caller's empty catch, instead of ending the process.
+        /// exception here and in the caller's catch, instead of ending the process.
         /// CallInvoice2Device lacks it.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
