@@ -185,16 +185,16 @@ namespace Meldevio.Economy.Apps.E_conomic
                 customer = s.Debtor.Create(customerNumber.ToString(), dg, "dummy", VatZone.Abroad);
                 customer.IsAccessible = true;
 
-                XAttribute arrt;
+                XAttribute map;
                 // Only elements with a Map attribute are read, matched without regard to case, and
                 // unknown maps are ignored. This is only done for a newly created customer, so an
                 // existing debtor keeps its stored details.
                 foreach (XElement el in es)
                 {
-                    arrt = el.Attribute("Map");
-                    if (arrt != null)
+                    map = el.Attribute("Map");
+                    if (map != null)
                     {
-                        switch (arrt.Value.ToLower())
+                        switch (map.Value.ToLower())
                         {
                             case "name": customer.Name = el.Value.Trim(); break;
                             case "address": customer.Address = el.Value.Trim(); break;
@@ -217,25 +217,23 @@ namespace Meldevio.Economy.Apps.E_conomic
 
         private List<ICashBookEntryData> ExtractBookkeepingData(EconomyExportBase eeb, List<string> fileList, EconomicSession session)
         {
-            var cashbookStr = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BF664E73-B1C9-4B63-9762-255221846AB4");
-            string name = cashbookStr.UserValue;
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BF664E73-B1C9-4B63-9762-255221846AB4");
+            string name = cashbookItem.UserValue;
 
             ICashBook cbb = null;
-            Exception ex;
             try
             {
                 // A lookup exception is only logged here; the null check below then turns it into
                 // the exception the caller sees.
                 cbb = session.CashBook.FindByName(name);
             }
-            catch (Exception exes)
+            catch (Exception)
             {
-                ex = exes;
-                EventLog.WriteEntry("E-conomicLog", string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookStr.Name, name), EventLogEntryType.Error);
+                EventLog.WriteEntry("E-conomicLog", string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, name), EventLogEntryType.Error);
             }
             if (cbb == null)
             {
-                throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookStr.Name, name));
+                throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, name));
             }
 
 
@@ -243,7 +241,7 @@ namespace Meldevio.Economy.Apps.E_conomic
             IEnumerable<XElement> b;
             int vn = 0;
             ICashBookEntryData cd;
-            XAttribute pr;
+            XAttribute map;
             int dNo = 0;
             foreach (String file in fileList)
             {
@@ -268,10 +266,10 @@ namespace Meldevio.Economy.Apps.E_conomic
 
                             foreach (XElement el in ht.Elements())
                             {
-                                pr = el.Attribute("Map");
-                                if (pr != null)
+                                map = el.Attribute("Map");
+                                if (map != null)
                                 {
-                                    switch (pr.Value.ToLower())
+                                    switch (map.Value.ToLower())
                                     {
                                         // Dates in bookkeeping and invoice elements must be
                                         // exactly yyyyMMdd, for example 20240131; any other form
@@ -286,7 +284,7 @@ namespace Meldevio.Economy.Apps.E_conomic
                                         // A department value that is not a number falls back to
                                         // department 1. If department 1 does not exist,
                                         // FindDepartment throws and the run fails.
-                                        case "department": try { dNo = Convert.ToInt32(el.Value.Trim()); } catch (Exception exes) { ex = exes; dNo = 1; }
+                                        case "department": try { dNo = Convert.ToInt32(el.Value.Trim()); } catch (Exception) { dNo = 1; }
                                             cd.Department = FindDepartment(session, dNo); break;
 
                                         default:
@@ -313,8 +311,8 @@ namespace Meldevio.Economy.Apps.E_conomic
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
             if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, null); }
 
-            var txtInter = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
-            var cashbbo = txtInter.UserValue;
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
+            var cashbookName = cashbookItem.UserValue;
             IEnumerable<XElement> b = null;
             foreach (var file in fileList)
             {
@@ -335,10 +333,10 @@ namespace Meldevio.Economy.Apps.E_conomic
                         DateTime dDate = DateTime.MinValue;
                         foreach (var el in ht.Elements())
                         {
-                            XAttribute pr = el.Attribute("Map");
-                            if (pr != null)
+                            XAttribute map = el.Attribute("Map");
+                            if (map != null)
                             {
-                                switch (pr.Value.ToLower())
+                                switch (map.Value.ToLower())
                                 {
                                     case "date":
                                         date = DateTime.ParseExact(el.Value.Trim(), "yyyyMMdd", null);
@@ -372,10 +370,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                                             if (el.Value.Trim() != String.Empty)
                                                 dDate = DateTime.ParseExact(el.Value.Trim(), "dd-MM-yyyy", null);
                                         }
-                                        catch (Exception exes)
+                                        catch (Exception ex)
                                         {
-                                            Exception ex;
-                                            ex = exes;
                                             dDate = DateTime.MinValue;
                                             EventLog.WriteEntry("E-conomicLog", "DueDate Error on debtorInvoiceNumber: " + debtorInvoiceNumber.ToString() + ex.Message.ToString(), EventLogEntryType.Error);
 
@@ -399,20 +395,18 @@ namespace Meldevio.Economy.Apps.E_conomic
                             {
                                 cont = FindAccount(session, contraAccountNumber);
                             }
-                            catch (Exception exes)
+                            catch (Exception ex)
                             {
-                                Exception ex;
-                                ex = exes;
                                 EventLog.WriteEntry("E-conomicLog", ex.Message.ToString(), EventLogEntryType.Error);
                             }
                         }
                         // The cashbook is looked up again for every invoice. If it is missing, the
                         // run fails, so no further invoices in this or any later file are created.
-                        var cs = session.CashBook.FindByName(cashbbo);
+                        var cs = session.CashBook.FindByName(cashbookName);
                         if (cs == null)
                         {
-                            EventLog.WriteEntry("E-conomicLog", "could not create Cashbook from name: " + cashbbo, EventLogEntryType.Error);
-                            throw new Exception("could not create Cashbook from name: " + cashbbo);
+                            EventLog.WriteEntry("E-conomicLog", "could not create Cashbook from name: " + cashbookName, EventLogEntryType.Error);
+                            throw new Exception("could not create Cashbook from name: " + cashbookName);
                         }
                         // Each invoice is created on the service at once, and the fields below are
                         // then set on that created entry.
@@ -443,14 +437,14 @@ namespace Meldevio.Economy.Apps.E_conomic
 
         private List<ICashBookEntryData> ExtractInvoiceData(EconomyExportBase eeb, List<string> fileList, EconomicSession session)
         {
-            var txtInter = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
+            var cashbookItem = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("BDAB9054-7C70-4C5A-9ED4-585DDEBFB60E");
             // The configured value is overwritten here, so this method always uses the cashbook
             // named "Daglig", whatever the user entered.
-            txtInter.UserValue = "Daglig";
-            var cashbbo = txtInter.UserValue;
+            cashbookItem.UserValue = "Daglig";
+            var cashbookName = cashbookItem.UserValue;
 
-            ICashBook cb = session.CashBook.FindByName(cashbbo);
-            if (cb == null) throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", txtInter.Name, cashbbo));
+            ICashBook cb = session.CashBook.FindByName(cashbookName);
+            if (cb == null) throw new Exception(string.Format("Unable to find {0} '{1}' in E-conomic.", cashbookItem.Name, cashbookName));
 
             ITermOfPayment top = session.TermOfPayment.FindByName("DueDate").FirstOrDefault();
             if (top == null) { top = session.TermOfPayment.Create("DueDate", TermOfPaymentType.CurrentMonth, 30); }
@@ -472,10 +466,10 @@ namespace Meldevio.Economy.Apps.E_conomic
                     vn++;
                     foreach (XElement el in ht.Elements())
                     {
-                        XAttribute pr = el.Attribute("Map");
-                        if (pr != null)
+                        XAttribute map = el.Attribute("Map");
+                        if (map != null)
                         {
-                            switch (pr.Value.ToLower())
+                            switch (map.Value.ToLower())
                             {
                                 case "date": cd.Date = DateTime.ParseExact(el.Value.Trim(), "yyyyMMdd", null); break;
                                 case "debtorinvoicenumber": cd.DebtorInvoiceNumber = el.Value.Trim() == "" ? (int?)null : Convert.ToInt32(el.Value.Trim()); break;
@@ -530,7 +524,6 @@ namespace Meldevio.Economy.Apps.E_conomic
             string password = eeb.UserInterfaceClass.GetUserInterFaceCollectionItem("336E5464-2624-4323-ACD8-0592D5941FFC").UserValue;
 
             string con;
-            Exception ex;
             try
             {
                 // A failed connect is logged and rethrown with only the message text, and the code
@@ -539,9 +532,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                 EventLog.WriteEntry("E-conomicLog", "Connected OK", EventLogEntryType.Information);
 
             }
-            catch (Exception exes)
+            catch (Exception ex)
             {
-                ex = exes;
                 EventLog.WriteEntry("E-conomicLog", string.Format("Connecting to E-conomic failed with following error: {0}", ex.Message), EventLogEntryType.Error);
                 throw new Exception(string.Format("Connecting to E-conomic failed with following error: {0}", ex.Message));
             }
@@ -560,9 +552,8 @@ namespace Meldevio.Economy.Apps.E_conomic
                     // here is logged and fails the run, and the session is closed.
                     session.CashBookEntry.CreateFromDataArray(td.ToArray());
                 }
-                catch (Exception exes)
+                catch (Exception ex)
                 {
-                    ex = exes;
                     EventLog.WriteEntry("E-conomicLog", "Creating bookeping data frma array. Errormessage: " + ex.Message.ToString(), EventLogEntryType.Error);
                     throw;
                 }

@@ -53,7 +53,7 @@ namespace PdfInvoiceFromExport
         static extern bool FreeLibrary(int hModule);
 
         [DllImport("kernel32.dll", EntryPoint = "FreeLibraryAndExitThread")]
-        static extern bool FreeLibraryAndExitThready(int hModule, int dwExitCode);
+        static extern bool FreeLibraryAndExitThread(int hModule, int dwExitCode);
 
         /// <summary>
         /// These settings are the App's own items shown in the user interface. Execute never reads
@@ -331,7 +331,7 @@ namespace PdfInvoiceFromExport
         }
         /// <summary>
         /// This attribute lets an access violation from native code surface as a catchable
-        /// exception here and in the caller's empty catch, instead of ending the process.
+        /// exception here and in the caller's catch, instead of ending the process.
         /// CallInvoice2Device lacks it.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -344,10 +344,10 @@ namespace PdfInvoiceFromExport
           
                 IntPtr method = GetProcAddress(LibHandle, "Invoice2DeviceOld");
                 if (method == IntPtr.Zero) throw new Exception(string.Format("Can't find function \"{0}\"", "Invoice2DeviceOld"));
-                Invoice2DeviceOld invoice2Device = (Invoice2DeviceOld)Marshal.GetDelegateForFunctionPointer(method, typeof(Invoice2DeviceOld));
+                Invoice2DeviceOld invoice2DeviceOld = (Invoice2DeviceOld)Marshal.GetDelegateForFunctionPointer(method, typeof(Invoice2DeviceOld));
 
 
-                int ret = invoice2Device(out AStatusCode, ABillNumber, AHotelNumber, AFileType, APath);
+                int ret = invoice2DeviceOld(out AStatusCode, ABillNumber, AHotelNumber, AFileType, APath);
                 if (AStatusCode != 0) throw new Exception(string.Format("Invoice2DeviceOld failed with status {0}", AStatusCode));
                 return ret;
             }

@@ -147,28 +147,25 @@ namespace SplitXMLFile
                     // defaults, start 1 and "0000", the third child of "C:\x\in.xml" goes to
                     // "C:\x\in_0003.xml". A format without digit placeholders gives every file the
                     // same name, so each later save overwrites the one before.
-                    // A named tuple, not an anonymous type: the compiler puts an anonymous type
-                    // (an open generic the loader cannot create) ahead of this class.
-                    var urer = myData.Select((e, i) =>
-                    (
-                        File: path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
-                        Element: e
-                    )).ToList();
+                    var splitFiles = myData.Select((e, i) => new
+                    {
+                        File = path + fileName + "_" + (startFileNo + i).ToString(leadingChars) + fileExtension,
+                        Element = e
+                    }).ToList();
 
 
-                    // The children are already captured in urer, so the root can be emptied. Each
+                    // The children are already captured in splitFiles, so the root can be emptied. Each
                     // saved file then holds the root's name and attributes with exactly one child.
                     XMLdata.RemoveNodes();
 
-                    foreach (var e in urer)
+                    foreach (var e in splitFiles)
                     {
                         // The same root is reused for every output. Clearing it before adding
                         // keeps one element per file, because Add attaches the element under the
                         // root.
-                        var root = XMLdata;
-                        root.RemoveNodes();
-                        root.Add(e.Element);
-                        root.Save(e.File);
+                        XMLdata.RemoveNodes();
+                        XMLdata.Add(e.Element);
+                        XMLdata.Save(e.File);
                     }
 
                     // The original is deleted only after every split file is saved. An exception
