@@ -25,16 +25,16 @@ namespace Meldevio.Economy.ExportDLL
                 // against the program folder.
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
 
-                Assembly tLoaded1 = Assembly.LoadFrom(eeb.AppPath);
+                Assembly appAssembly = Assembly.LoadFrom(eeb.AppPath);
                 // The first type in the assembly that is an App class (one that can be created)
                 // is instantiated; the assembly's other types are passed over.
-                foreach (Type item in tLoaded1.GetTypes())
+                foreach (Type item in appAssembly.GetTypes())
                 {
                     if (item.IsAbstract || !typeof(AppsBaseClass).IsAssignableFrom(item))
                         continue;
-                    object tLoaded2 = Activator.CreateInstance((Type)item);
-                    if (tLoaded2 is AppsBaseClass)
-                        return (AppsBaseClass)tLoaded2;  // But have it generic for later
+                    object app = Activator.CreateInstance((Type)item);
+                    if (app is AppsBaseClass)
+                        return (AppsBaseClass)app;  // But have it generic for later
                 }
 
                 return null;
