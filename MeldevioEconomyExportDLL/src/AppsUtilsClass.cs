@@ -32,7 +32,7 @@ namespace Meldevio.Economy.ExportDLL
                 {
                     if (item.IsAbstract || !typeof(AppsBaseClass).IsAssignableFrom(item))
                         continue;
-                    object app = Activator.CreateInstance((Type)item);
+                    object app = Activator.CreateInstance(item);
                     if (app is AppsBaseClass)
                         return (AppsBaseClass)app;  // But have it generic for later
                 }

@@ -220,7 +220,7 @@ namespace Meldevio.Economy.ExportDLL
             {
                 ControlFieldType_Value = (ControlFieldType)xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "ControlFieldType", 0);
                 Argument1_Value = xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Argument1", "");
-                Compare_Value = (object)xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Compare", 0);
+                Compare_Value = xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Compare", 0);
                 Value_Value = xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Value", "");
                 Condition1_Value = xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Condition1", "");
                 ConditionEnabled_Value = xic.ReadValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "ConditionEnabled", false);
@@ -242,19 +242,19 @@ namespace Meldevio.Economy.ExportDLL
             xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "ControlFieldType", (int)ControlFieldType_Value);
             if (Argument1_Value == null)
                 Argument1_Value = "";
-            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Argument1", ((object)Argument1_Value).ToString());
+            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Argument1", Argument1_Value.ToString());
 
             if (Compare_Value == null)
             {
                 Compare_Value = 0;
             }
-            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Compare", ((object)Compare_Value).ToString());
+            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Compare", Compare_Value.ToString());
 
             if (Value_Value == null)
                 Value_Value = "";
-            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Value", ((object)Value_Value).ToString());
-            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Condition1", ((object)Condition1_Value).ToString());
-            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "ConditionEnabled", ((object)ConditionEnabled_Value).ToString());
+            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Value", Value_Value.ToString());
+            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "Condition1", Condition1_Value.ToString());
+            xic.WriteValue("//Properties//FieldCollection[" + fieldCollectionIndex + "]//" + KeyPreName + "[" + CollIndex + "]", "ConditionEnabled", ConditionEnabled_Value.ToString());
             return true;
         }
 

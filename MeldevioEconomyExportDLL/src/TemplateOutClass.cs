@@ -1635,7 +1635,7 @@ namespace Meldevio.Economy.ExportDLL
                                 // This compares only the last two non-empty lines. With fewer than
                                 // two lines the index throws, and the empty catch leaves that
                                 // builder unchanged.
-                                if (myArray.Last<string>().ToString().Trim() == myArray[myArray.Length - 2].ToString().Trim())
+                                if (myArray.Last<string>().Trim() == myArray[myArray.Length - 2].Trim())
                                 {
                                  obc.StringBuilder.Clear();
                                  foreach (string item in myArray.Take(myArray.Length - 1))
