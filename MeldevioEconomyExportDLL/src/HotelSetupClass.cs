@@ -36,30 +36,30 @@ namespace Meldevio.Economy.ExportDLL
                 {
                     return item;
                 }
-                var res = from te in DataClasses.GetAllHotelSetupData() where te.SEARCHKEY == SearchKey select te;
-                HOTELSETUP item2 = res.FirstOrDefault();
-                if (item2 != null)
+                var setupRows = from te in DataClasses.GetAllHotelSetupData() where te.SEARCHKEY == SearchKey select te;
+                HOTELSETUP setupRow = setupRows.FirstOrDefault();
+                if (setupRow != null)
                 {
-                    HOTELSETUP item3 = new HOTELSETUP()
+                    HOTELSETUP cachedItem = new HOTELSETUP()
                     {
                         SEARCHKEY = SearchKey,
-                        KeyValue = item2.KeyValue
+                        KeyValue = setupRow.KeyValue
                     };
-                    mDataList.Add(item3);
-                    return item3;
+                    mDataList.Add(cachedItem);
+                    return cachedItem;
                 }
 
-                var res2 = from te in DataClasses.GetAllHotelSetup_DefaultValuesData() where te.SearchKey == SearchKey select te;
-                HotelSetup_DefaultValue hsd = res2.FirstOrDefault();
+                var defaultRows = from te in DataClasses.GetAllHotelSetup_DefaultValuesData() where te.SearchKey == SearchKey select te;
+                HotelSetup_DefaultValue hsd = defaultRows.FirstOrDefault();
                 if (hsd != null )
                 {
-                    HOTELSETUP item3 = new HOTELSETUP()
+                    HOTELSETUP cachedItem = new HOTELSETUP()
                     {
                         SEARCHKEY = SearchKey,
                         KeyValue = hsd.DefaultValue,
                     };
-                    mDataList.Add(item3);
-                    return item3;
+                    mDataList.Add(cachedItem);
+                    return cachedItem;
                 }
                 // Reached when neither table has the key. The catch below logs the error and
                 // throws it again with the key in the message.
