@@ -538,13 +538,13 @@ namespace Meldevio.Economy.ExportDLL
             if (index < 0)
             {
                 tc.TabPages.Add(outputFileName, outputFileName);
-                RichTextBox carrierOutputOpen = new RichTextBox();
-                carrierOutputOpen.Dock = DockStyle.Fill;
-                carrierOutputOpen.Font = new System.Drawing.Font("Courier New", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                carrierOutputOpen.WordWrap = false;
+                RichTextBox outputTextBox = new RichTextBox();
+                outputTextBox.Dock = DockStyle.Fill;
+                outputTextBox.Font = new System.Drawing.Font("Courier New", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                outputTextBox.WordWrap = false;
 
-                carrierOutputOpen.Text = exportOutput;
-                carrierOutputOpen.Parent = tc.TabPages[tc.TabPages.Count - 1];
+                outputTextBox.Text = exportOutput;
+                outputTextBox.Parent = tc.TabPages[tc.TabPages.Count - 1];
             }
             else
                 (tc.TabPages[index].Controls[0] as RichTextBox).Text = exportOutput;
@@ -560,23 +560,23 @@ namespace Meldevio.Economy.ExportDLL
         /// </summary>
         private static List<string> GetDominoHotelsList()
         {
-            List<int> list = DataClasses.GetDominoHotelsList();
-            List<string> list2 = new List<string>();
+            List<int> hotelNumbers = DataClasses.GetDominoHotelsList();
+            List<string> hotelEntries = new List<string>();
 
             if (mSplitDominoFiles)
             {
-                foreach (int h in list)
-                    list2.Add(h.ToString());
-                return list2;
+                foreach (int h in hotelNumbers)
+                    hotelEntries.Add(h.ToString());
+                return hotelEntries;
             }
             else
             {
                 string hList = "";
-                foreach (int h in list)
+                foreach (int h in hotelNumbers)
                     hList = hList + h.ToString() + ",";
                 hList = hList.Trim(',');
-                list2.Add(hList);
-                return list2;
+                hotelEntries.Add(hList);
+                return hotelEntries;
             }
         }
 

@@ -32,7 +32,7 @@ namespace Meldevio.Economy.ExportDLL
     /// </summary>
     private static List<ResourceEmbClass> DoCreateResourceEmbList(List<string> embFiles, List<ResourceEmbClass> embList)
     {
-      List<ResourceEmbClass> v = new List<ResourceEmbClass>(); 
+      List<ResourceEmbClass> matched = new List<ResourceEmbClass>(); 
 
       foreach (var entry in embList)
       {
@@ -40,7 +40,7 @@ namespace Meldevio.Economy.ExportDLL
         {
           if(entry.Default)
           {
-            v.Add(entry); 
+            matched.Add(entry); 
             break;
           }
 
@@ -49,11 +49,11 @@ namespace Meldevio.Economy.ExportDLL
           if (file.EndsWith(entry.XMLFile))
           {
             entry.XMLFile = file;
-            v.Add(entry); 
+            matched.Add(entry); 
           }
         } 
       }
-      return v.OrderBy(rec => rec.DisplayName).ToList();
+      return matched.OrderBy(rec => rec.DisplayName).ToList();
     }
 
     static EmbeddedTemplatesClass()
@@ -113,14 +113,14 @@ namespace Meldevio.Economy.ExportDLL
       {
         // Assembly.LoadFile needs an absolute path. Any failure is rethrown with the path as
         // prefix; here that happens during type initialization.
-        List<string> v = Assembly.LoadFile(assemblyName).GetManifestResourceNames().ToList(); 
+        List<string> resourceNames = Assembly.LoadFile(assemblyName).GetManifestResourceNames().ToList(); 
         // Backward loop so RemoveAt does not shift entries still to be checked.
-        for(int i = v.Count - 1; i >= 0; i--)
+        for(int i = resourceNames.Count - 1; i >= 0; i--)
         {
-          if (!v[i].EndsWith(".xml"))
-            v.RemoveAt(i);
+          if (!resourceNames[i].EndsWith(".xml"))
+            resourceNames.RemoveAt(i);
         }
-        return v;
+        return resourceNames;
       }
       catch (Exception e)
       {

@@ -754,10 +754,10 @@ namespace Meldevio.Economy.ExportDLL
             if (identifierIndex > 0) // For all identifiers except the first, check for KOMMA character to find exact start of identifier string.
             {
                 // Search towards beginning of parameter string
-                int index2 = parameters.Remove(index).LastIndexOf(',');
-                if (index2 == -1)
+                int commaIndex = parameters.Remove(index).LastIndexOf(',');
+                if (commaIndex == -1)
                     return null; // Name missing (errornous string).
-                rv.IdStart = index2;
+                rv.IdStart = commaIndex;
             }
 
             offset = index + identifier.Length;
