@@ -272,15 +272,15 @@ namespace Meldevio.Economy.ExportDLL
         //--------------------------------------------------------------------------
         public static List<TreeNode> GetTreeNodesList(TreeNode node)
         {
-            List<TreeNode> mTreeNodesList = new List<TreeNode>();
-            mTreeNodesList.Add(node);
+            List<TreeNode> treeNodesList = new List<TreeNode>();
+            treeNodesList.Add(node);
             foreach (TreeNode n in node.Nodes)
             {
                 // The result is in depth-first pre-order: the node first, then each subtree in
                 // turn.
-                mTreeNodesList = mTreeNodesList.Concat(GetTreeNodesList(n)).ToList();
+                treeNodesList = treeNodesList.Concat(GetTreeNodesList(n)).ToList();
             }
-            return mTreeNodesList;
+            return treeNodesList;
         }
         //--------------------------------------------------------------------------
         public static IEnumerable<IGrouping<FieldCollectionClass, TreeNode>> GetTreeNodesList_SplitToMainGroups(TreeNode node)
@@ -714,11 +714,11 @@ namespace Meldevio.Economy.ExportDLL
                 return true;
             if (IsSubGroupNode(node) == true)
             {
-                string filename1 = GetFileOutputNameCSV(eeb, node);
+                string fileName = GetFileOutputNameCSV(eeb, node);
                 TreeNode previousNode = node.Parent;
                 // A sub-group starts a new file when its file name differs from its parent's, or
                 // when it has no file name.
-                if (previousNode != null && (GetFileOutputNameCSV(eeb, previousNode) != filename1 || filename1 == ""))
+                if (previousNode != null && (GetFileOutputNameCSV(eeb, previousNode) != fileName || fileName == ""))
                     return true;
             }
             return false;
@@ -846,12 +846,12 @@ namespace Meldevio.Economy.ExportDLL
                 }
                 else
                 {
-                    string f = StringFuncResolver.ResolveFunction(d.AdditionalAttributes[s].Value, false, false).ResolvedText;
+                    string val = StringFuncResolver.ResolveFunction(d.AdditionalAttributes[s].Value, false, false).ResolvedText;
                     xmlTextWriter.WriteAttributeString(
                             prefix,
                             d.AdditionalAttributes[s].LocalName,
                             nameSpace,
-                            f
+                            val
                             );
                 }
             }
@@ -1306,7 +1306,7 @@ namespace Meldevio.Economy.ExportDLL
 
             if (mInPreviewMode == true)
             {
-                string filename1 = GetFileOutputNameCSV(eeb, node);
+                string fileName = GetFileOutputNameCSV(eeb, node);
                 bool noneGroup = IsNoneGroupNode(node);
                 if (IsSubGroupNode(node) == true)
                 {
@@ -1315,7 +1315,7 @@ namespace Meldevio.Economy.ExportDLL
                     {
                         // In preview, a sub-group that writes to the same file as its parent, or
                         // has no file name, gets no file banner.
-                        if (GetFileOutputNameCSV(eeb, previousNode) == filename1 || filename1 == "")
+                        if (GetFileOutputNameCSV(eeb, previousNode) == fileName || fileName == "")
                             noneGroup = true;
                     }
                 }
@@ -1324,7 +1324,7 @@ namespace Meldevio.Economy.ExportDLL
                 {
                     if (CurrentStringBuilder.Length > 0)
                         CurrentStringBuilder.AppendLine();
-                    CurrentStringBuilder.Append("**** " + node.Text + ".  File output name:" + filename1 + " ****" + GetDistinctOutputText(d) + "\n\n");
+                    CurrentStringBuilder.Append("**** " + node.Text + ".  File output name:" + fileName + " ****" + GetDistinctOutputText(d) + "\n\n");
                 }
 
                 WriteHeaderPreviewCSV(node);
@@ -1661,20 +1661,20 @@ namespace Meldevio.Economy.ExportDLL
                         {
                             try
                             {
-                                string[] mia = (obc.StringBuilder.ToString().Split(new string[] { System.Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+                                string[] lines = (obc.StringBuilder.ToString().Split(new string[] { System.Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
                                 obc.StringBuilder.Clear();
-                                for (int i = 0; i < mia.Length; i++)
+                                for (int i = 0; i < lines.Length; i++)
                                 {
 
                                     // Only consecutive duplicates are removed, compared after
                                     // trimming. For example, lines A, A, B, A become A, B, A.
-                                    if (i > 0 && mia[i].Trim()!=mia[i-1].Trim())
+                                    if (i > 0 && lines[i].Trim()!=lines[i-1].Trim())
                                     {
-                                        obc.StringBuilder.AppendLine(mia[i]);
+                                        obc.StringBuilder.AppendLine(lines[i]);
                                     }
                                     else if (i == 0)
                                     {
-                                        obc.StringBuilder.AppendLine(mia[i]);
+                                        obc.StringBuilder.AppendLine(lines[i]);
                                     }
                                 }
                             }
@@ -2113,8 +2113,8 @@ namespace Meldevio.Economy.ExportDLL
             if (mTreeView.Nodes.Count == 0)
             {
                 TreeView.Nodes.Clear();
-                TreeNode t = TreeView.Nodes.Add("node0", "RootNode");
-                t.Tag = new TreeNodeDataClass(t);
+                TreeNode rootNode = TreeView.Nodes.Add("node0", "RootNode");
+                rootNode.Tag = new TreeNodeDataClass(rootNode);
             }
         }
         //--------------------------------------------------------------------------
@@ -2130,18 +2130,18 @@ namespace Meldevio.Economy.ExportDLL
             WriteNodeToXMLDoc(xic, mTreeView.Nodes[0], "//" + GetNextNodeName());
         }
         //--------------------------------------------------------------------------
-        private void SetXMLFormating(XmlTextWriterOutput two)
+        private void SetXMLFormating(XmlTextWriterOutput writer)
         {
             if (mGeneralXMLData.FormatXML == true)
             {
                 // Indentation settings apply only when formatting is on. With formatting off, the
                 // output is written on a single line.
-                two.Formatting = System.Xml.Formatting.Indented;
-                two.Indentation = mGeneralXMLData.Indentation;
-                two.IndentChar = mGeneralXMLData.IndentCharacter;
+                writer.Formatting = System.Xml.Formatting.Indented;
+                writer.Indentation = mGeneralXMLData.Indentation;
+                writer.IndentChar = mGeneralXMLData.IndentCharacter;
             }
             else
-                two.Formatting = System.Xml.Formatting.None;
+                writer.Formatting = System.Xml.Formatting.None;
         }
 
         //------------------------------------------------------------------------------
@@ -2255,85 +2255,85 @@ namespace Meldevio.Economy.ExportDLL
         public void InitializeToDefault()
         {
             TreeView.Nodes.Clear();
-            TreeNode t = TreeView.Nodes.Add("node0", "RootNode");
-            t.Tag = new TreeNodeDataClass(t);
-            ((TreeNodeDataClass)t.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.None;
+            TreeNode rootNode = TreeView.Nodes.Add("node0", "RootNode");
+            rootNode.Tag = new TreeNodeDataClass(rootNode);
+            ((TreeNodeDataClass)rootNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.None;
 
-            TreeNode f1 = t.Nodes.Add("node1", "Concorde 45");
-            f1.Tag = new TreeNodeDataClass(f1);
-            ((TreeNodeDataClass)f1.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Group;
-            ((TreeNodeDataClass)f1.Tag).Group = mOwner.FieldCollections[0];
-            ((TreeNodeDataClass)f1.Tag).GroupName = mOwner.FieldCollections[0].FieldCollectionName;
+            TreeNode groupNode = rootNode.Nodes.Add("node1", "Concorde 45");
+            groupNode.Tag = new TreeNodeDataClass(groupNode);
+            ((TreeNodeDataClass)groupNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Group;
+            ((TreeNodeDataClass)groupNode.Tag).Group = mOwner.FieldCollections[0];
+            ((TreeNodeDataClass)groupNode.Tag).GroupName = mOwner.FieldCollections[0].FieldCollectionName;
 
 
-            TreeView.SelectedNode = f1;
+            TreeView.SelectedNode = groupNode;
 
             if (mOwner is BookkeepingClass)
             {
-                TreeNode tn_3 = f1.Nodes.Add("node3", "DateStamp");
-                tn_3.Tag = new TreeNodeDataClass(tn_3);
-                ((TreeNodeDataClass)tn_3.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_3.Tag).FieldID = "BE2BB727-D903-40B1-8749-C7C507F039D7";
+                TreeNode dateStampNode = groupNode.Nodes.Add("node3", "DateStamp");
+                dateStampNode.Tag = new TreeNodeDataClass(dateStampNode);
+                ((TreeNodeDataClass)dateStampNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)dateStampNode.Tag).FieldID = "BE2BB727-D903-40B1-8749-C7C507F039D7";
 
-                TreeNode tn_4 = f1.Nodes.Add("node4", "Account Number");
-                tn_4.Tag = new TreeNodeDataClass(tn_4);
-                ((TreeNodeDataClass)tn_4.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_4.Tag).FieldID = "D8F71C08-9C6A-41E5-B38A-F628664B46D9";
+                TreeNode accountNumberNode = groupNode.Nodes.Add("node4", "Account Number");
+                accountNumberNode.Tag = new TreeNodeDataClass(accountNumberNode);
+                ((TreeNodeDataClass)accountNumberNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)accountNumberNode.Tag).FieldID = "D8F71C08-9C6A-41E5-B38A-F628664B46D9";
 
-                TreeNode tn_5 = f1.Nodes.Add("node5", "Account Text");
-                tn_5.Tag = new TreeNodeDataClass(tn_5);
-                ((TreeNodeDataClass)tn_5.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_5.Tag).FieldID = "E1573BEF-5999-4690-A56C-8580654BA317";
+                TreeNode accountTextNode = groupNode.Nodes.Add("node5", "Account Text");
+                accountTextNode.Tag = new TreeNodeDataClass(accountTextNode);
+                ((TreeNodeDataClass)accountTextNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)accountTextNode.Tag).FieldID = "E1573BEF-5999-4690-A56C-8580654BA317";
 
-                TreeNode tn_6 = f1.Nodes.Add("node6", "PriceOverWrite");
-                tn_6.Tag = new TreeNodeDataClass(tn_6);
-                ((TreeNodeDataClass)tn_6.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.FieldGroup;
+                TreeNode priceOverWriteNode = groupNode.Nodes.Add("node6", "PriceOverWrite");
+                priceOverWriteNode.Tag = new TreeNodeDataClass(priceOverWriteNode);
+                ((TreeNodeDataClass)priceOverWriteNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.FieldGroup;
 
-                TreeNode tn_6_1 = tn_6.Nodes.Add("PriceOverWrite Without Vat");
-                tn_6_1.Tag = new TreeNodeDataClass(tn_6_1);
-                ((TreeNodeDataClass)tn_6_1.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_6_1.Tag).FieldID = "2546131A-B60B-4E4F-8099-DAAEBC358370";
+                TreeNode priceWithoutVatNode = priceOverWriteNode.Nodes.Add("PriceOverWrite Without Vat");
+                priceWithoutVatNode.Tag = new TreeNodeDataClass(priceWithoutVatNode);
+                ((TreeNodeDataClass)priceWithoutVatNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)priceWithoutVatNode.Tag).FieldID = "2546131A-B60B-4E4F-8099-DAAEBC358370";
 
-                TreeNode tn_6_2 = tn_6.Nodes.Add("PriceOverWrite With Vat");
-                tn_6_2.Tag = new TreeNodeDataClass(tn_6_2);
-                ((TreeNodeDataClass)tn_6_2.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_6_2.Tag).FieldID = "A543E2AF-17D7-4ED3-AD22-29DC0BB13BAF";
+                TreeNode priceWithVatNode = priceOverWriteNode.Nodes.Add("PriceOverWrite With Vat");
+                priceWithVatNode.Tag = new TreeNodeDataClass(priceWithVatNode);
+                ((TreeNodeDataClass)priceWithVatNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)priceWithVatNode.Tag).FieldID = "A543E2AF-17D7-4ED3-AD22-29DC0BB13BAF";
 
-                TreeNode tn_6_3 = f1.Nodes.Add("PriceOverWrite Vat");
-                tn_6_3.Tag = new TreeNodeDataClass(tn_6_3);
-                ((TreeNodeDataClass)tn_6_3.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_6_3.Tag).FieldID = "26e1cc06-97bb-4b4a-825d-c5535b022ad4";
+                TreeNode priceVatNode = groupNode.Nodes.Add("PriceOverWrite Vat");
+                priceVatNode.Tag = new TreeNodeDataClass(priceVatNode);
+                ((TreeNodeDataClass)priceVatNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)priceVatNode.Tag).FieldID = "26e1cc06-97bb-4b4a-825d-c5535b022ad4";
 
-                TreeNode tn_7 = f1.Nodes.Add("Accounts Code");
-                tn_7.Tag = new TreeNodeDataClass(tn_7);
-                ((TreeNodeDataClass)tn_7.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_7.Tag).FieldID = "C8C97274-D114-4458-A1D0-1761423E6002";
+                TreeNode accountsCodeNode = groupNode.Nodes.Add("Accounts Code");
+                accountsCodeNode.Tag = new TreeNodeDataClass(accountsCodeNode);
+                ((TreeNodeDataClass)accountsCodeNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)accountsCodeNode.Tag).FieldID = "C8C97274-D114-4458-A1D0-1761423E6002";
 
-                TreeNode tn_8 = f1.Nodes.Add("Department Number");
-                tn_8.Tag = new TreeNodeDataClass(tn_8);
-                ((TreeNodeDataClass)tn_8.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.FieldGroup;
+                TreeNode departmentNumberNode = groupNode.Nodes.Add("Department Number");
+                departmentNumberNode.Tag = new TreeNodeDataClass(departmentNumberNode);
+                ((TreeNodeDataClass)departmentNumberNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.FieldGroup;
 
                 //Two subnodes here
-                TreeNode tn_8_1 = tn_8.Nodes.Add("Department Number 1");
-                tn_8_1.Tag = new TreeNodeDataClass(tn_8_1);
-                ((TreeNodeDataClass)tn_8_1.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_8_1.Tag).FieldID = "BFDE5227-6E50-478D-BDC1-3042F31D1565";
+                TreeNode departmentNumber1Node = departmentNumberNode.Nodes.Add("Department Number 1");
+                departmentNumber1Node.Tag = new TreeNodeDataClass(departmentNumber1Node);
+                ((TreeNodeDataClass)departmentNumber1Node.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)departmentNumber1Node.Tag).FieldID = "BFDE5227-6E50-478D-BDC1-3042F31D1565";
 
-                TreeNode tn_8_2 = tn_8.Nodes.Add("Department Number 2");
-                tn_8_2.Tag = new TreeNodeDataClass(tn_8_2);
-                ((TreeNodeDataClass)tn_8_2.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_8_2.Tag).FieldID = "EA1CF3AC-DD6A-4A71-B8E6-977EA8FBEF92";
+                TreeNode departmentNumber2Node = departmentNumberNode.Nodes.Add("Department Number 2");
+                departmentNumber2Node.Tag = new TreeNodeDataClass(departmentNumber2Node);
+                ((TreeNodeDataClass)departmentNumber2Node.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)departmentNumber2Node.Tag).FieldID = "EA1CF3AC-DD6A-4A71-B8E6-977EA8FBEF92";
 
 
-                TreeNode tn_9 = f1.Nodes.Add("Hotel Number");
-                tn_9.Tag = new TreeNodeDataClass(tn_9);
-                ((TreeNodeDataClass)tn_9.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_9.Tag).FieldID = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C";
+                TreeNode hotelNumberNode = groupNode.Nodes.Add("Hotel Number");
+                hotelNumberNode.Tag = new TreeNodeDataClass(hotelNumberNode);
+                ((TreeNodeDataClass)hotelNumberNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)hotelNumberNode.Tag).FieldID = "8A3F9697-C0C4-4A1F-90D3-94E59AAC373C";
 
-                TreeNode tn_10 = f1.Nodes.Add("AltResNo");
-                tn_10.Tag = new TreeNodeDataClass(tn_10);
-                ((TreeNodeDataClass)tn_10.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
-                ((TreeNodeDataClass)tn_10.Tag).FieldID = "627F4900-A151-4B7C-863D-596B7DBA77B6";
+                TreeNode altResNoNode = groupNode.Nodes.Add("AltResNo");
+                altResNoNode.Tag = new TreeNodeDataClass(altResNoNode);
+                ((TreeNodeDataClass)altResNoNode.Tag).NodeFormat = TreeNodeDataClass.NodeFormatTypes.Field;
+                ((TreeNodeDataClass)altResNoNode.Tag).FieldID = "627F4900-A151-4B7C-863D-596B7DBA77B6";
             }
             else if (mOwner is InvoiceClass)
                 SynchronizeGroup(TreeView);
