@@ -4,6 +4,7 @@ using System.Linq;
 using CommonLibrary.Database;
 using System.Data.Linq;
 using System.Data;
+using Meldevio.TypeLibrary;
 
 namespace Meldevio.Economy.ExportDLL
 {
@@ -93,7 +94,7 @@ namespace Meldevio.Economy.ExportDLL
             try
             {
                 // Exactly one account of type 7 must exist; none or several both give null.
-                return GetAllAccountsData().Where(te => te.AccountType == 7).Single();
+                return GetAllAccountsData().Where(te => te.AccountType == (int)AccountTL.AccountType.Diff).Single();
             }
             catch
             {

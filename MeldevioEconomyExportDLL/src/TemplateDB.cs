@@ -7,12 +7,13 @@ using System.IO;
 using System.Data.Linq;
 using System.Reflection;
 using Meldevio.Utilities;
+using Meldevio.TypeLibrary;
 
 namespace Meldevio.Economy.ExportDLL
 {
     public static class TemplateDB
     {
-        private const short ExportTemplateGroup = 8;
+        private const short ExportTemplateGroup = (short)TemplateTL.TemplateGroup.tgEconomyExport;
 
         public enum TemplateType
         {

@@ -2003,8 +2003,8 @@ namespace Meldevio.Economy.ExportDLL
                         ((TreeNodeDataClass)tn.Tag).ID = xic.ReadValue(path + "//" + node.Name, "ID", Guid.NewGuid().ToString());
                         ((TreeNodeDataClass)tn.Tag).Text = xic.ReadValue(path + "//" + node.Name, "Text", "");
                         ((TreeNodeDataClass)tn.Tag).FieldID = xic.ReadValue(path + "//" + node.Name, "Field", "");
-                        ((TreeNodeDataClass)tn.Tag).NodeFormat = (TreeNodeDataClass.NodeFormatTypes)xic.ReadValue(path + "//" + node.Name, "NodeFormat", 1);
-                        ((TreeNodeDataClass)tn.Tag).ExportAs = (TreeNodeDataClass.ExportAsTypes)xic.ReadValue(path + "//" + node.Name, "ExportAs", 1);
+                        ((TreeNodeDataClass)tn.Tag).NodeFormat = (TreeNodeDataClass.NodeFormatTypes)xic.ReadValue(path + "//" + node.Name, "NodeFormat", (int)TreeNodeDataClass.NodeFormatTypes.Group);
+                        ((TreeNodeDataClass)tn.Tag).ExportAs = (TreeNodeDataClass.ExportAsTypes)xic.ReadValue(path + "//" + node.Name, "ExportAs", (int)TreeNodeDataClass.ExportAsTypes.Attribute);
                         ((TreeNodeDataClass)tn.Tag).AttributeLocalPrefix = xic.ReadValue(path + "//" + node.Name, "AttributeLocalPrefix", "");
                         ((TreeNodeDataClass)tn.Tag).AttributeLocalNamespace = xic.ReadValue(path + "//" + node.Name, "AttributeLocalNamespace", "");
                         ((TreeNodeDataClass)tn.Tag).AttributeUseGlobalPrefix = xic.ReadValue(path + "//" + node.Name, "AttributeUseGlobalPrefix", true);
