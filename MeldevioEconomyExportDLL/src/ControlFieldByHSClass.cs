@@ -302,11 +302,10 @@ namespace Meldevio.Economy.ExportDLL
         public String ComposeText()
         {
             String strCompare = ComparesDef.CompareSignStrings[(int)Compare_Value];
-            BaseControlByControlClass argument2Function = Argument2Function;
 
             // For example: "If (HS Key = 1) then Name = A else Name = B", where {3} is repeated in
             // both branches.
-            return String.Format("If ({0} {1} {2}) then {3} = {4} else {3} = {5}", new Object[] { GetArgument1_DisplayName(), strCompare, (String)Value_Value, argument2Function.DisplayName, GetCondition1_ValueAsString(), GetCondition2_ValueAsString() });
+            return String.Format("If ({0} {1} {2}) then {3} = {4} else {3} = {5}", new Object[] { GetArgument1_DisplayName(), strCompare, (String)Value_Value, Argument2Function.DisplayName, GetCondition1_ValueAsString(), GetCondition2_ValueAsString() });
         }
     }
 }
