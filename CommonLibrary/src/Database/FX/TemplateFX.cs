@@ -63,8 +63,8 @@ namespace CommonLibrary.Database.FX
             DB.ExecuteCommand("SET TRANSACTION ISOLATION LEVEL READ UNCOMMITTED");
 
             var namedTemplates = from te in DB.Templates
-                                where te.Name == name
-                                select te;
+                                 where te.Name == name
+                                 select te;
 
             // Every template with this name is deleted, because names are not treated as unique
             // here. A null name makes the query match no rows.
