@@ -107,17 +107,17 @@ namespace FortNoxApp
             UserInterfaceItemClass smtpHostTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("SMPT Host");
             UserInterfaceItemClass userNameTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("User (optional)");
             UserInterfaceItemClass passwordTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Password (optional)");
-            UserInterfaceItemClass mailForTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Email From");
+            UserInterfaceItemClass mailFromTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Email From");
             UserInterfaceItemClass mailToTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Error report email recipients");
             UserInterfaceItemClass subjectTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Subject");
             UserInterfaceItemClass emailRecipientsTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("Email Recipients");
-            UserInterfaceItemClass clientDescriptionTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("VoucherDescription");
+            UserInterfaceItemClass voucherDescriptionTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("VoucherDescription");
             UserInterfaceItemClass diffAccountTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("DiffAccount");
             UserInterfaceItemClass diffAccountCostCenterNumberTemp = eeb.UserInterfaceClass.GetUserInterFaceCollectionItemByName("DiffAccountCostCenterNumber");
 
 
             string APIkey = "";
-            string exportPathPeriodTemp = "";
+            string exportPathPeriod = "";
             string accessToken = "";
             string clientSecret = "";
             string smtpHost = "";
@@ -130,7 +130,7 @@ namespace FortNoxApp
             string port = "25";
             string documentRunFlag = "";
             // Passed to CreateBookeeping when no VoucherDescription is set.
-            string clientDescription = "unknown";
+            string voucherDescription = "unknown";
             string diffAccountNumber = "";
             string diffAccountCostCenterNumber = "";
 
@@ -178,7 +178,7 @@ namespace FortNoxApp
                 }
                 else
                 {
-                    exportPathPeriodTemp = exportPathPeriodUC.UserValue;
+                    exportPathPeriod = exportPathPeriodUC.UserValue;
                 }
             }
 
@@ -231,15 +231,15 @@ namespace FortNoxApp
                 }
             }
 
-            if (mailForTemp != null)
+            if (mailFromTemp != null)
             {
-                if (string.IsNullOrWhiteSpace(mailForTemp.UserValue))
+                if (string.IsNullOrWhiteSpace(mailFromTemp.UserValue))
                 {
                     throw new Exception("MailFrom is missing.");
                 }
                 else
                 {
-                    mailFrom = mailForTemp.UserValue;
+                    mailFrom = mailFromTemp.UserValue;
                 }
             }
 
@@ -267,11 +267,11 @@ namespace FortNoxApp
                 }
             }
 
-            if (clientDescriptionTemp != null)
+            if (voucherDescriptionTemp != null)
             {
-                if (!string.IsNullOrWhiteSpace(clientDescriptionTemp.UserValue))
+                if (!string.IsNullOrWhiteSpace(voucherDescriptionTemp.UserValue))
                 {
-                    clientDescription = clientDescriptionTemp.UserValue;
+                    voucherDescription = voucherDescriptionTemp.UserValue;
                 }
             }
             
@@ -293,9 +293,9 @@ namespace FortNoxApp
 
             // This check also runs when the export path setting is absent. The path stays "",
             // Directory.Exists("") returns false, and the run stops here.
-            if (!Directory.Exists(exportPathPeriodTemp))
+            if (!Directory.Exists(exportPathPeriod))
             {
-                throw new Exception(string.Format("Path {0} do not exists.", exportPathPeriodTemp));
+                throw new Exception(string.Format("Path {0} do not exists.", exportPathPeriod));
             }
 
             // These static credentials must be set before the FortNox calls in the loop below,
@@ -344,7 +344,7 @@ namespace FortNoxApp
                 if (bookeepingNodes.Count > 0 && documentRunFlag != "emailonly")
                 {
                     List<string> bookeepingErrorList = new List<string>();
-                    fortNox.CreateBookeeping(bookeepingNodes, bookeepingErrorList, clientDescription);
+                    fortNox.CreateBookeeping(bookeepingNodes, bookeepingErrorList, voucherDescription);
                     if (bookeepingErrorList.Count > 0)
                     {
                         ImportErrorList.Add("File: " + curFile);
