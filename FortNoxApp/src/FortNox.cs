@@ -800,12 +800,12 @@ namespace FortNoxApp
 
             try
             {
-                var meldevioBookeeping2 = XmlHelper.Xml_Serializer.FromXElement<MeldevioBookeeping>(XmlHelper.ConvertToXElement(xmlNodeList[0]));
+                var firstBookeeping = XmlHelper.Xml_Serializer.FromXElement<MeldevioBookeeping>(XmlHelper.ConvertToXElement(xmlNodeList[0]));
 
                 voucher.Comments = "";
                 voucher.Description = voucherDescription;
-                voucher.TransactionDate = meldevioBookeeping2.DateStamp;
-                voucher.VoucherSeries = meldevioBookeeping2.BookVoucherSeries;
+                voucher.TransactionDate = firstBookeeping.DateStamp;
+                voucher.VoucherSeries = firstBookeeping.BookVoucherSeries;
 
                 foreach (var xmlNode in xmlNodeList)
                 {
@@ -842,18 +842,18 @@ namespace FortNoxApp
                     voucherRow.Description = meldevioBookeeping.AccountText;
                     voucherRow.TransactionInformation = meldevioBookeeping.AccountText;
 
-                    decimal testPrice = 0;
+                    decimal price = 0;
 
                     try
                     {
-                        // When the amount cannot be parsed, the error is recorded and testPrice
+                        // When the amount cannot be parsed, the error is recorded and price
                         // stays 0. A zero row is not added below, so a bad amount drops only that
                         // row.
-                        testPrice = decimal.Parse(meldevioBookeeping.PriceOverWrite.Replace(',', '.'), provider);
+                        price = decimal.Parse(meldevioBookeeping.PriceOverWrite.Replace(',', '.'), provider);
                     }
                     catch (Exception ex)
                     {
-                        string errorMessage = String.Format("testPrice: {0}, Error Message: {1}", testPrice.ToString(), ex.Message);
+                        string errorMessage = String.Format("testPrice: {0}, Error Message: {1}", price.ToString(), ex.Message);
                         importErrorList.Add(errorMessage);
                         EventLog.WriteEntry("FortNoxLog", errorMessage, EventLogEntryType.Error);
                     }
@@ -861,11 +861,11 @@ namespace FortNoxApp
                     // The sign decides the side. A negative amount goes to Credit without its minus
                     // sign, for example "-500,00" becomes Credit "500.00" with Debit "0". A
                     // positive amount goes to Debit with Credit "0".
-                    if (testPrice < 0)
+                    if (price < 0)
                     {
                         try
                         {
-                            voucherRow.Credit = (-testPrice).ToString(provider);
+                            voucherRow.Credit = (-price).ToString(provider);
                         }
                         catch (Exception ex)
                         {
@@ -876,7 +876,7 @@ namespace FortNoxApp
 
                         // priceOverWriteTotal adds the signed amounts, so a balanced voucher sums
                         // to 0.
-                        priceOverWriteTotal += testPrice;
+                        priceOverWriteTotal += price;
                         voucherRow.Debit = "0";
                     }
                     else
@@ -892,12 +892,12 @@ namespace FortNoxApp
                             EventLog.WriteEntry("FortNoxLog", errorMessage, EventLogEntryType.Error);
                         }
 
-                        priceOverWriteTotal += testPrice;
+                        priceOverWriteTotal += price;
                         voucherRow.Credit = "0";
                     }
 
 					// Zero-amount rows are dropped, so they never reach the voucher.
-					if (testPrice != 0)
+					if (price != 0)
 					{
 						voucher.VoucherRows.Add(voucherRow);
 					}
