@@ -17,8 +17,8 @@ namespace DataHelper
             try
             {
                 // First lets build the sql server connection string
-                String connectionString = string.IsNullOrEmpty(configConnectionStringName) ? source.GetType().Name : configConnectionStringName;
-                EntityConnectionStringBuilder efBuilder = new EntityConnectionStringBuilder(ConfigurationManager.ConnectionStrings[connectionString].ConnectionString);
+                String connectionStringName = string.IsNullOrEmpty(configConnectionStringName) ? source.GetType().Name : configConnectionStringName;
+                EntityConnectionStringBuilder efBuilder = new EntityConnectionStringBuilder(ConfigurationManager.ConnectionStrings[connectionStringName].ConnectionString);
 
                 // Next lets get the underlying linked database string
                 SqlConnectionStringBuilder sqlBuilder = new SqlConnectionStringBuilder(efBuilder.ProviderConnectionString);
