@@ -219,10 +219,10 @@ namespace OTABlockForWebUpdate40FrameWork
         /// </summary>
         public static string BlockHotel(RoutingInfo ri)
         {
-            BasicHttpBinding basicHttpBinic = new BasicHttpBinding();
-            basicHttpBinic.Security.Mode = BasicHttpSecurityMode.None;
+            BasicHttpBinding basicHttpBinding = new BasicHttpBinding();
+            basicHttpBinding.Security.Mode = BasicHttpSecurityMode.None;
             EndpointAddress remoteAddress = new EndpointAddress(ri.MeldevioIPAddress);
-            MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinic, remoteAddress);
+            MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinding, remoteAddress);
             try { return client.OTA_BlockHotel(ri.HotelCode, "087101098", "WebUpdate"); }
             finally { client.Abort(); }
         }
@@ -232,10 +232,10 @@ namespace OTABlockForWebUpdate40FrameWork
         /// </summary>
         public static string UnBlockHotel(RoutingInfo ri)
         {
-            BasicHttpBinding basicHttpBinic = new BasicHttpBinding();
-            basicHttpBinic.Security.Mode = BasicHttpSecurityMode.None;
+            BasicHttpBinding basicHttpBinding = new BasicHttpBinding();
+            basicHttpBinding.Security.Mode = BasicHttpSecurityMode.None;
             EndpointAddress remoteAddress = new EndpointAddress(ri.MeldevioIPAddress);
-            MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinic, remoteAddress);
+            MeldevioDirectClient client = new MeldevioDirectClient(basicHttpBinding, remoteAddress);
             try { return client.OTA_RemoveBlockOnHotel(ri.HotelCode, "087101098"); }
             finally { client.Abort(); }
         }
