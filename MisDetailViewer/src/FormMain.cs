@@ -161,7 +161,7 @@ namespace MisDetailViewer
             if (hitInfo != null)
                 if (hitInfo.InRowCell)
                 {
-                    MisDetail misDetail = (MisDetail)(bandedGridViewMisDetail as BandedGridView).GetRow(hitInfo.RowHandle);
+                    MisDetail misDetail = (MisDetail)bandedGridViewMisDetail.GetRow(hitInfo.RowHandle);
                     if (hitInfo.Column == colActualPrice)
                     {
                         if (GetActualPrice(misDetail) != decimal.Zero)
@@ -235,7 +235,7 @@ namespace MisDetailViewer
                                         }
                 }
 
-            (bandedGridViewMisDetail as BandedGridView).Invalidate();
+            bandedGridViewMisDetail.Invalidate();
         }
 
         private void bandedGridViewMisDetail_CustomDrawGroupRow(object sender, RowObjectCustomDrawEventArgs e)
