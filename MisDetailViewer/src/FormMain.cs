@@ -769,17 +769,17 @@ namespace MisDetailViewer
 
                 MisDetail misDetail = (MisDetail)gridView.GetRow(gridHitInfo.RowHandle);
 
-                ToolStripMenuItem menuItemDownloadFolio = new ToolStripMenuItem(string.Format("Open folio: {0}", misDetail.FolioNumber));
+                ToolStripMenuItem menuItemFolio = new ToolStripMenuItem(string.Format("Open folio: {0}", misDetail.FolioNumber));
                 // The clicked row travels in Tag, so the click handlers act on this row even if
                 // focus moves before the menu item is chosen.
-                menuItemDownloadFolio.Tag = misDetail;
-                contextMenuStripOpen.Items.Add(menuItemDownloadFolio);
-                menuItemDownloadFolio.Click += new EventHandler(menuItemFolio_Click);
+                menuItemFolio.Tag = misDetail;
+                contextMenuStripOpen.Items.Add(menuItemFolio);
+                menuItemFolio.Click += new EventHandler(menuItemFolio_Click);
 
-                ToolStripMenuItem menuItemDownloadReservation = new ToolStripMenuItem(string.Format("Open reservation: {0}", misDetail.ReferenceNumber));
-                menuItemDownloadReservation.Tag = misDetail;
-                contextMenuStripOpen.Items.Add(menuItemDownloadReservation);
-                menuItemDownloadReservation.Click += new EventHandler(menuItemReservation_Click);
+                ToolStripMenuItem menuItemReservation = new ToolStripMenuItem(string.Format("Open reservation: {0}", misDetail.ReferenceNumber));
+                menuItemReservation.Tag = misDetail;
+                contextMenuStripOpen.Items.Add(menuItemReservation);
+                menuItemReservation.Click += new EventHandler(menuItemReservation_Click);
 
                 // The hit test and the menu both use the grid control's coordinates, so the menu
                 // opens at the cursor.
