@@ -37,7 +37,7 @@ namespace Meldevio.Wizard.Development {
                 if (service.Components[i].Equals(item))
                     return;
             }
-            service.Add((IComponent)item, itemName);
+            service.Add(item, itemName);
 
         }
 
