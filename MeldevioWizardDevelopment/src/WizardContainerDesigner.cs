@@ -48,8 +48,7 @@ namespace Meldevio.Wizard.Development {
         /// pages.
         /// </summary>
         private void GetUserControls(ComboBox cb) {
-            Control cc = this.Control;
-            foreach (Control c in cc.Controls) {
+            foreach (Control c in this.Control.Controls) {
                 if (c is TabControl) {
                     foreach (TabPage tp in (c as TabControl).TabPages) {
                         for (int i = 0; i < tp.Controls.Count; i++) {
