@@ -138,12 +138,12 @@ namespace Meldevio.Wizard.Development {
 
         public override DesignerVerbCollection Verbs {
             get {
-                DesignerVerbCollection verb = new DesignerVerbCollection();
-                DesignerVerb dv1 = new DesignerVerb("Edit Wizard Nodes...", new EventHandler(EditTagObjClicked));
-                DesignerVerb dv2 = new DesignerVerb("Expand all Nodes", new EventHandler(expandNodesClicked));
-                verb.Add(dv1);
-                verb.Add(dv2);
-                return verb;
+                DesignerVerbCollection verbs = new DesignerVerbCollection();
+                DesignerVerb editNodesVerb = new DesignerVerb("Edit Wizard Nodes...", new EventHandler(EditTagObjClicked));
+                DesignerVerb expandNodesVerb = new DesignerVerb("Expand all Nodes", new EventHandler(expandNodesClicked));
+                verbs.Add(editNodesVerb);
+                verbs.Add(expandNodesVerb);
+                return verbs;
             }
         }
 
@@ -166,8 +166,8 @@ namespace Meldevio.Wizard.Development {
         /// the tree's grandparent SplitContainer. This lookup throws if that layout is absent.
         /// </summary>
         private void GetUserControls(ComboBox cb) {
-            TreeView cc = this.Component as TreeView;
-            SplitContainer sc = cc.Parent.Parent as SplitContainer;
+            TreeView tree = this.Component as TreeView;
+            SplitContainer sc = tree.Parent.Parent as SplitContainer;
             TabControl tc = sc.Panel2.Controls[0] as TabControl;
             foreach (TabPage tp in tc.TabPages) {
                 for (int i = 0; i < tp.Controls.Count; i++) {
@@ -186,20 +186,20 @@ namespace Meldevio.Wizard.Development {
             // twice.
             tmi.DropDown.Items.Clear();
 
-            TreeView cc = this.Component as TreeView;
-            SplitContainer sc = cc.Parent.Parent as SplitContainer;
+            TreeView tree = this.Component as TreeView;
+            SplitContainer sc = tree.Parent.Parent as SplitContainer;
             TabControl tc = sc.Panel2.Controls[0] as TabControl;
-            List<UserControl> ucArray = new List<UserControl>();
+            List<UserControl> userControls = new List<UserControl>();
             foreach (TabPage tp in tc.TabPages) {
                 for (int i = 0; i < tp.Controls.Count; i++) {
                     if (tp.Controls[i] is UserControl) {
-                        ucArray.Add((UserControl)tp.Controls[i]);
+                        userControls.Add((UserControl)tp.Controls[i]);
                     }
 
                 }
             }
-            ucArray.Sort(CompareUserControlNames);
-            foreach (UserControl uc in ucArray) {
+            userControls.Sort(CompareUserControlNames);
+            foreach (UserControl uc in userControls) {
                 ToolStripItem tsi = tmi.DropDown.Items.Add(uc.ToString());
                 // The Tag holds the page itself, so the click handler can attach it to the node.
                 tsi.Tag = uc;
@@ -214,17 +214,17 @@ namespace Meldevio.Wizard.Development {
         /// Clears the page from the selected node's Tag.
         /// </summary>
         private void tmiRemoveUserControl_Click(object sender, EventArgs e) {
-            WizardWalkTree WalkTrr = (WizardWalkTree)this.Component;
-            if (WalkTrr.SelectedNode != null) {
-                  WalkTrr.SelectedNode.Tag = null;
+            WizardWalkTree walkTree = (WizardWalkTree)this.Component;
+            if (walkTree.SelectedNode != null) {
+                  walkTree.SelectedNode.Tag = null;
                   // The change is reported through TopNode, so the designer marks the form dirty
                   // and saves the tree again.
                   PropertyDescriptor propDescr = TypeDescriptor.GetProperties(typeof(TreeView))["TopNode"];
                   this.RaiseComponentChanging(propDescr);
-                  propDescr.SetValue(Control, WalkTrr.SelectedNode);
-                  this.RaiseComponentChanged(propDescr, null, WalkTrr.SelectedNode);
+                  propDescr.SetValue(Control, walkTree.SelectedNode);
+                  this.RaiseComponentChanged(propDescr, null, walkTree.SelectedNode);
                   TypeDescriptor.Refresh(Control);
-                  WalkTrr.Invalidate();
+                  walkTree.Invalidate();
             }
 
         }
@@ -233,18 +233,18 @@ namespace Meldevio.Wizard.Development {
         /// Attaches the page held in the clicked menu entry's Tag to the selected node.
         /// </summary>
         private void UserControltsi_Click(object sender, EventArgs e) {
-            WizardWalkTree WalkTrr = (WizardWalkTree)this.Component;
-            if (WalkTrr.SelectedNode != null) {
+            WizardWalkTree walkTree = (WizardWalkTree)this.Component;
+            if (walkTree.SelectedNode != null) {
 
-                WalkTrr.SelectedNode.Tag = (sender as ToolStripItem).Tag;
+                walkTree.SelectedNode.Tag = (sender as ToolStripItem).Tag;
  
 
                 PropertyDescriptor propDescr = TypeDescriptor.GetProperties(typeof(TreeView))["TopNode"];
                 this.RaiseComponentChanging(propDescr);
-                propDescr.SetValue(Control, WalkTrr.SelectedNode);
-                this.RaiseComponentChanged(propDescr, null, WalkTrr.SelectedNode);
+                propDescr.SetValue(Control, walkTree.SelectedNode);
+                this.RaiseComponentChanged(propDescr, null, walkTree.SelectedNode);
                 TypeDescriptor.Refresh(Control);
-                WalkTrr.Invalidate();
+                walkTree.Invalidate();
 
             }
 
@@ -277,11 +277,11 @@ namespace Meldevio.Wizard.Development {
                 fwne.ShowDialog();
                 // After the dialog closes, the edited nodes are moved back the same way, whatever
                 // result the dialog returned.
-                TreeNode[] atn = new TreeNode[fwne.treeView1.Nodes.Count];
-                fwne.treeView1.Nodes.CopyTo(atn, 0);
+                TreeNode[] editedNodes = new TreeNode[fwne.treeView1.Nodes.Count];
+                fwne.treeView1.Nodes.CopyTo(editedNodes, 0);
                 fwne.treeView1.Nodes.Clear();
                 fwne.Dispose();
-                tnc.AddRange(atn);
+                tnc.AddRange(editedNodes);
 
 
                 // This report makes the designer serialize the new node collection.
@@ -294,8 +294,8 @@ namespace Meldevio.Wizard.Development {
 
         private void expandNodesClicked(object sender, EventArgs e) {
 
-            TreeView ec = this.Component as TreeView;
-            ec.ExpandAll();
+            TreeView tree = this.Component as TreeView;
+            tree.ExpandAll();
 
         }
     }
