@@ -18,11 +18,11 @@ namespace Meldevio.Wizard.Development {
         public override void Initialize(IComponent component) {
             base.Initialize(component);
 
-            UCWizardContainer WalkTr = (UCWizardContainer)component;
+            UCWizardContainer container = (UCWizardContainer)component;
             // These names become the names the designer shows for the child controls.
-            EnableDesignMode(WalkTr.tabControl, "tabControl");
-            EnableDesignMode(WalkTr.splitContainer, "splitContainer");
-            EnableDesignMode(WalkTr.TreeObjectView, "TreeObjectView");
+            EnableDesignMode(container.tabControl, "tabControl");
+            EnableDesignMode(container.splitContainer, "splitContainer");
+            EnableDesignMode(container.TreeObjectView, "TreeObjectView");
 
         }
 
@@ -81,11 +81,11 @@ namespace Meldevio.Wizard.Development {
                 tnc.Clear();
                 fwne.treeView1.Nodes.AddRange(tn);
                 fwne.ShowDialog();
-                TreeNode[] atn = new TreeNode[fwne.treeView1.Nodes.Count];
-                fwne.treeView1.Nodes.CopyTo(atn, 0);
+                TreeNode[] editedNodes = new TreeNode[fwne.treeView1.Nodes.Count];
+                fwne.treeView1.Nodes.CopyTo(editedNodes, 0);
                 fwne.treeView1.Nodes.Clear();
                 fwne.Dispose();
-                tnc.AddRange(atn);
+                tnc.AddRange(editedNodes);
 
 
                 propDescr.SetValue(Control, tnc);
